@@ -3451,7 +3451,7 @@ namespace DalleRex.PrimeLogUI
                     {
                         string sFileName = fi.Name.Substring(0, fi.Name.Length - ".setup.xml".Length);
 
-                        string objl = m_objDataBase.FindObject(sFileName, CommonData.ObjectType.Site, null, true);
+                        CommonData.PWObject objl = m_objDataBase.FindObject(sFileName, CommonData.ObjectType.Site, null, true);
                         object xmlConfig = m_objDataBase.GetConfigData(objl, true);
 
                         // A PrimeLogConfig in the database has already been tried above. Only

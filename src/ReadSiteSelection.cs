@@ -372,7 +372,7 @@ namespace DalleRex.PrimeLogUI
 		{
 			// The new form is created first; frmReadback is only dereferenced after this call.
 			m_objSourcePlugIn.Host.CreatePlugInForm(
-				m_objSourcePlugIn,PlugIn.PWPlugInFormCategory.AdditionalForm);
+				m_objSourcePlugIn, (int)CLPrimeLog.FormID.Readback, null, PlugIn.PlugInFormFlags.MDIChild);
             
 			// The program form is passed to SetLogger while it is still open, and is closed only
 			// afterwards.

@@ -33,7 +33,7 @@ namespace DalleRex.PrimeLogUI.Config
 		/// </summary>
 		private void PopulateOldEvent(PrimeLogEventConfig objEventConfig, Event objEvent)
 		{
-			objEvent.EventType = objEventConfig.EventType;
+			objEvent.EventType = (enEventType)objEventConfig.EventType;
 			objEvent.Output = objEventConfig.OutputIndex;
 			if(objEvent.Output != -1)
 				objEvent.Output--;
@@ -48,25 +48,25 @@ namespace DalleRex.PrimeLogUI.Config
 		/// Readings types without a case fall back to LOGFUNC_UNUSED; Status and Binary both map to
 		/// LOGFUNC_BINARY.
 		/// </summary>
-		public static enLogFuncType ReadingsTypeToLogFuncType(ReadingsType a_enReadingsType)
+		public static enLogFuncType ReadingsTypeToLogFuncType(ReadingsTypeEnum a_enReadingsType)
 		{
 			enLogFuncType objLogFuncType = enLogFuncType.LOGFUNC_UNUSED;
 			switch(a_enReadingsType)
 			{
-				case ReadingsType.Flow:
+				case ReadingsTypeEnum.Flow:
 					objLogFuncType  = enLogFuncType.LOGFUNC_FLOW;
 					break;
-				case ReadingsType.Totaliser:
+				case ReadingsTypeEnum.Totaliser:
 					objLogFuncType  = enLogFuncType.LOGFUNC_TOTALISER;
 					break;
-				case ReadingsType.PulseFlow:
+				case ReadingsTypeEnum.PulseFlow:
 					objLogFuncType  = enLogFuncType.LOGFUNC_PULSEFLOW;
 					break;
-				case ReadingsType.Reading:
+				case ReadingsTypeEnum.Reading:
 					objLogFuncType  = enLogFuncType.LOGFUNC_READING;
 					break;
-                case ReadingsType.Status:
-                case ReadingsType.Binary:
+                case ReadingsTypeEnum.Status:
+                case ReadingsTypeEnum.Binary:
 					objLogFuncType  = enLogFuncType.LOGFUNC_BINARY;
 					break;
 			}
