@@ -30,6 +30,7 @@ namespace DalleRex.CommonData
             public string LoggerFamily { get; set; }
             public ObjectType DataObjectType { get; set; }
             public object GetAssociatedSite() { throw new NotImplementedException(); }
+            public PWObject(string a_strName, string a_strPhoneNumber, string a_strLoggerFamily, ObjectType a_enType) { }
     }
 
     public enum ObjectType
@@ -202,6 +203,15 @@ namespace DalleRex.CommonData
 
     public partial class LoggingFunction
     {
+            // Shared contract: one block of logged readings of one channel's logging function.
+            public LoggingFunction() { }
+            public string SiteName { get; set; }
+            public string ChannelName { get; set; }
+            public ReadingsTypeEnum ReadingsType { get; set; }
+            public DataUnitsType Units { get; set; }
+            public TimeSpan Interval { get; set; }
+            public ArrayList TimeStamps { get; set; }   // DateTime
+            public ArrayList Values { get; set; }       // double
     }
 
     public partial class EventData

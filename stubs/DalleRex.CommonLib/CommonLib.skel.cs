@@ -38,6 +38,7 @@ namespace DalleRex.CommonLib
             public AppType Application { get; set; }
         public enum AppType
         {
+            Client,
             BinocularsServer,
         }
     }

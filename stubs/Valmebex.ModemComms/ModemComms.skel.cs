@@ -43,6 +43,8 @@ namespace Valmebex.ModemComms
     public enum CallStates
     {
         Off,
+        Dialling,
+        Connected,
     }
 
     public partial class Lines : IEnumerable
@@ -69,6 +71,7 @@ namespace Valmebex.ModemComms
     {
             public string SiteName { get; set; }
             public string PhoneNumber { get; set; }
+            public ModemStatusEventArgs(string a_strSiteName, string a_strPhoneNumber) { }
     }
 
 }

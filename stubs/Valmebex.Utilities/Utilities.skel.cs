@@ -28,6 +28,9 @@ namespace Valmebex.Utilities
     public partial class ConfigFile
     {
             public ConfigFile() { }
+            // Shared contract: the folder of this application's data (settings, logs, simulated loggers, default database),
+            // from the environment variable PRIMELOG_HOME, else <LocalApplicationData>/PrimeLog.
+            public static string DataFolder { get { throw new NotImplementedException(); } }
             public ConfigFile(string a_strDirectory) { }
             public byte GetByte(string a_strSection, string a_strKey, byte a_bytDefault) { throw new NotImplementedException(); }
             public string GetString(string a_strSection, string a_strKey, string a_strDefault) { throw new NotImplementedException(); }
