@@ -212,8 +212,7 @@ namespace DalleRex.PrimeLogUI
 				PlugCmd objPlugCommand = new PlugCmd(this, "PWAutoDial", "setmodemportsettings", m_objModemPortSettings);
 				m_objHost.Execute(objPlugCommand);
 
-				// The serial command is sent m_objModemPortSettings, as it is in ApplyProperties.
-				objPlugCommand = new PlugCmd(this, "PWAutoDial", "setserialportsettings", m_objModemPortSettings);
+				objPlugCommand = new PlugCmd(this, "PWAutoDial", "setserialportsettings", m_objSerialPortSettings);
 				m_objHost.Execute(objPlugCommand);
 
                 // Auto-calibration is offered only over a direct cable, so it is disabled in
@@ -396,7 +395,7 @@ namespace DalleRex.PrimeLogUI
 			objPlugCommand = new PlugCmd(this, "PWAutoDial", "setmodemportsettings", m_objModemPortSettings);
 			m_objHost.Execute(objPlugCommand);
 
-			objPlugCommand = new PlugCmd(this, "PWAutoDial", "setserialportsettings", m_objModemPortSettings);
+			objPlugCommand = new PlugCmd(this, "PWAutoDial", "setserialportsettings", m_objSerialPortSettings);
 			m_objHost.Execute(objPlugCommand);
 
 			objPlugCommand = new PlugCmd(this, "PWAutoDial", "initialiseautodial", m_blnAlarmReceive);

@@ -588,7 +588,7 @@ namespace DalleRex.PrimeLogUI
             // dialling. It is neither counted nor retried here.
             if (objLoggerConfig.PhoneNumber == "")
             {
-              m_Activity.SaveLog(objLoggerConfig.PhoneNumber, objLoggerConfig.SiteName, enActivityMessage.Abort);
+              m_Activity.SaveLog(objLoggerConfig.SiteName, objLoggerConfig.PhoneNumber, enActivityMessage.Abort);
               return objConfiguration;
             }
             else

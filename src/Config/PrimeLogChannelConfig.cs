@@ -856,9 +856,9 @@ namespace DalleRex.PrimeLogUI.Config
 				else if ((objNodeList = objLoggerConfigNode.GetElementsByTagName("VenturiChannel")).Count > 0)
 				{
 					objAnalogueSensor.Application = (objVenturiChannel = new VenturiChannel(
-						DalleRex.CommonData.LoggerConfig.GetXMLAttributeFloat(objNodeList[0], "ChannelWidth", ""),
 						DalleRex.CommonData.LoggerConfig.GetXMLAttributeFloat(objNodeList[0], "CoeffInVel", ""),
 						DalleRex.CommonData.LoggerConfig.GetXMLAttributeFloat(objNodeList[0], "CoeffWallFric", ""),
+						DalleRex.CommonData.LoggerConfig.GetXMLAttributeFloat(objNodeList[0], "ChannelWidth", ""),
 						DalleRex.CommonData.LoggerConfig.GetXMLAttributeSingle(objNodeList[0],"MaxHead",""),
 						DalleRex.CommonData.LoggerConfig.GetXMLAttributeSingle(objNodeList[0],"MinHead","")));
 				}
