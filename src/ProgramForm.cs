@@ -240,6 +240,12 @@ namespace DalleRex.PrimeLogUI
 			m_objFlowMeter.MeterChangeEventHandler += new MeterChangeEventHandler(flowMeter1_Changed);
 			m_objFlowMeter.LowFlowEventHandler		+= new LowFlowEventHandler		(m_objFlowMeter_LowFlowEventHandler);
 			m_objLookupTable.FlowUnitsChangeEventHandler += new FlowUnitsChangeEventHandler(m_objLookupTable_FlowUnitsChangeEventHandler);
+			m_objRectWeir.Validating			+= new CancelEventHandler(objRectWeir_Changed);
+			m_objConstRectWeir.Validating		+= new CancelEventHandler(objConstRectWeir_Changed);
+			m_objVNotchWeir.Validating			+= new CancelEventHandler(objVNotchWeir_Changed);
+			m_objVenturiChannel.Validating		+= new CancelEventHandler(objVenturiChannel_Changed);
+			m_objPolynomialFormula.Validating	+= new CancelEventHandler(objPolynomialFormula_Changed);
+			m_objLookupTable.Validating			+= new CancelEventHandler(objLookupTable_Changed);
 		}
 		private Logger CreateLogger(ModemPortSettings a_objModemPortSettings, enCommsSettings a_enCommsSettings)
 		{
