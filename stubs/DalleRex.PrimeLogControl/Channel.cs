@@ -20,10 +20,6 @@ namespace DalleRex.PrimeLogControl
             ChannelType = a_enChanType;
             ChannelNum = (int)a_enChanNum;
             CurrentValue = CurrentTotal = Logger.FLOAT_NO_VALUE;
-            if (a_enChanType == enChanType.Digital)
-                DigSensor = new DigitalSensor();
-            else if (a_enChanType == enChanType.Analogue)
-                AnaSensor = new AnalogueSensor();
             int intApp = ApplicationValue;
             m_objLoggerData = new LoggerData[LOGGING_FUNCTIONS];
             for (int i = 0; i < LOGGING_FUNCTIONS; i++)
@@ -31,7 +27,27 @@ namespace DalleRex.PrimeLogControl
             MeasType = m_objLoggerData[(int)enLogFuncType.Primary].MeasurementType;
         }
 
-        public enChanType ChannelType { get; set; }
+        enChanType m_enChanType;
+        /// <summary>A digital channel has a DigSensor (AnaSensor null), an analogue one an AnaSensor
+        /// (DigSensor null); setting the type gives the channel the sensor of that type.</summary>
+        public enChanType ChannelType
+        {
+            get { return m_enChanType; }
+            set
+            {
+                m_enChanType = value;
+                if (value == enChanType.Digital)
+                {
+                    if (DigSensor == null) DigSensor = new DigitalSensor();
+                    AnaSensor = null;
+                }
+                else if (value == enChanType.Analogue)
+                {
+                    if (AnaSensor == null) AnaSensor = new AnalogueSensor();
+                    DigSensor = null;
+                }
+            }
+        }
         public bool ChannelAvailable { get; set; }
         /// <summary>Slot of this channel in Logger.LoggChannel (= enChanNum).</summary>
         public int ChannelNum { get; set; }

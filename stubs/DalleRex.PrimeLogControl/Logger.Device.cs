@@ -137,8 +137,9 @@ namespace DalleRex.PrimeLogControl
         }
 
         /// <summary>Opens the link (dials over the modem) and returns the logger's file contents, or null
-        /// when no logger answers.</summary>
-        DeviceFile Open()
+        /// when no logger answers. a_blnProgramming: the link is made for programming, which puts a logger
+        /// there when there is none (the call is answered; null is returned).</summary>
+        DeviceFile Open(bool a_blnProgramming = false)
         {
             if (DevicePath == null)
                 return null;
@@ -146,7 +147,7 @@ namespace DalleRex.PrimeLogControl
             {
                 SetCallState(CallStates.Dialling);
                 if (Dialling != null) Dialling(this, StatusArgs);
-                if (!File.Exists(DevicePath))
+                if (!a_blnProgramming && !File.Exists(DevicePath))
                 {
                     SetCallState(CallStates.Off);
                     if (Disconnected != null) Disconnected(this);
@@ -251,9 +252,7 @@ namespace DalleRex.PrimeLogControl
                 return enComms.enNoResponse;
             RaiseProgress(enProgressType.Message, "Programming logger");
             RaiseProgress(enProgressType.MaxItems, m_arrChannels.Length.ToString());
-            DeviceFile objDevice = Open();
-            if (objDevice == null && OverModem && !m_blnConnected)
-                return enComms.enNoResponse;
+            DeviceFile objDevice = Open(true);
             if (objDevice == null)
                 objDevice = new DeviceFile();
             if (objDevice.SerialNumber == 0)
@@ -268,6 +267,7 @@ namespace DalleRex.PrimeLogControl
 
             objDevice.Setup = this;
             objDevice.ProgramTime = objDevice.LastRead = LastRead = lngNow;
+            Exchanging();
             SaveDevice(objDevice);
             ConfigValid = true;
             Disconnect();
