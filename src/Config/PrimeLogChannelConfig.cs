@@ -713,21 +713,21 @@ namespace DalleRex.PrimeLogUI.Config
 
 				objAnalogueSensor = new AnalogueSensor();
 
-				// The element holds the enum name written by Save. An unknown name leaves Sensor
-				// null. The AmpGain assignment below then throws, the exception is logged, and the
-				// analogue load returns false.
-				switch(DalleRex.CommonData.LoggerConfig.GetXMLAttributeString(analogueNodeList[0], "SensorType", ""))
+				// The element holds the enum name written by Save, which may be any alias of the
+				// sensor type, so it is parsed back to the value. An unknown name throws, the
+				// exception is logged, and the analogue load returns false.
+				switch((enAnaSensType)Enum.Parse(typeof(enAnaSensType), DalleRex.CommonData.LoggerConfig.GetXMLAttributeString(analogueNodeList[0], "SensorType", "")))
 				{
-					case "SENSTYPE_CURRENT":
+					case enAnaSensType.SENSTYPE_CURRENT:
 						objAnalogueSensor.Sensor = new CurrentSensor();
 						break;
-					case "SENSTYPE_TRANSDUCER":
+					case enAnaSensType.SENSTYPE_TRANSDUCER:
 						objAnalogueSensor.Sensor = new TransducerSensor();
 						break;
-					case "SENSTYPE_VOLTAGE":
+					case enAnaSensType.SENSTYPE_VOLTAGE:
 						objAnalogueSensor.Sensor = new VoltageSensor();
 						break;
-					case "SENSTYPE_NONE":
+					case enAnaSensType.SENSTYPE_NONE:
 						objAnalogueSensor.Sensor = new AnalogueSensorType();
 						break;
 					default:

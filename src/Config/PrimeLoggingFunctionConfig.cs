@@ -87,11 +87,10 @@ namespace DalleRex.PrimeLogUI.Config
 				LoggerDataObject = new LoggerData(ReadingsTypeToLogFuncType(ReadingsType), (enChanNum)ChannelConfig.idToIndex(ChannelConfig.ID), intAppInt);
 			}
 			// DataInterval is rebuilt from the device interval index before the base save, so the
-			// saved interval comes from the device index. The index converts to minutes here,
-			// since the value fills the minutes field of the TimeSpan.
+			// saved interval comes from the device index, in seconds.
 			DataInterval = 
-				new TimeSpan(0, 0, (int)PLUtility.Instance.IndexToMeasInt(
-				LoggerDataObject.MeasurementInterval), 0);
+				new TimeSpan(0, 0, 0, (int)PLUtility.Instance.IndexToMeasInt(
+				LoggerDataObject.MeasurementInterval));
 			// Event configs are added each time this runs, without clearing Events first, so
 			// saving twice adds duplicate entries.
 			for(enEventNum intEventNum = enEventNum.EVENT_PRIMARY; 
