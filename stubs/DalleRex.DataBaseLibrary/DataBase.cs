@@ -166,10 +166,8 @@ namespace DalleRex.DataBaseLibrary
         /// <summary>Appends the events of an event block to "&lt;SiteName&gt;.events.csv": time, event type, channel, state, value.</summary>
         public void AddEventData(EventData a_objEventData, bool a_blnFlag)
         {
-            EventDataBlock objBlock = GetBlock(a_objEventData);
-            if (objBlock == null || objBlock.EventDataEntries == null)
-                return;
             StringBuilder objLines = new StringBuilder();
+            foreach (EventDataBlock objBlock in a_objEventData.EventDataBlocks)
             foreach (EventEntry objEntry in objBlock.EventDataEntries)
             {
                 string strChannel = "", strState = "", strValue = "";
@@ -331,13 +329,6 @@ namespace DalleRex.DataBaseLibrary
         internal static XmlElement FindLoggerElement(XmlDocument a_objDoc)
         {
             return a_objDoc.SelectSingleNode("//*[@LoggerFamily]") as XmlElement;
-        }
-
-        // EventData has no public reader of its block in this stand-in set yet; read it by its expected property name.
-        private static EventDataBlock GetBlock(EventData a_objEventData)
-        {
-            PropertyInfo objProperty = typeof(EventData).GetProperty("EventDataBlock");
-            return objProperty == null ? null : objProperty.GetValue(a_objEventData, null) as EventDataBlock;
         }
 
         private static string FormatTime(DateTime a_dtTime)

@@ -66,8 +66,8 @@ namespace DalleRex.PrimeLogControl
     public enum enLogFuncType
     {
         Primary = 0, Flow = Primary, LOGFUNC_FLOW = Primary, enAverage = Primary, enEventLogger = Primary, LloggingMode = Primary,
-        FlowRate = 1, LOGFUNC_READING = FlowRate, enWaveLogger = FlowRate, LOGFUNC_UNUSED = FlowRate,
-        Derived2 = 2, Raw = Derived2, LOGFUNC_BINARY = Derived2, LOGFUNC_PULSEFLOW = Derived2,
+        FlowRate = 1, LOGFUNC_READING = FlowRate, enWaveLogger = FlowRate,
+        Derived2 = 2, Raw = Derived2, LOGFUNC_BINARY = Derived2, LOGFUNC_PULSEFLOW = Derived2, LOGFUNC_UNUSED = Derived2,
         Total = 3, LOGFUNC_TOTALISER = Total,
     }
 
