@@ -68,7 +68,7 @@ namespace PrimeLogHost
                 MessageBox.Show(this, string.Join("\r\n\r\n", m_objStartErrors.ToArray()), "PrimeLog Host: start-up errors", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
-        private void StartPlugIns()
+        internal void StartPlugIns()
         {
             if (m_blnServer)
             {

@@ -2,7 +2,10 @@
 //   --database <dir>   folder of the site database (default <data folder>/Database)
 //   --server           run as the database server (the plug-ins save through the host's remote database)
 using System;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+
+[assembly: InternalsVisibleTo("PrimeLogUI.Tests")]
 
 namespace PrimeLogHost
 {
