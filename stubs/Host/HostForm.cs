@@ -293,6 +293,7 @@ namespace PrimeLogHost
 
                 if (a_enFlags == PlugInFormFlags.MDIChild)
                     objForm.MdiParent = this;
+                ValidateShownControlsOnly(objForm);
                 objForm.Show();   // runs the form's Load
                 if (objPlugInForm.CloseAfterCreate && !objForm.IsDisposed)
                     objForm.Close();
@@ -300,6 +301,23 @@ namespace PrimeLogHost
             catch (Exception ex)
             {
                 ErrorMessage(true, ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Mono validates every control of a form when it closes, hidden ones too (the .NET Framework
+        /// validates only the focused one, and a hidden control never has the focus): a control here
+        /// causes validation only while it is shown, so a form can close with controls of another
+        /// channel or application hidden.
+        /// </summary>
+        private static void ValidateShownControlsOnly(Control a_objParent)
+        {
+            foreach (Control objControl in a_objParent.Controls)
+            {
+                Control c = objControl;
+                c.CausesValidation = false;
+                c.VisibleChanged += (s, e) => c.CausesValidation = c.Visible;
+                ValidateShownControlsOnly(c);
             }
         }
 
