@@ -73,10 +73,16 @@ namespace PrimeLogUI.Tests
 
         public void Dispose()
         {
-            foreach (Form objForm in Application.OpenForms.Cast<Form>().Where(f => f != Host).ToList())
-                objForm.Close();
-            Host.Close();
-            m_objTimer.Stop();
+            try
+            {
+                foreach (Form objForm in Application.OpenForms.Cast<Form>().Where(f => f != Host).ToList())
+                    objForm.Close();
+                Host.Close();
+            }
+            finally
+            {
+                m_objTimer.Stop();
+            }
             Environment.SetEnvironmentVariable("PRIMELOG_HOME", null);
             try { Directory.Delete(Home, true); } catch (IOException) { }
         }
