@@ -542,7 +542,7 @@ namespace DalleRex.PrimeLogUI
     
       m_thrdTimer.Change((int)objFinishSpan.TotalMilliseconds, Timeout.Infinite);
 
-      if (!m_blnCancelAutoDial)
+      if (m_blnCancelAutoDial)
         m_thrdTimer.Change(Timeout.Infinite, Timeout.Infinite);
 
       m_blnCancelAutoDial = false;

@@ -28,6 +28,7 @@ namespace PrimeLogHost
         private readonly SiteTree m_objSiteTree;
         private RemoteDatabaseServer m_objRemoteDatabase;
         private bool m_blnShown;
+        private bool m_blnStarted;
 
         public HostForm(string a_strDatabaseFolder, bool a_blnServer)
         {
@@ -70,6 +71,10 @@ namespace PrimeLogHost
 
         internal void StartPlugIns()
         {
+            // Once only: a caller that starts the plug-ins before the window shows is not followed by a second start.
+            if (m_blnStarted)
+                return;
+            m_blnStarted = true;
             if (m_blnServer)
             {
                 Try("Server mode", () => SystemSettings.Instance.Application = SystemSettings.AppType.BinocularsServer);
