@@ -145,6 +145,8 @@ namespace DalleRex.PrimeLogUI.Config
 						// object of that type.
 						a_objLogger.LoggChannel[i].AnaSensor.SetSensor(objChannelConfig.objAnalogueSensor.Sensor.enType);
 						a_objLogger.LoggChannel[i].AnaSensor.SensorConfig = objChannelConfig.objAnalogueSensor.SensorConfig;
+						a_objLogger.LoggChannel[i].AnaSensor.ApplicationInt = objChannelConfig.objAnalogueSensor.ApplicationInt;
+						a_objLogger.LoggChannel[i].MeasType = objChannelConfig.LoggingFunction;
 
 						// The configured application is assigned first. Known weir, channel and
 						// formula types then get a new object of their own type with the copied

@@ -25,7 +25,8 @@ namespace DalleRex.PrimeLogControl
     [Serializable]
     public class FlowMeter : DigitalApplication
     {
-        public FlowMeter() { FCAL = 1; }
+        /// <summary>The first meter of PLUtility's flow meter list.</summary>
+        public FlowMeter() : this(0, 1) { }
         /// <summary>a_intSensorIndex is the index in PLUtility's flow meter list.</summary>
         public FlowMeter(int a_intSensorIndex, float a_fltFCal)
         {
