@@ -3464,7 +3464,7 @@ namespace DalleRex.PrimeLogUI
                         // other site setups are loaded from the XML file here.
                         if (!(xmlConfig is PrimeLogConfig))  // if the config is not the PrimeLog.config but is a valid site setup then load and update the controls
                         {
-                            Logger objLogger = new Logger();
+                            Logger objLogger = primeLog;
                             objLogger.SetLoggerType(enLoggerType.LoggerZero);
                             XMLConfig objXMLConfig = new XMLConfig();
                             if (objXMLConfig.LoadConfig(filePath, objLogger))

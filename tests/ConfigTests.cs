@@ -17,7 +17,7 @@ namespace PrimeLogUI.Tests
     {
         /// <summary>A logger with channels Digital 1, Digital 2 and Analogue 3: a flow meter on Digital 1 with an alarm event on output 2 (its event slot), a transducer
         /// with a rectangular weir on Analogue 3.</summary>
-        private static Logger MakeLogger()
+        internal static Logger MakeLogger()
         {
             Logger objLogger = new Logger();
             objLogger.SetLoggerType(enLoggerType.Prime2_PnA_2_PlsOnModem);
@@ -61,7 +61,7 @@ namespace PrimeLogUI.Tests
             return objLogger;
         }
 
-        private static XmlDocument SetupOf(Logger a_objLogger)
+        internal static XmlDocument SetupOf(Logger a_objLogger)
         {
             PrimeLogConfig objConfig = new PrimeLogConfig();
             Assert.True(objConfig.SetSettings(a_objLogger));

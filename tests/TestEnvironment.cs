@@ -76,6 +76,7 @@ namespace PrimeLogUI.Tests
             foreach (Form objForm in Application.OpenForms.Cast<Form>().Where(f => f != Host).ToList())
                 objForm.Close();
             Host.Close();
+            Application.DoEvents();   // messages left by the closed forms would end the next test's first modal box
             m_objTimer.Stop();
             Environment.SetEnvironmentVariable("PRIMELOG_HOME", null);
             try { Directory.Delete(Home, true); } catch (IOException) { }

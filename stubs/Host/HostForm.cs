@@ -70,6 +70,8 @@ namespace PrimeLogHost
 
         internal void StartPlugIns()
         {
+            if (m_objPlugIns.Count > 0)   // started already (Show raises Shown under Mono; a test may start them too)
+                return;
             if (m_blnServer)
             {
                 Try("Server mode", () => SystemSettings.Instance.Application = SystemSettings.AppType.BinocularsServer);
