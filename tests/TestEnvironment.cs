@@ -78,6 +78,7 @@ namespace PrimeLogUI.Tests
                 foreach (Form objForm in Application.OpenForms.Cast<Form>().Where(f => f != Host).ToList())
                     objForm.Close();
                 Host.Close();
+                Application.DoEvents();   // messages left by the closed forms would end the next test's first modal box
             }
             finally
             {
