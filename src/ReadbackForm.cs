@@ -33,6 +33,7 @@ namespace DalleRex.PrimeLogUI
 		private System.ComponentModel.IContainer components;
 		internal IPlugBI m_objThis;
 		private	System.Windows.Forms.Button		buttonReadback;
+		private	System.Windows.Forms.Button		buttonReadConfig;
 		private System.Windows.Forms.RadioButton		radioReadBetween;
 		private System.Windows.Forms.RadioButton		radioReadSince;
 		private System.Windows.Forms.RadioButton		radioReadAll;
@@ -240,6 +241,7 @@ namespace DalleRex.PrimeLogUI
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ReadbackForm));
 			this.buttonReadback = new System.Windows.Forms.Button();
+			this.buttonReadConfig = new System.Windows.Forms.Button();
 			this.radioReadBetween = new System.Windows.Forms.RadioButton();
 			this.radioReadSince = new System.Windows.Forms.RadioButton();
 			this.radioReadAll = new System.Windows.Forms.RadioButton();
@@ -297,6 +299,12 @@ namespace DalleRex.PrimeLogUI
 			resources.ApplyResources(this.buttonReadback, "buttonReadback");
 			this.buttonReadback.Name = "buttonReadback";
 			this.buttonReadback.Click += new System.EventHandler(this.buttonReadback_Click);
+			// 
+			// buttonReadConfig
+			// 
+			resources.ApplyResources(this.buttonReadConfig, "buttonReadConfig");
+			this.buttonReadConfig.Name = "buttonReadConfig";
+			this.buttonReadConfig.Click += new System.EventHandler(this.buttonReadConfig_Click);
 			// 
 			// radioReadBetween
 			// 
@@ -621,6 +629,7 @@ namespace DalleRex.PrimeLogUI
 			this.Controls.Add(this.SiteNameLabel);
 			this.Controls.Add(this.SerNoLabel);
 			this.Controls.Add(this.buttonReadback);
+			this.Controls.Add(this.buttonReadConfig);
 			this.Controls.Add(this.lblAnd);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;

@@ -281,8 +281,10 @@ namespace DalleRex.PrimeLogControl
                 objChannel.AnaSensor.Sensor.Offset = (float)RawCount(objChannel, a_intChannel, a_lngNow);
         }
 
-        /// <summary>Returns the readings logged between Start and End (0 = open) and the event log, raising
-        /// DataRead for each block; updates LastRead in the logger.</summary>
+        /// <summary>Reads the readings logged between Start and End (0 = open), kept for GetLogData, and the
+        /// event log; updates LastRead in the logger. DataRead is not raised: the callers (ReadbackForm,
+        /// PWAutoDial) save the blocks themselves through GetLogData, locally or to the remote database, so
+        /// raising it here would save every block a second time (and locally even in server mode).</summary>
         public enComms ReadBack(bool a_blnEventLogRequired, bool a_blnAutoDialInProgress, bool a_blnUpdateClock)
         {
             m_arrBlocks = new ArrayList();
@@ -312,8 +314,6 @@ namespace DalleRex.PrimeLogControl
                     objBlock.Channel = i;
                     objBlock.Data = objData;
                     m_arrBlocks.Add(objBlock);
-                    if (DataRead != null)
-                        DataRead(this, objData);
                 }
             }
 

@@ -64,6 +64,7 @@ namespace DalleRex.PrimeLogControl
         [field: NonSerialized] public event DisconnectEventHandler Disconnected;
         [field: NonSerialized] public event SendReceiveEventHandler SendReceive;
         [field: NonSerialized] public event ProgressBarUpdateEventHandler ProgressBarUpdate;
+        /// <summary>Subscribed by ReadbackForm; never raised by this stand-in (see ReadBack).</summary>
         [field: NonSerialized] public event LoggingFunctionReadHandler DataRead;
         #endregion
 
