@@ -10,15 +10,6 @@ namespace DalleRex.PrimeLogApplications
     /// <summary>Rectangular (full width) weir: width, crest height, maximum and minimum head.</summary>
     public class RectWeir : UserControl
     {
-        /// <summary>Validating is raised only while the panel is shown. Closing a form validates every
-        /// child under Mono (not just the control being left), which would run the Program form's check
-        /// of a hidden panel against a channel whose application is another kind.</summary>
-        protected override void OnValidating(System.ComponentModel.CancelEventArgs e)
-        {
-            if (Visible)
-                base.OnValidating(e);
-        }
-
         private Model.RectangularWeir m_objWeir;
         private readonly NumberField[] m_objFields;
 
@@ -47,13 +38,6 @@ namespace DalleRex.PrimeLogApplications
     /// <summary>Constricted rectangular weir: channel and notch widths, crest height, heads.</summary>
     public class ConstRectWeir : UserControl
     {
-        /// <summary>Raised only while shown (see RectWeir.OnValidating).</summary>
-        protected override void OnValidating(System.ComponentModel.CancelEventArgs e)
-        {
-            if (Visible)
-                base.OnValidating(e);
-        }
-
         private Model.ConstrictedRectangularWeir m_objWeir;
         private readonly NumberField[] m_objFields;
 
@@ -83,13 +67,6 @@ namespace DalleRex.PrimeLogApplications
     /// <summary>V-notch weir: channel width, notch angle, crest height, heads.</summary>
     public class VNotchWeir : UserControl
     {
-        /// <summary>Raised only while shown (see RectWeir.OnValidating).</summary>
-        protected override void OnValidating(System.ComponentModel.CancelEventArgs e)
-        {
-            if (Visible)
-                base.OnValidating(e);
-        }
-
         private Model.VNotchWeir m_objWeir;
         private readonly NumberField[] m_objFields;
 
@@ -119,13 +96,6 @@ namespace DalleRex.PrimeLogApplications
     /// <summary>Venturi flume: channel width, velocity and wall friction coefficients, heads.</summary>
     public class VenturiChannel : UserControl
     {
-        /// <summary>Raised only while shown (see RectWeir.OnValidating).</summary>
-        protected override void OnValidating(System.ComponentModel.CancelEventArgs e)
-        {
-            if (Visible)
-                base.OnValidating(e);
-        }
-
         private Model.VenturiChannel m_objChannel;
         private readonly NumberField[] m_objFields;
 
@@ -155,13 +125,6 @@ namespace DalleRex.PrimeLogApplications
     /// <summary>Polynomial flow formula: coefficients A, B, C, D, exponent n, heads.</summary>
     public class PolynomialFormula : UserControl
     {
-        /// <summary>Raised only while shown (see RectWeir.OnValidating).</summary>
-        protected override void OnValidating(System.ComponentModel.CancelEventArgs e)
-        {
-            if (Visible)
-                base.OnValidating(e);
-        }
-
         private Model.PolynomialFormula m_objFormula;
         private readonly NumberField[] m_objFields;
 

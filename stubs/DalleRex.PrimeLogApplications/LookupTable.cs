@@ -12,13 +12,6 @@ namespace DalleRex.PrimeLogApplications
 {
     public class LookupTable : UserControl
     {
-        /// <summary>Raised only while shown (see RectWeir.OnValidating).</summary>
-        protected override void OnValidating(System.ComponentModel.CancelEventArgs e)
-        {
-            if (Visible)
-                base.OnValidating(e);
-        }
-
         private Model.LookupTable m_objTable;
         private bool m_blnShowing;
 
