@@ -206,6 +206,20 @@ namespace PrimeLogUI.Tests
         }
 
         [Fact]
+        public void AutoDialSite_WithoutAPhoneNumber_IsAbortedAndLoggedUnderItsName()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                AutoDialSteps.ProgramSite(objEnv, "Cable Site", "");
+                PWObject objSite = objEnv.Database.FindObject("Cable Site", ObjectType.Site, null, false);
+
+                Reflect.Call(objEnv.AutoDial, "AutoDialObject", objSite, new AutoDialObject("Cable Site", ObjectType.Site));
+
+                Assert.Contains(AutoDialSteps.ActivityLines(), l => l.EndsWith("\tCable Site\t\t\tAbort"));
+            }
+        }
+
+        [Fact]
         public void AutoDialRun_ArmsTheTimerForTheNextStart()
         {
             using (TestEnvironment objEnv = new TestEnvironment())

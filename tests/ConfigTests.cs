@@ -108,6 +108,28 @@ namespace PrimeLogUI.Tests
         }
 
         [Fact]
+        public void AnalogueChannel_ReloadsItsSensorKindAndVenturiDimensions()
+        {
+            Logger objLogger = MakeLogger();
+            Channel objAnalogue = objLogger.LoggChannel[2];
+            objAnalogue.AnaSensor.SetSensor(enAnaSensType.mA_4_20);
+            objAnalogue.SetApplication((int)enAnaApp.Venturi);
+            VenturiChannel objFlume = (VenturiChannel)objAnalogue.AnaSensor.Application;
+            objFlume.ChannelWidth = 2f;
+            objFlume.CoeffInVel = 0.9f;
+            objFlume.CoeffWallFric = 0.95f;
+
+            PrimeLogConfig objLoaded = new PrimeLogConfig();
+            objLoaded.LoadXMLData(SetupOf(objLogger));
+            Logger objBack = new Logger();
+            Assert.True(objLoaded.GetSettings(ref objBack));
+
+            Assert.IsType<CurrentSensor>(objBack.LoggChannel[2].AnaSensor.Sensor);
+            VenturiChannel objBackFlume = Assert.IsType<VenturiChannel>(objBack.LoggChannel[2].AnaSensor.Application);
+            Assert.Equal(new[] { 2f, 0.9f, 0.95f }, new[] { objBackFlume.ChannelWidth, objBackFlume.CoeffInVel, objBackFlume.CoeffWallFric });
+        }
+
+        [Fact]
         public void LoadedSetup_AnswersReportAndApplicationQueries()
         {
             PrimeLogConfig objConfig = new PrimeLogConfig();
