@@ -59,11 +59,6 @@ namespace PrimeLogUI.Tests
         }
 
         /// <summary>Keeps the reset's progress form open (the test environment would answer it like a dialog).</summary>
-        private static DialogResult LeaveProgressOpen(Form a_objForm)
-        {
-            return a_objForm is ProgressForm ? DialogResult.None : TestEnvironment.DefaultAnswer(a_objForm);
-        }
-
         private static string ReadConfigSerialNumber(TestEnvironment a_objEnv)
         {
             ReadbackForm objForm = ReadbackTests.OpenReadback(a_objEnv);
@@ -71,25 +66,28 @@ namespace PrimeLogUI.Tests
             return Reflect.Field<TextBox>(objForm, "SerialNumber").Text;
         }
 
-        // The failure path ("Reset failed.") is not tested here: under Mono the message box that the
-        // failure handler shows right after closing the progress dialog leaves that dialog's loop
-        // hanging (see the report).
         [Fact]
         public void Reset_Confirmed_ClearsTheLoggerAndClosesTheProgressForm()
         {
             using (TestEnvironment objEnv = new TestEnvironment())
             {
                 ReadbackTests.ProgramLogger(objEnv, "Bridge Street", false);
-                objEnv.Answer = LeaveProgressOpen;
-
                 ReadbackTests.ClickMenu(objEnv, "Reset");      // returns when the progress form closes
                 Assert.Contains("This resets the logger to its factory settings; its setup and logged data are lost. Do you want to continue?", objEnv.Messages);
-                Assert.Contains("ProgressForm", objEnv.Messages);
                 Assert.DoesNotContain("Reset failed.", objEnv.Messages);
                 Assert.DoesNotContain(Application.OpenForms.OfType<ProgressForm>(), f => f.Visible);
-
-                objEnv.Answer = TestEnvironment.DefaultAnswer;
                 Assert.Equal("", ReadConfigSerialNumber(objEnv));       // no logger answers any more
+            }
+        }
+
+        [Fact]
+        public void Reset_WithNoLoggerConnected_SaysResetFailed()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                ReadbackTests.ClickMenu(objEnv, "Reset");
+                Assert.Contains("Reset failed.", objEnv.Messages);
+                Assert.True(objEnv.WaitFor(() => objEnv.Host.Enabled, 5000));
             }
         }
 

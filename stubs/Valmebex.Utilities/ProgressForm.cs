@@ -189,6 +189,22 @@ namespace Valmebex.Utilities
             Refresh();
         }
 
+        /// <summary>
+        /// Shows the window as a dialog over its owner until it closes. The wait pumps messages itself
+        /// rather than entering Mono's modal loop, in which a message box shown by the code that closes
+        /// the window never gets its input.
+        /// </summary>
+        public new DialogResult ShowDialog(IWin32Window a_objOwner)
+        {
+            ShowDialogEx(a_objOwner);
+            while (!IsDisposed && Visible)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return DialogResult;
+        }
+
         /// <summary>Sets the message; with a_blnFitLength the window widens so the whole text shows.</summary>
         public void SetTextAndLength(string a_strText, bool a_blnFitLength)
         {
