@@ -1255,18 +1255,25 @@ namespace DalleRex.PrimeLogUI
 		#region Site Status Pane
 		private void radioNever_CheckedChanged(object sender, System.EventArgs e)
 		{
+			// Only the radio being checked sets the logger; the one being unchecked leaves it.
+			if(!radioNever.Checked)
+				return;
 			primeLog.Synchronise = enSync.SyncNever;
 			textSeconds.Enabled = false;
 		}
 
 		private void radioAlways_CheckedChanged(object sender, System.EventArgs e)
 		{
+			if(!radioAlways.Checked)
+				return;
 			primeLog.Synchronise = enSync.SyncAlways;
 			textSeconds.Enabled = false;
 		}
 
 		private void radioMoreThan_CheckedChanged(object sender, System.EventArgs e)
 		{
+			if(!radioMoreThan.Checked)
+				return;
 			primeLog.Synchronise = enSync.SyncTime;
 			textSeconds.Enabled = true;
 		}
@@ -1364,6 +1371,7 @@ namespace DalleRex.PrimeLogUI
 			radioNever.Checked = primeLog.Synchronise == enSync.SyncNever;
 			radioAlways.Checked = primeLog.Synchronise == enSync.SyncAlways;
 			radioMoreThan.Checked = primeLog.Synchronise == enSync.SyncTime;
+			textSeconds.Text = primeLog.m_intTimeBandSecs.ToString();
 			txtPhoneNumber.Text = primeLog.ThisPhoneNumber;
 
 
@@ -3867,6 +3875,8 @@ namespace DalleRex.PrimeLogUI
 					PopulateCVRAndEventType(ref a_objLogger.LoggChannel[i]);
 				}
 			}
+			// Outputs taken by the loaded events are no longer offered.
+			UpdateOutputList();
 		}
 
 		/// <summary>

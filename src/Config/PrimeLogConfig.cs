@@ -552,6 +552,7 @@ namespace DalleRex.PrimeLogUI.Config
 						for (int j=0; j<a_objLogger.LoggChannel[i].m_objLoggerData.Length; j++)
 						{
 							DalleRex.CommonData.DataUnitsType dataUnits = a_objLogger.LoggChannel[i].m_objLoggerData[j].MeasurementUnits;
+							isDerived = false;
 							if (a_objLogger.LoggChannel[i].DigSensor != null)
 							{
 								// Only digital sensors can mark a slot as derived.

@@ -266,6 +266,8 @@ namespace DalleRex.PrimeLogControl
                 RaiseProgress(enProgressType.Increment, "");
 
             objDevice.Setup = this;
+            objDevice.Events.Clear();           // a programmed logger starts its event log afresh
+            m_objEventLog = new EventLog();
             objDevice.ProgramTime = objDevice.LastRead = LastRead = lngNow;
             Exchanging();
             SaveDevice(objDevice);

@@ -1,6 +1,6 @@
 // Stand-in for Valmebex.ModemComms' ModemSetupControl: the "PrimeLog" property page on which the
 // user picks the serial port (COM1..COM16), the modem line, cable or dial-up, and alarm receive.
-// It shows the settings it was built with; the Get* methods return what is picked.
+// It shows the settings it was built with; the GetNew* methods put what is picked into them.
 using System.Drawing;
 using System.Windows.Forms;
 using Valmebex.SerialComms;
@@ -93,28 +93,21 @@ namespace Valmebex.ModemComms
             ResumeLayout(false);
         }
 
-        /// <summary>Serial settings with the picked port (the other settings as given).</summary>
+        /// <summary>The serial settings given, with the picked port (new settings when none were given).
+        /// The settings objects are shared: a logger built with them uses the picked port.</summary>
         public SerialPortSettings GetNewSerialSettings()
         {
-            byte bytPort = m_objSerialPortSettings != null ? m_objSerialPortSettings.Port : (byte)0;
+            SerialPortSettings objSettings = m_objSerialPortSettings
+                ?? new SerialPortSettings(0, BaudRate.BaudRate19200, Parity.None, 8, StopBits.One, FlowControl.None);
             if (m_cboSerialPort.SelectedIndex >= 0)
-                bytPort = (byte)(m_cboSerialPort.SelectedIndex + 1);
-            if (m_objSerialPortSettings == null)
-                return new SerialPortSettings(bytPort, BaudRate.BaudRate19200, Parity.None, 8, StopBits.One, FlowControl.None);
-            return new SerialPortSettings(bytPort, m_objSerialPortSettings.BaudRate, m_objSerialPortSettings.Parity,
-                m_objSerialPortSettings.DataBits, m_objSerialPortSettings.StopBits, m_objSerialPortSettings.FlowControl);
+                objSettings.Port = (byte)(m_cboSerialPort.SelectedIndex + 1);
+            return objSettings;
         }
 
-        /// <summary>Modem settings with the picked line as CurrentLine and its name as DeviceName.</summary>
+        /// <summary>The modem settings given, with the picked line as CurrentLine and its name as DeviceName.</summary>
         public ModemPortSettings GetNewModemSettings()
         {
-            ModemPortSettings objSettings = new ModemPortSettings();
-            if (m_objModemPortSettings != null)
-            {
-                objSettings.DeviceName = m_objModemPortSettings.DeviceName;
-                objSettings.CurrentLine = m_objModemPortSettings.CurrentLine;
-                objSettings.Port = m_objModemPortSettings.Port;
-            }
+            ModemPortSettings objSettings = m_objModemPortSettings ?? new ModemPortSettings();
             Line objLine = m_cboModem.SelectedItem as Line;
             if (objLine != null)
             {
