@@ -659,8 +659,8 @@ namespace DalleRex.PrimeLogUI
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
 			// Handlers write Interval, StartTime, UpdateClock and the site list straight into
-			// m_objAutoDial as the operator edits, and nothing here undoes them. Cancel only skips
-			// SaveSettings.
+			// m_objAutoDial as the operator edits, so the schedule last saved is read back.
+			m_objAutoDial.LoadSettings();
 			RestartAutoDial();
 			this.Close();
 		}
@@ -833,7 +833,7 @@ namespace DalleRex.PrimeLogUI
 					// The loop must stop straight after RemoveAt, since it is enumerating the
 					// collection it just changed.
 					m_objAutoDial.Objects.RemoveAt(i);
-					m_objAutoSitesTree.Nodes.Remove(m_trnClickedNode);
+					m_trnClickedNode.Remove();
 
 					if (m_objRootNode.Nodes.Count == 0)
 					{

@@ -457,10 +457,14 @@ namespace DalleRex.PrimeLogUI
                   RunAutoDialObject(objAutoDialObject, intIndex, ref blnDeleteObject);
                 }
 
-                // A site that no longer exists in the database ends this pass early so it can be
-                // removed after the loop.
+                // A site that no longer exists in the database leaves the list and ends this pass
+                // early; the next pass goes on with the other sites.
                 if (blnDeleteObject)
+                {
+                  m_objObjects.Remove(objAutoDialObject);
+                  blnDeleteObject = false;
                   break;
+                }
 
                 if (m_blnCancelAutoDial)
                 {
@@ -518,10 +522,6 @@ namespace DalleRex.PrimeLogUI
           }
         }
 
-        //Auto Delete
-        if (blnDeleteObject)
-          m_objObjects.RemoveAt(intIndex);
-
         //Do List Results
 
         if (blnList)
@@ -535,6 +535,7 @@ namespace DalleRex.PrimeLogUI
       // The next run is one Interval after the scheduled start, not after the finish time, so a
       // long run does not drift the schedule.
       StartTime+=Interval;
+      ResumeAutoDial      = false;
       SaveSettings(this.AutoDialEnabled);
       // If this run went past the next StartTime the span is negative; the int cast below carries
       // that value into Timer.Change.
@@ -546,7 +547,6 @@ namespace DalleRex.PrimeLogUI
         m_thrdTimer.Change(Timeout.Infinite, Timeout.Infinite);
 
       m_blnCancelAutoDial = false;
-      ResumeAutoDial      = false;
       CompletedAutoDials  = 0;
     }
 
@@ -585,10 +585,13 @@ namespace DalleRex.PrimeLogUI
           if ((objLoggerConfig = m_objDataBase.GetConfigData(a_objPWObject, false)) != null)
           {
             // A stored configuration with an empty phone number aborts this site before any
-            // dialling. It is neither counted nor retried here.
+            // dialling. It fails like a site that does not answer, and is counted once its
+            // retries reach MaxRetries.
             if (objLoggerConfig.PhoneNumber == "")
             {
               m_Activity.SaveLog(objLoggerConfig.SiteName, objLoggerConfig.PhoneNumber, enActivityMessage.Abort);
+              if (++objAutoDialObject.Retries == MaxRetries)
+                CompletedAutoDials++;
               return objConfiguration;
             }
             else
