@@ -839,7 +839,6 @@ namespace DalleRex.PrimeLogUI
             {
                 ShowProgressDialog();
                 double douCalAmount = 0;
-                double douActAmount = 0;
                 double douCalPressure = 0;
                 if (chkAnalogue1.Checked == true)
                 {
@@ -860,18 +859,12 @@ namespace DalleRex.PrimeLogUI
                         douCalAmount = Convert.ToDouble(txtReadingOne.Text) - Convert.ToDouble(txtValueOne.Text);
                     }
 
-                    douActAmount = douCalAmount;
-                    // This conversion uses m_intUnitsIndex and m_intMeasType, which hold the units
-                    // from the last GetUserUnits call in AutoCalForm_Load. When analogue 2 was
-                    // also read, those are analogue 2's units.
+                    // The difference is converted in analogue 1's own units.
+                    primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].GetUserUnits(ref m_intMeasType, ref m_intUnitsIndex);
                     douCalPressure = DataUnitsType.ConvertUnits(douCalAmount, m_intUnitsIndex, DataUnitsType.GetPrimeLogBaseUnits(m_intMeasType));
                     // The difference goes from display units to base units here, then through
                     // UnCalPressureValue into the sensor's Offset, which is stored as a float.
                     primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].AnaSensor.Sensor.Offset = (float)primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].UnCalPressureValue(douCalPressure, false, false);
-
-                    // When the reference is above the raw reading (raw 9.80, reference 10.00 gives
-                    // -0.20), the sign of the stored offset is inverted after conversion.
-                    if (douActAmount < 0) primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].AnaSensor.Sensor.Offset *= (-1);
 
                     // Channel index 0 is analogue 1, matching ReadAutoZero and SetEvents.
                     primeLog.AutoCal(Convert.ToInt32(enChanNum.Analogue1), primeLog, false);
@@ -892,6 +885,7 @@ namespace DalleRex.PrimeLogUI
                         douCalAmount = (Convert.ToDouble(txtReadingTwo.Text) - Convert.ToDouble(txtValueTwo.Text));
                     }
 
+                    primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].GetUserUnits(ref m_intMeasType, ref m_intUnitsIndex);
                     douCalPressure = DataUnitsType.ConvertUnits(douCalAmount, m_intUnitsIndex, DataUnitsType.GetPrimeLogBaseUnits(m_intMeasType));
                     primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].AnaSensor.Sensor.Offset = (float)primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].UnCalPressureValue(douCalPressure, false, false);
 

@@ -502,9 +502,7 @@ namespace DalleRex.PrimeLogUI
                 frmProgress.HideAnimation();
                 frmProgress.ShowMarquee();
 
-                // The handlers are added on every confirmed reset and each removes itself once it
-                // runs. That removal happens only for the event that fired, so a failure leaves
-                // the completion handler attached, and the next reset will call it twice.
+                // The handlers are added on every confirmed reset, and whichever runs removes both.
                 ResetComplete+=new ResetCompleteCallback(CLPrimeLog_ResetComplete);
                 ResetFailed+=new ResetFailedCallback(CLPrimeLog_ResetFailed);
                 
@@ -531,6 +529,7 @@ namespace DalleRex.PrimeLogUI
             else
             {
                 ResetFailed -= new ResetFailedCallback(CLPrimeLog_ResetFailed);
+                ResetComplete -= new ResetCompleteCallback(CLPrimeLog_ResetComplete);
                 frm.Close();
                 frm.Dispose();
                 MessageBox.Show(m_objHost.MainForm, message);
@@ -547,6 +546,7 @@ namespace DalleRex.PrimeLogUI
             else
             {
                 ResetComplete -= new ResetCompleteCallback(CLPrimeLog_ResetComplete);
+                ResetFailed -= new ResetFailedCallback(CLPrimeLog_ResetFailed);
                 frm.Close();
                 frm.Dispose();
             }
