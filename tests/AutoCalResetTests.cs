@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
+using DalleRex.PrimeLogControl;
 using DalleRex.PrimeLogUI;
 using Valmebex.Utilities;
 using Xunit;
@@ -21,6 +22,11 @@ namespace PrimeLogUI.Tests
             return double.Parse(Reflect.Field<TextBox>(a_objForm, a_strTextBox).Text, CultureInfo.CurrentCulture);
         }
 
+        private static void Enter(AutoCalForm a_objForm, string a_strTextBox, double a_dblValue)
+        {
+            Reflect.Field<TextBox>(a_objForm, a_strTextBox).Text = a_dblValue.ToString("F2", CultureInfo.CurrentCulture);
+        }
+
         [Fact]
         public void AutoCal_ShowsReadingsAndWritesTheOffsetForTheReferenceValue()
         {
@@ -35,13 +41,62 @@ namespace PrimeLogUI.Tests
                 Assert.Equal(dblRaw, Number(objForm, "txtCurrentReadingOne"), 2);   // no offset yet
 
                 double dblReference = Math.Round(dblRaw - 0.5, 2);
-                Reflect.Field<TextBox>(objForm, "txtValueOne").Text = dblReference.ToString("F2", CultureInfo.CurrentCulture);
+                Enter(objForm, "txtValueOne", dblReference);
                 Reflect.Field<Button>(objForm, "btnAutoCal").PerformClick();
                 Assert.True(objForm.IsDisposed);
 
                 // the logger now reads the reference value
                 objForm = OpenAutoCal(objEnv);
                 Assert.Equal(dblReference, Number(objForm, "txtCurrentReadingOne"), 1);
+
+                // so it does for a reference above the raw reading (the offset keeps its sign)
+                dblReference = Math.Round(Number(objForm, "txtReadingOne") + 0.5, 2);
+                Enter(objForm, "txtValueOne", dblReference);
+                Reflect.Field<Button>(objForm, "btnAutoCal").PerformClick();
+                Assert.Equal(dblReference, Number(OpenAutoCal(objEnv), "txtCurrentReadingOne"), 0.02);
+            }
+        }
+
+        [Fact]
+        public void AutoCal_BothChannels_EachIsConvertedInItsOwnUnits()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                // a "PrimeLog 2 P+A 3 Portable": analogue 1 (Analogue 3) in mm, analogue 2 (Analogue 6) in cm, both logging
+                ReadbackTests.ClickMenu(objEnv, "Program");
+                ProgramForm objProgram = ((CLPrimeLog)objEnv.PrimeLog).frmProgram;
+                Reflect.Field<TextBox>(objProgram, "textSiteName").Text = "Dual Street";
+                Reflect.Field<ComboBox>(objProgram, "comboLoggerType").SelectedIndex = (int)enLoggerType.DualT;
+                Reflect.Field<TabControl>(objProgram, "tabControl1").SelectedIndex = 1;
+                Action<string, string> Pick = (strCombo, strItem) =>
+                {
+                    ComboBox cbo = Reflect.Field<ComboBox>(objProgram, strCombo);
+                    cbo.SelectedIndex = cbo.FindStringExact(strItem);
+                };
+                foreach (string strChannel in new[] { "Analogue 6", "Analogue 3" })
+                {
+                    Pick("comboChannel", strChannel);
+                    Pick("comboUnits", strChannel == "Analogue 6" ? "centimetres" : "millimetres");
+                    Pick("comboMode", "Cyclic");
+                    Pick("comboInterval", "1 min");
+                }
+                Reflect.Field<Button>(objProgram, "buttonProgramNow").PerformClick();
+                Assert.Contains("Program completed.", objEnv.Messages);
+                objProgram.Close();
+
+                AutoCalForm objForm = OpenAutoCal(objEnv);
+                Assert.Equal("mm", Reflect.Field<Label>(objForm, "lblA1units").Text);
+                Assert.Equal("cm", Reflect.Field<Label>(objForm, "lblA2Units").Text);
+                Assert.True(Reflect.Field<CheckBox>(objForm, "chkAnalogue2").Checked);
+                double dblReferenceOne = Math.Round(Number(objForm, "txtReadingOne") - 0.5, 2);
+                double dblReferenceTwo = Math.Round(Number(objForm, "txtReadingTwo") + 0.5, 2);
+                Enter(objForm, "txtValueOne", dblReferenceOne);
+                Enter(objForm, "txtValueTwo", dblReferenceTwo);
+                Reflect.Field<Button>(objForm, "btnAutoCal").PerformClick();
+
+                objForm = OpenAutoCal(objEnv);
+                Assert.Equal(dblReferenceOne, Number(objForm, "txtCurrentReadingOne"), 0.02);
+                Assert.Equal(dblReferenceTwo, Number(objForm, "txtCurrentReadingTwo"), 0.02);
             }
         }
 
@@ -88,6 +143,13 @@ namespace PrimeLogUI.Tests
                 ReadbackTests.ClickMenu(objEnv, "Reset");
                 Assert.Contains("Reset failed.", objEnv.Messages);
                 Assert.True(objEnv.WaitFor(() => objEnv.Host.Enabled, 5000));
+
+                // after a successful reset, the next failing one says so once
+                ReadbackTests.ProgramLogger(objEnv, "Bridge Street", false);
+                ReadbackTests.ClickMenu(objEnv, "Reset");
+                ReadbackTests.ClickMenu(objEnv, "Reset");
+                Assert.True(objEnv.WaitFor(() => objEnv.Host.Enabled, 5000));
+                Assert.Single(objEnv.Messages, "Reset failed.");
             }
         }
 
