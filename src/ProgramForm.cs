@@ -3816,8 +3816,6 @@ namespace DalleRex.PrimeLogUI
 				m_bolAutoZero2 = false;
 			if(checkAutoZero.Checked == true)
 				checkAutoZero.Checked = false;
-			if(radioAlways.Checked == false)
-				radioAlways.Checked = true;
 		}
 		#endregion
         

@@ -136,6 +136,7 @@ namespace PrimeLogUI.Tests
             objConfig.LoadXMLData(SetupOf(MakeLogger()));
             ChannelConfig objMeterChannel = objConfig.Channels.Cast<ChannelConfig>().First(c => c.ID == "A");
             ChannelConfig objWeirChannel = objConfig.Channels.Cast<ChannelConfig>().First(c => c.ID == "C");
+            Assert.Single(objWeirChannel.LoggingFunctions.Cast<object>());   // only the level it logs, after a digital channel
 
             ArrayList arData = new ArrayList();
             Assert.True(objMeterChannel.GetCustomChannelInfo("IsRainGaugeApplication", ref arData));

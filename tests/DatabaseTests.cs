@@ -30,6 +30,19 @@ namespace PrimeLogUI.Tests
             a_objEnv.Database.SetConfigData(objConfig);
         }
 
+        /// <summary>The Channels tab, then every channel and each of its logging functions, as the user picks them.</summary>
+        private static void PickEveryChannelAndFunction(ProgramForm a_objForm)
+        {
+            Reflect.Field<TabControl>(a_objForm, "tabControl1").SelectedIndex = 1;
+            ComboBox objChannel = Reflect.Field<ComboBox>(a_objForm, "comboChannel"), objFunction = Reflect.Field<ComboBox>(a_objForm, "comboLoggingFunction");
+            for (int i = 0; i < objChannel.Items.Count; i++)
+            {
+                objChannel.SelectedIndex = i;
+                for (int j = 0; j < objFunction.Items.Count; j++)
+                    objFunction.SelectedIndex = j;
+            }
+        }
+
         [Fact]
         public void SaveConfig_StoresTheSetupAsASite()
         {
@@ -80,6 +93,7 @@ namespace PrimeLogUI.Tests
                 Assert.Contains("LoadSiteFrm", objEnv.Messages);
                 Assert.Equal("Mill Lane", objSiteName.Text);
                 Assert.Equal("by the bridge", Reflect.Field<TextBox>(objForm, "textNotes").Text);
+                PickEveryChannelAndFunction(objForm);   // its flow meter's event holds an output
 
                 objEnv.Answer = PickSite("Old Mill");
                 objLoad.PerformClick();
@@ -111,6 +125,7 @@ namespace PrimeLogUI.Tests
                 Assert.NotNull(objForm);
                 Assert.Equal("Mill Lane", Reflect.Field<TextBox>(objForm, "textSiteName").Text);
                 Assert.Equal("4711", Reflect.Field<TextBox>(objForm, "textSerNo").Text);
+                PickEveryChannelAndFunction(objForm);
             }
         }
 
@@ -170,6 +185,7 @@ namespace PrimeLogUI.Tests
                     Assert.Equal(1, Reflect.Call(objHostServer, "Program", ConfigTests.SetupOf(ConfigTests.MakeLogger())));
                     ProgramForm objForm = ((CLPrimeLog)objEnv.PrimeLog).frmProgram;
                     Assert.Equal("Mill Lane", Reflect.Field<TextBox>(objForm, "textSiteName").Text);
+                    PickEveryChannelAndFunction(objForm);
 
                     Assert.False(((IRemoteDatabaseClient)objEnv.PrimeLog).Readback(new XmlDocument(), true));
                     Assert.Contains(Application.OpenForms.OfType<ModelessMessageBox>(), f => f.Controls["lblText"].Text == "Not implemented");

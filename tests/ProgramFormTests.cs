@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DalleRex.PlugIn;
 using DalleRex.PrimeLogControl;
 using DalleRex.PrimeLogUI;
+using PrimeLogHost;
 using Valmebex.SerialComms;
 using Xunit;
 
@@ -89,7 +90,30 @@ namespace PrimeLogUI.Tests
                 Assert.Contains("Program completed.", objEnv.Messages);
                 Assert.True(File.Exists(Path.Combine(objEnv.Home, "Database", "Bridge Street.setup.xml")));
                 Assert.Equal("Bridge Street", ReadLogger(objForm).SiteName);
-                Assert.Contains("ConfigChanged", File.ReadAllText(Path.Combine(objEnv.Home, "Database", "Bridge Street.events.csv")));
+                // a second site programmed from the same form: each site's events hold only its own ConfigChanged
+                Reflect.Field<TextBox>(objForm, "textSiteName").Text = "Mill Lane";
+                Reflect.Field<Button>(objForm, "buttonProgramNow").PerformClick();
+                foreach (string strSite in new[] { "Bridge Street", "Mill Lane" })
+                    Assert.Single(File.ReadAllLines(Path.Combine(objEnv.Home, "Database", strSite + ".events.csv")), l => l.Contains("ConfigChanged"));
+            }
+        }
+
+        [Fact]
+        public void Properties_NewPort_IsUsedByTheOpenProgramForm()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                ProgramForm objForm = OpenProgramForm(objEnv);
+                using (PropertiesDialog objDialog = new PropertiesDialog(objEnv.Host))
+                {
+                    Reflect.Field<ComboBox>(AutoDialSteps.PropertyPage(objDialog), "m_cboSerialPort").SelectedIndex = 4;
+                    Reflect.Call(objDialog, "OK_Click", objDialog, System.EventArgs.Empty);
+                }
+                Get<TextBox>(objForm, "textSiteName").Text = "Bridge Street";
+                Click(objForm, "buttonProgramNow");
+
+                Assert.Contains("Program completed.", objEnv.Messages);
+                Assert.Equal(new[] { "COM5.logger" }, Directory.GetFiles(Path.Combine(objEnv.Home, "Loggers")).Select(Path.GetFileName));
             }
         }
 
@@ -215,10 +239,13 @@ namespace PrimeLogUI.Tests
                 Get<TextBox>(objForm, "textNotes").Text = "east inlet";
                 Get<TextBox>(objForm, "txtPhoneNumber").Text = "01234 567890";
                 Get<TextBox>(objForm, "txtPhone1").Text = "0800 111";
+                Get<RadioButton>(objForm, "radioMoreThan").Checked = true;
+                Get<TextBox>(objForm, "textSeconds").Text = "45";
                 Click(objForm, "buttonProgramNow");
                 string strSerial = Get<TextBox>(objForm, "textSerNo").Text;
                 Click(objForm, "buttonNewConfig");
                 Assert.Equal("", Get<TextBox>(objForm, "textSiteName").Text);
+                Assert.Equal("0", Get<TextBox>(objForm, "textSeconds").Text);
 
                 objEnv.Messages.Clear();
                 Click(objForm, "buttonReadConfig");
@@ -235,6 +262,17 @@ namespace PrimeLogUI.Tests
                 Pick(objForm, "comboChannel", "Analogue 3");
                 Assert.Equal("Stop when full", Get<ComboBox>(objForm, "comboMode").Text);
                 Assert.Equal("5 min", Get<ComboBox>(objForm, "comboInterval").Text);
+
+                // the clock sync read is the one programmed; one picked then stays shown after Program Now and is programmed
+                Assert.True(Get<RadioButton>(objForm, "radioMoreThan").Checked);
+                Assert.Equal("45", Get<TextBox>(objForm, "textSeconds").Text);
+                Get<TabControl>(objForm, "tabControl1").SelectedIndex = 0;
+                Get<RadioButton>(objForm, "radioNever").Checked = true;
+                Click(objForm, "buttonProgramNow");
+                Assert.True(Get<RadioButton>(objForm, "radioNever").Checked);
+                Click(objForm, "buttonNewConfig");
+                Click(objForm, "buttonReadConfig");
+                Assert.True(Get<RadioButton>(objForm, "radioNever").Checked);
             }
         }
 
