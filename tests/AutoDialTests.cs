@@ -149,6 +149,42 @@ namespace PrimeLogUI.Tests
         }
 
         [Fact]
+        public void AutoDialForm_RemoveTakesTheSiteOffTheList_AndCancelLeavesTheSavedSchedule()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                AutoDialSteps.SetDialUp(objEnv);
+                AutoDialSteps.ProgramSite(objEnv, "Weir North", "01234567890");
+                AutoDialSteps.ProgramSite(objEnv, "Pump 2", "0999111");
+                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
+                AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
+                AutoDialSteps.Drop(objAutoDial.frmAutoDial, objEnv.Database.FindObject("Weir North", ObjectType.Site, null, false));
+                Reflect.Field<Button>(objAutoDial.frmAutoDial, "btnOk").PerformClick();   // daily, Weir North
+
+                // Reopened: Pump 2 added, Weir North removed by its context menu, Weekly, Cancel.
+                AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
+                AutoDialForm objForm = objAutoDial.frmAutoDial;
+                TreeNode objRoot = Reflect.Field<TreeView>(objForm, "m_objAutoSitesTree").Nodes[0];
+                AutoDialSteps.Drop(objForm, objEnv.Database.FindObject("Pump 2", ObjectType.Site, null, false));
+                System.Drawing.Rectangle objBounds = objRoot.Nodes.Cast<TreeNode>().Single(n => n.Text == "Weir North").Bounds;
+                Reflect.Call(objForm, "m_objAutoSitesTree_MouseDown", objForm, new MouseEventArgs(MouseButtons.Right, 1, objBounds.X + 2, objBounds.Y + 2, 0));
+                ContextMenu objMenu = Reflect.Field<ContextMenu>(objForm, "contextMenu");
+                Reflect.Call(objForm, "contextMenu_Popup", objMenu, EventArgs.Empty);
+                objMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Remove").PerformClick();
+                Assert.Equal(new[] { "Pump 2" }, objRoot.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+                Reflect.Field<RadioButton>(objForm, "radioWeekly").PerformClick();
+                Reflect.Field<Button>(objForm, "btnCancel").PerformClick();
+
+                AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
+                objForm = objAutoDial.frmAutoDial;
+                objRoot = Reflect.Field<TreeView>(objForm, "m_objAutoSitesTree").Nodes[0];
+                Assert.Equal(new[] { "Weir North" }, objRoot.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+                Assert.True(Reflect.Field<RadioButton>(objForm, "radioDaily").Checked);
+                objAutoDial.StopTimer();
+            }
+        }
+
+        [Fact]
         public void AutoDialForm_RefusesOtherObjects_AndSitesWithoutAPhoneNumber()
         {
             using (TestEnvironment objEnv = new TestEnvironment())
@@ -174,14 +210,18 @@ namespace PrimeLogUI.Tests
         {
             using (TestEnvironment objEnv = new TestEnvironment())
             {
+                AutoDialSteps.ProgramSite(objEnv, "Cable Site", "");                      // its setup has no phone number
+                ((CLPrimeLog)objEnv.PrimeLog).frmProgram.Close();
                 AutoDialSteps.SetDialUp(objEnv);
                 AutoDialSteps.ProgramSite(objEnv, "Weir North", "01234567890");
                 AutoDialSteps.ProgramSite(objEnv, "Pump 2", "0999111");
                 File.Delete(Path.Combine(objEnv.Home, "Loggers", "0999111.logger"));   // Pump 2 does not answer
 
                 PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
-                objAutoDial.Objects.Add(new AutoDialObject("Weir North", ObjectType.Site));
-                objAutoDial.Objects.Add(new AutoDialObject("Pump 2", ObjectType.Site));
+                foreach (string strSite in new[] { "Weir North", "Pump 2", "Cable Site", "Gone" })   // Gone is not in the database
+                    objAutoDial.Objects.Add(new AutoDialObject(strSite, ObjectType.Site));
+                objAutoDial.ResumeAutoDial = true;        // resumed from the first site, so every site is dialled
+                objAutoDial.ResumeSite = "Cable Site";
                 objAutoDial.StartTime = DateTime.Now.AddMinutes(-1);
                 DateTime dtStart = objAutoDial.StartTime;
                 string[] strFailures = null;
@@ -192,30 +232,28 @@ namespace PrimeLogUI.Tests
                     return TestEnvironment.DefaultAnswer(f);
                 };
 
-                Reflect.Call(objAutoDial, "RunAutoDial", (object)null);
+                // On a worker thread, as the timer runs it; a run that never ends fails by the time limit.
+                Exception objError = null;
+                System.Threading.Thread objRun = new System.Threading.Thread(() => { try { Reflect.Call(objAutoDial, "RunAutoDial", (object)null); } catch (Exception ex) { objError = ex; } });
+                objRun.IsBackground = true;
+                objRun.Start();
+                Assert.True(objEnv.WaitFor(() => !objRun.IsAlive, 30000), "the auto-dial run did not end");
+                Assert.Null(objError);
                 objAutoDial.StopTimer();
 
                 string[] strLog = AutoDialSteps.ActivityLines();
                 Assert.Contains(strLog, l => l.Contains("Weir North\t01234567890\tLogged Data Saved."));
                 Assert.Contains(strLog, l => l.Contains("Weir North\t01234567890\tLogger Readback Successful!\tSuccess"));
                 Assert.Equal(PWAutoDial.MaxRetries, strLog.Count(l => l.Contains("Pump 2\t0999111\tReading Configuration Failed")));
-                Assert.Contains(strLog, l => l.Contains("<< Auto Dial Finished. Completed 2 of 2"));
-                Assert.Equal(new[] { "Auto dial failed for the following sites :", "Pump 2" }, strFailures);
+                Assert.Contains(strLog, l => l.EndsWith("\tCable Site\t\t\tAbort"));
+                Assert.Contains(strLog, l => l.Contains("<< Auto Dial Finished. Completed 3 of 3"));
+                Assert.Equal(new[] { "Auto dial failed for the following sites :", "Cable Site", "Pump 2" }, strFailures);
                 Assert.Equal(dtStart + objAutoDial.Interval, objAutoDial.StartTime);
-            }
-        }
 
-        [Fact]
-        public void AutoDialSite_WithoutAPhoneNumber_IsAbortedAndLoggedUnderItsName()
-        {
-            using (TestEnvironment objEnv = new TestEnvironment())
-            {
-                AutoDialSteps.ProgramSite(objEnv, "Cable Site", "");
-                PWObject objSite = objEnv.Database.FindObject("Cable Site", ObjectType.Site, null, false);
-
-                Reflect.Call(objEnv.AutoDial, "AutoDialObject", objSite, new AutoDialObject("Cable Site", ObjectType.Site));
-
-                Assert.Contains(AutoDialSteps.ActivityLines(), l => l.EndsWith("\tCable Site\t\t\tAbort"));
+                // What the run saved: Gone, and only Gone, left the list; the resume is done.
+                objAutoDial.LoadSettings();
+                Assert.Equal(new[] { "Cable Site", "Pump 2", "Weir North" }, objAutoDial.Objects.Cast<AutoDialObject>().Select(o => o.Name).ToArray());
+                Assert.False(objAutoDial.ResumeAutoDial);
             }
         }
 
