@@ -47,7 +47,7 @@ namespace PrimeLogUI.Tests
 
                 // the logger now reads the reference value
                 objForm = OpenAutoCal(objEnv);
-                Assert.Equal(dblReference, Number(objForm, "txtCurrentReadingOne"), 1);
+                Assert.Equal(dblReference, Number(objForm, "txtCurrentReadingOne"), 0.02);
 
                 // so it does for a reference above the raw reading (the offset keeps its sign)
                 dblReference = Math.Round(Number(objForm, "txtReadingOne") + 0.5, 2);
