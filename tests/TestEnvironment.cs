@@ -83,6 +83,7 @@ namespace PrimeLogUI.Tests
             finally
             {
                 m_objTimer.Stop();
+                ((DalleRex.PrimeLogUI.PWAutoDial)AutoDial).StopTimer();   // the host's exit would end it; a later test's run must not meet it
             }
             Environment.SetEnvironmentVariable("PRIMELOG_HOME", null);
             try { Directory.Delete(Home, true); } catch (IOException) { }
