@@ -1371,7 +1371,6 @@ namespace DalleRex.PrimeLogUI
 			radioNever.Checked = primeLog.Synchronise == enSync.SyncNever;
 			radioAlways.Checked = primeLog.Synchronise == enSync.SyncAlways;
 			radioMoreThan.Checked = primeLog.Synchronise == enSync.SyncTime;
-			textSeconds.Text = primeLog.m_intTimeBandSecs.ToString();
 			txtPhoneNumber.Text = primeLog.ThisPhoneNumber;
 
 
@@ -3564,6 +3563,7 @@ namespace DalleRex.PrimeLogUI
                         {
                             m_blnReadBackFromLogger = true;
                             PopulateFields(m_blnReadBackFromLogger);
+                            textSeconds.Text = primeLog.m_intTimeBandSecs.ToString();
                             buttonProgramNow.Enabled = true;
                             buttonSaveConfig.Enabled = true;
                             tabControl1.Enabled = true;

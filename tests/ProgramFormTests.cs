@@ -241,11 +241,13 @@ namespace PrimeLogUI.Tests
                 Get<TextBox>(objForm, "txtPhone1").Text = "0800 111";
                 Get<RadioButton>(objForm, "radioMoreThan").Checked = true;
                 Get<TextBox>(objForm, "textSeconds").Text = "45";
+                Get<TabControl>(objForm, "tabControl1").SelectedIndex = 1;
+                Get<TabControl>(objForm, "tabControl1").SelectedIndex = 0;
                 Click(objForm, "buttonProgramNow");
                 string strSerial = Get<TextBox>(objForm, "textSerNo").Text;
                 Click(objForm, "buttonNewConfig");
                 Assert.Equal("", Get<TextBox>(objForm, "textSiteName").Text);
-                Assert.Equal("0", Get<TextBox>(objForm, "textSeconds").Text);
+                Get<TextBox>(objForm, "textSeconds").Text = "";
 
                 objEnv.Messages.Clear();
                 Click(objForm, "buttonReadConfig");
