@@ -675,13 +675,13 @@ namespace DalleRex.PrimeLogUI
 		/// <summary>
 		/// Makes sure the stored text always has a decimal part. For example, 2.0 gives "2", which
 		/// has no separator, so it is written as "2.0"; 0.045 stays "0.045". The separator comes
-		/// from the currency format of the current culture, not the number format.
+		/// from the number format of the current culture, as ToString writes it.
 		/// </summary>
 		private string ConvertDoubleWithAtLeast1DecimalPlace(double dValue)
 		{
             string sValue = dValue.ToString();
 
-            char cSep = System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator[0];
+            char cSep = System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator[0];
             int iPos = sValue.IndexOf(cSep);
 
             if (iPos < 0)

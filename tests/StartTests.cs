@@ -42,6 +42,8 @@ namespace PrimeLogUI.Tests
         {
             using (TestEnvironment objEnv = new TestEnvironment())
             {
+                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
+                objAutoDial.AutoDialEnabled = true;
                 using (PropertiesDialog objDialog = new PropertiesDialog(objEnv.Host))
                 {
                     ModemSetupControl objPage = AutoDialSteps.PropertyPage(objDialog);
@@ -55,9 +57,10 @@ namespace PrimeLogUI.Tests
                 Assert.Equal(enCommsSettings.Dialup, (enCommsSettings)Enum.Parse(typeof(enCommsSettings), objConfig.GetString("PrimeLog", "CommSettings", "")));
                 Assert.Equal(3, objConfig.GetByte("PrimeLog", "CommPort", 0));
                 Assert.False(AutoDialSteps.Menu(objEnv, "Autocal...").Enabled);
+                // the schedule is armed again with the new port settings
+                Assert.Equal("Auto dial activated", objAutoDial.NotificationStatusText);
 
                 // PWAutoDial now dials over the modem: its form lets the schedule be enabled.
-                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
                 objAutoDial.Objects.Add(new AutoDialObject("Weir North", DalleRex.CommonData.ObjectType.Site));
                 AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
                 Assert.True(Reflect.Field<CheckBox>(objAutoDial.frmAutoDial, "chkEnabled").Enabled);
