@@ -39,6 +39,9 @@ namespace DalleRex.PrimeLogUI
 			XmlTextReader reader = new XmlTextReader(astrFilename);
 			// With no resolver, external DTDs and entities named in the file are not fetched.
 			reader.XmlResolver = null;
+			// The finally below closes the file also when an error escapes to the caller.
+			try
+			{
 			// look for a PWPLCML header or fail
 			do
 			{
@@ -647,6 +650,11 @@ namespace DalleRex.PrimeLogUI
 			// True means only that the root was PWPLCML and the file was read to its end. It does
 			// not mean that every expected section was present.
 			return true;
+			}
+			finally
+			{
+				reader.Close();
+			}
 		}
 	}
 }

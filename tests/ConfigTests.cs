@@ -133,7 +133,8 @@ namespace PrimeLogUI.Tests
         public void LoadedSetup_AnswersReportAndApplicationQueries()
         {
             PrimeLogConfig objConfig = new PrimeLogConfig();
-            objConfig.LoadXMLData(SetupOf(MakeLogger()));
+            XmlDocument objDoc = SetupOf(MakeLogger());
+            objConfig.LoadXMLData(objDoc);
             ChannelConfig objMeterChannel = objConfig.Channels.Cast<ChannelConfig>().First(c => c.ID == "A");
             ChannelConfig objWeirChannel = objConfig.Channels.Cast<ChannelConfig>().First(c => c.ID == "C");
             Assert.Single(objWeirChannel.LoggingFunctions.Cast<object>());   // only the level it logs, after a digital channel
@@ -160,6 +161,32 @@ namespace PrimeLogUI.Tests
             arData = new ArrayList();
             Assert.True(objEvent.GetCustomEventInfo("getreportcontrols", ref arData));
             Assert.Equal("2", arData[arData.IndexOf("Output index :") + 1]);
+
+            // and after the report the setup is written again as it was read: the same calibration, each event once
+            Assert.Equal(objDoc.OuterXml, objConfig.CreateXmlDoc().OuterXml);
+        }
+
+        [Fact]
+        public void LookupTableChannel_ReloadsItsEntriesAndUnits()
+        {
+            Logger objLogger = MakeLogger();
+            objLogger.LoggChannel[2].SetApplication((int)enAnaApp.LookUp);
+            LookupTable objTable = (LookupTable)objLogger.LoggChannel[2].AnaSensor.Application;
+            objTable.Entries = 3;
+            objTable.FlowUnits = DataUnitsType.FindPrimeLogDataUnit(LoggingFunctionEnum.Flow, 1);
+            new[] { 0.1f, 0.25f, 0.5f }.CopyTo(objTable.Height, 0);
+            new[] { 2f, 7.5f, 20f }.CopyTo(objTable.Flow, 0);
+
+            PrimeLogConfig objLoaded = new PrimeLogConfig();
+            objLoaded.LoadXMLData(SetupOf(objLogger));
+            Logger objBack = new Logger();
+            Assert.True(objLoaded.GetSettings(ref objBack));
+
+            LookupTable objBackTable = Assert.IsType<LookupTable>(objBack.LoggChannel[2].AnaSensor.Application);
+            Assert.Equal(3, objBackTable.Entries);
+            Assert.Equal(new[] { 0.1f, 0.25f, 0.5f }, objBackTable.Height.Take(3));
+            Assert.Equal(new[] { 2f, 7.5f, 20f }, objBackTable.Flow.Take(3));
+            Assert.Equal(objTable.FlowUnits.DataUnitsEnum, objBackTable.FlowUnits.DataUnitsEnum);
         }
 
         [Fact]

@@ -256,6 +256,27 @@ namespace DalleRex.PrimeLogUI.Config
 					objBasicRectElement.SetAttribute("MaxHead", ((PolynomialFormula)objAnalogueSensor.Application).MaxHead.ToString());
 					objBasicRectElement.SetAttribute("MinHead", ((PolynomialFormula)objAnalogueSensor.Application).MinHead.ToString());
 				}
+				// A lookup table is written as its size and units, then one TableEntry element per
+				// entry beside it, as LoadAnalogueChannels reads them. This tests the object, so a
+				// setup saved without a table saves again without one.
+				if (objAnalogueSensor.Application is LookupTable)
+				{
+					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+						XMLDocument.CreateElement("LookupTable")) as XmlElement;
+
+					objBasicRectElement.SetAttribute("Entries", ((LookupTable)objAnalogueSensor.Application).Entries.ToString());
+					objBasicRectElement.SetAttribute("HeightUnits", ((LookupTable)objAnalogueSensor.Application).HeightUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Height).ToString());
+					objBasicRectElement.SetAttribute("FlowUnits", ((LookupTable)objAnalogueSensor.Application).FlowUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Flow).ToString());
+					for (int iEntry = 0; iEntry < ((LookupTable)objAnalogueSensor.Application).Entries; iEntry++)
+					{
+						XmlElement objEntryElement = (XmlNode)objLoggerConfigElement.AppendChild(
+							XMLDocument.CreateElement("TableEntry")) as XmlElement;
+
+						objEntryElement.SetAttribute("Index", iEntry.ToString());
+						objEntryElement.SetAttribute("Height", ((LookupTable)objAnalogueSensor.Application).Height[iEntry].ToString());
+						objEntryElement.SetAttribute("Flow", ((LookupTable)objAnalogueSensor.Application).Flow[iEntry].ToString());
+					}
+				}
 			}
 
 			// The result reflects only the base save. The sensor elements are written whether or
@@ -365,15 +386,16 @@ namespace DalleRex.PrimeLogUI.Config
 									arData.Add(String.Format("{0} mV @ 10V", objAnalogueSensor.Sensor.PCAL.ToString()));
 
 									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srPressureOffset"));
-									// This multiplies PCAL on the live sensor object, not on a
-									// copy. The scaled value stays on objAnalogueSensor.Sensor
-									// after the report is built, and every later
-									// "getreportcontrols" call scales it again.
+									// PCAL is scaled on the live sensor object for the offset
+									// calculation only, and put back right after it, so the
+									// stored calibration is unchanged by the report.
+									float fltPCAL = objAnalogueSensor.Sensor.PCAL;
 									objAnalogueSensor.Sensor.PCAL *= 100;	//Hardcoded Value
 									// The offset is passed as its absolute value, truncated to
 									// UInt32. An offset of -12.7 becomes 12, so the report shows a
 									// depth with no sign.
 									double fltDepthOffset =	objAnalogueSensor.CalAnalogueValue(Convert.ToUInt32(Math.Abs(objTransducerSensor.Offset)), false, false);
+									objAnalogueSensor.Sensor.PCAL = fltPCAL;
 									//Display in the units that the user has it specified in
 									//The offset is calculated in [metres] so needs to convert from that Unit.
 									fltDepthOffset = DataUnitsType.ConvertUnits(fltDepthOffset, DalleRex.CommonData.DataUnitsEnum.metres, DataUnitsType.Parse(strUnits));
@@ -474,7 +496,7 @@ namespace DalleRex.PrimeLogUI.Config
 									arData.Add(String.Format("{0} {1}", objVNotchWeir.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
 
 									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srNotchAngle"));
-									arData.Add(String.Format("{0} {1}", objVNotchWeir.NotchAngle.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(String.Format("{0} {1}", objVNotchWeir.NotchAngle.ToString(), "degrees"));
 									break;
 								}
 								case enAnaApp.Venturi:
@@ -864,20 +886,19 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if ((objNodeList = objLoggerConfigNode.GetElementsByTagName("LookupTable")).Count > 0)
 				{
-					// The table entry values are loaded separately; this block sets only the size
-					// and units. The units are looked up from the stored integer codes for height
-					// and flow.
+					// The size and units come first, then the values of every TableEntry element.
+					// The units are looked up from the stored integer codes for height and flow.
 					objAnalogueSensor.Application = (objLookupTable = new LookupTable());
 					objLookupTable.Entries = DalleRex.CommonData.LoggerConfig.GetXMLAttributeInt(objNodeList[0], "Entries", "");
 					objLookupTable.HeightUnits = DataUnitsType.FindPrimeLogDataUnit(LoggingFunctionEnum.Height, DalleRex.CommonData.LoggerConfig.GetXMLAttributeInt(objNodeList[0], "HeightUnits", ""));
 					objLookupTable.FlowUnits = DataUnitsType.FindPrimeLogDataUnit(LoggingFunctionEnum.Flow, DalleRex.CommonData.LoggerConfig.GetXMLAttributeInt(objNodeList[0], "FlowUnits", ""));
-				}
-				else if ((objNodeList = objLoggerConfigNode.GetElementsByTagName("TableEntry")).Count > 0)
-				{
-					// The same Index attribute selects the slot in both Height and Flow, so each
-					// entry fills one height and flow pair.
-					objLookupTable.Height[DalleRex.CommonData.LoggerConfig.GetXMLAttributeInt(objNodeList[0], "Index", "")] = DalleRex.CommonData.LoggerConfig.GetXMLAttributeFloat(objNodeList[0], "Height", "");
-					objLookupTable.Flow[DalleRex.CommonData.LoggerConfig.GetXMLAttributeInt(objNodeList[0], "Index", "")] = DalleRex.CommonData.LoggerConfig.GetXMLAttributeFloat(objNodeList[0], "Flow", "");
+					foreach (XmlNode objEntryNode in objLoggerConfigNode.GetElementsByTagName("TableEntry"))
+					{
+						// The same Index attribute selects the slot in both Height and Flow, so each
+						// entry fills one height and flow pair.
+						objLookupTable.Height[DalleRex.CommonData.LoggerConfig.GetXMLAttributeInt(objEntryNode, "Index", "")] = DalleRex.CommonData.LoggerConfig.GetXMLAttributeFloat(objEntryNode, "Height", "");
+						objLookupTable.Flow[DalleRex.CommonData.LoggerConfig.GetXMLAttributeInt(objEntryNode, "Index", "")] = DalleRex.CommonData.LoggerConfig.GetXMLAttributeFloat(objEntryNode, "Flow", "");
+					}
 				}
 				else if ((objNodeList = objLoggerConfigNode.GetElementsByTagName("PolynomialFormula")).Count > 0)
 				{

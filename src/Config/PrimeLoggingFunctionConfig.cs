@@ -91,8 +91,9 @@ namespace DalleRex.PrimeLogUI.Config
 			DataInterval = 
 				new TimeSpan(0, 0, 0, (int)PLUtility.Instance.IndexToMeasInt(
 				LoggerDataObject.MeasurementInterval));
-			// Event configs are added each time this runs, without clearing Events first, so
-			// saving twice adds duplicate entries.
+			// Events is rebuilt from the device events each time this runs, so a second save, or
+			// a save after a load, writes each event once.
+			Events.Clear();
 			for(enEventNum intEventNum = enEventNum.EVENT_PRIMARY; 
 				intEventNum < enEventNum.MAX_EVENTS; intEventNum++)
 			{

@@ -52,7 +52,7 @@ namespace DalleRex.PrimeLogApplications
                 m_cboHeightUnits.Items.AddRange(DataUnitsType.GetConvertableUnitsDescriptionList(LoggingFunctionEnum.Height, true));
                 m_cboFlowUnits.Items.AddRange(DataUnitsType.GetConvertableUnitsDescriptionList(LoggingFunctionEnum.Flow, true));
             }
-            // The table's units cannot be read back; a pick sets them.
+            // The panel does not show the table's units; a pick sets them.
             m_cboHeightUnits.SelectedIndex = -1;
             m_cboFlowUnits.SelectedIndex = -1;
 

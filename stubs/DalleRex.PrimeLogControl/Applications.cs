@@ -191,14 +191,16 @@ namespace DalleRex.PrimeLogControl
         /// <summary>Number of used table rows (the arrays grow to hold them).</summary>
         public int Entries
         {
+            get { return m_intEntries; }
             set
             {
                 m_intEntries = value;
                 if (value > m_arrHeight.Length) { Array.Resize(ref m_arrHeight, value); Array.Resize(ref m_arrFlow, value); }
             }
         }
-        public DataUnitsType HeightUnits { set { m_objHeightUnits = value; } }
-        public DataUnitsType FlowUnits { set { m_objFlowUnits = value; } }
+        /// <summary>The table's units (no units until set).</summary>
+        public DataUnitsType HeightUnits { get { return m_objHeightUnits ?? new DataUnitsType(); } set { m_objHeightUnits = value; } }
+        public DataUnitsType FlowUnits { get { return m_objFlowUnits ?? new DataUnitsType(); } set { m_objFlowUnits = value; } }
         public float[] Height { get { return m_arrHeight; } }
         public float[] Flow { get { return m_arrFlow; } }
 
