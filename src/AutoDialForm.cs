@@ -606,7 +606,7 @@ namespace DalleRex.PrimeLogUI
 			// The menu is rebuilt on each popup. Remove is offered only for site nodes.
 			MenuItem miRemove = new MenuItem(resourceManager.GetString("srRemove"), new EventHandler(this.mniRemoveNode));
 			contextMenu.MenuItems.Clear();
-			if (m_trnClickedNode.Text != resourceManager.GetString("srAutoDialSites"))
+			if (m_trnClickedNode != null && m_trnClickedNode.Text != resourceManager.GetString("srAutoDialSites"))
 			{
 				contextMenu.MenuItems.Add(miRemove);
 			}
@@ -621,9 +621,9 @@ namespace DalleRex.PrimeLogUI
 					if (m_objAutoDial.StartTime.Date > DateTime.Now.Date)
 					{
 						// Subtract date from current date
-						m_objAutoDial.StartTime = m_objAutoDial.StartTime.AddDays(-(m_objAutoDial.StartTime.Day - DateTime.Now.Day));
 						m_objAutoDial.StartTime = m_objAutoDial.StartTime.AddMonths(-(m_objAutoDial.StartTime.Month - DateTime.Now.Month));
 						m_objAutoDial.StartTime = m_objAutoDial.StartTime.AddYears(-(m_objAutoDial.StartTime.Year - DateTime.Now.Year));
+						m_objAutoDial.StartTime = m_objAutoDial.StartTime.AddDays(-(m_objAutoDial.StartTime.Day - DateTime.Now.Day));
 					}
 				}
 
@@ -730,9 +730,9 @@ namespace DalleRex.PrimeLogUI
 			{
 				// This keeps the time of day but moves the date to today, in the same way as
 				// btnOk_Click.
-				m_objAutoDial.StartTime = m_objAutoDial.StartTime.AddDays(-(m_objAutoDial.StartTime.Day - DateTime.Now.Day));
 				m_objAutoDial.StartTime = m_objAutoDial.StartTime.AddMonths(-(m_objAutoDial.StartTime.Month - DateTime.Now.Month));
 				m_objAutoDial.StartTime = m_objAutoDial.StartTime.AddYears(-(m_objAutoDial.StartTime.Year - DateTime.Now.Year));
+				m_objAutoDial.StartTime = m_objAutoDial.StartTime.AddDays(-(m_objAutoDial.StartTime.Day - DateTime.Now.Day));
 			}
 
 			groupDays.Enabled = !(radioDaily.Checked);
@@ -851,11 +851,13 @@ namespace DalleRex.PrimeLogUI
 
 		private void dtpSel_ValueChanged(object sender, EventArgs e)
 		{
-			m_objAutoDial.StartTime = dtpSel.Value;
+			m_objAutoDial.StartTime = m_objAutoDial.StartTime.Date + dtpSel.Value.TimeOfDay;
 		}
 
 		private void AutoDialForm_Closing(object sender, CancelEventArgs e)
 		{
+			// Edits not saved by OK are dropped however the window closes.
+			m_objAutoDial.LoadSettings();
 			RestartAutoDial();
 		}
 

@@ -222,6 +222,8 @@ namespace DalleRex.PrimeLogUI
 
       if (m_objStatusIconTimer != null)
         m_objStatusIconTimer.Tick-=new EventHandler(m_objStatusIconTimer_Tick);
+
+      StopTimer();
     }
 
     private enum FormID
@@ -374,15 +376,14 @@ namespace DalleRex.PrimeLogUI
     #region Members -- AutoDial
 
     /// <summary>
-    /// A site is dialled only while its retry count is at most MaxRetries and it has not completed.
+    /// A site is dialled only while its retry count is below MaxRetries and it has not completed.
     /// A site whose database object cannot be found is flagged for deletion instead of being
     /// dialled.
     /// </summary>
     int RunAutoDialObject(AutoDialObject objAutoDialObject, int intIndex, ref bool blnDeleteObject)
     {
-      // Retries is compared with <=, so a site with Retries equal to MaxRetries still passes this
-      // test.
-      if ((objAutoDialObject.Retries <= MaxRetries) && (!objAutoDialObject.Completed))
+      // A site whose Retries reached MaxRetries has been counted already and is not dialled again.
+      if ((objAutoDialObject.Retries < MaxRetries) && (!objAutoDialObject.Completed))
       {
         objAutoDialObject.StartedCommunications = true;
 
@@ -486,6 +487,8 @@ namespace DalleRex.PrimeLogUI
           catch (Exception objException)
           {
             m_Activity.SaveLog("", "", objException.Message, enActivityMessage.Failed);
+            // Ends the run as a cancel does, so the completions are reset below for the next run.
+            CompletedAutoDials = m_objObjects.Count;
           }
           finally
           {
@@ -537,13 +540,13 @@ namespace DalleRex.PrimeLogUI
       StartTime+=Interval;
       ResumeAutoDial      = false;
       SaveSettings(this.AutoDialEnabled);
-      // If this run went past the next StartTime the span is negative; the int cast below carries
-      // that value into Timer.Change.
+      // If this run went past the next StartTime the span is negative, and the next run starts at
+      // once.
       objFinishSpan = StartTime-DateTime.Now;
     
-      m_thrdTimer.Change((int)objFinishSpan.TotalMilliseconds, Timeout.Infinite);
+      m_thrdTimer.Change(Math.Max(0, (int)objFinishSpan.TotalMilliseconds), Timeout.Infinite);
 
-      if (m_blnCancelAutoDial)
+      if (m_blnCancelAutoDial || !AutoDialEnabled)
         m_thrdTimer.Change(Timeout.Infinite, Timeout.Infinite);
 
       m_blnCancelAutoDial = false;

@@ -62,6 +62,24 @@ namespace PrimeLogUI.Tests
                 new DragEventArgs(objData, 0, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.Copy));
         }
 
+        /// <summary>Starts an auto-dial run on a worker thread, as the timer runs it; the error it ends with goes to a_objError[0].</summary>
+        public static System.Threading.Thread Start(PWAutoDial a_objAutoDial, Exception[] a_objError)
+        {
+            System.Threading.Thread objRun = new System.Threading.Thread(() => { try { Reflect.Call(a_objAutoDial, "RunAutoDial", (object)null); } catch (Exception ex) { a_objError[0] = ex; } });
+            objRun.IsBackground = true;
+            objRun.Start();
+            return objRun;
+        }
+
+        /// <summary>An auto-dial run as the timer runs it; a run that never ends fails by the time limit.</summary>
+        public static void Run(TestEnvironment a_objEnv, PWAutoDial a_objAutoDial)
+        {
+            Exception[] objError = new Exception[1];
+            System.Threading.Thread objRun = Start(a_objAutoDial, objError);
+            Assert.True(a_objEnv.WaitFor(() => !objRun.IsAlive, 30000), "the auto-dial run did not end");
+            Assert.Null(objError[0]);
+        }
+
         public static string[] ActivityLines()
         {
             string strFile = ActivityFile.Instance.FileName;
@@ -185,6 +203,57 @@ namespace PrimeLogUI.Tests
         }
 
         [Fact]
+        public void AutoDialForm_ClosedByItsWindow_LeavesTheSavedSchedule()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                AutoDialSteps.SetDialUp(objEnv);
+                AutoDialSteps.ProgramSite(objEnv, "Weir North", "01234567890");
+                AutoDialSteps.ProgramSite(objEnv, "Pump 2", "0999111");
+                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
+                AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
+                AutoDialSteps.Drop(objAutoDial.frmAutoDial, objEnv.Database.FindObject("Weir North", ObjectType.Site, null, false));
+                Reflect.Field<Button>(objAutoDial.frmAutoDial, "btnOk").PerformClick();   // daily, Weir North
+
+                // Reopened: Pump 2 added, Weekly, and the window closed.
+                AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
+                AutoDialForm objForm = objAutoDial.frmAutoDial;
+                AutoDialSteps.Drop(objForm, objEnv.Database.FindObject("Pump 2", ObjectType.Site, null, false));
+                Reflect.Field<RadioButton>(objForm, "radioWeekly").PerformClick();
+                objForm.Close();
+
+                objAutoDial.StopTimer();
+                Assert.Equal(new[] { "Weir North" }, objAutoDial.Objects.Cast<AutoDialObject>().Select(o => o.Name).ToArray());
+                Assert.Equal(objAutoDial.OneDay, objAutoDial.Interval);
+            }
+        }
+
+        [Fact]
+        public void AutoDialForm_WeeklyDayThenATime_DialsOnThatDayAtThatTime()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                AutoDialSteps.SetDialUp(objEnv);
+                AutoDialSteps.ProgramSite(objEnv, "Weir North", "01234567890");
+                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
+                AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
+                AutoDialForm objForm = objAutoDial.frmAutoDial;
+                AutoDialSteps.Drop(objForm, objEnv.Database.FindObject("Weir North", ObjectType.Site, null, false));
+                Reflect.Field<CheckBox>(objForm, "chkEnabled").Checked = true;
+                Reflect.Field<RadioButton>(objForm, "radioWeekly").PerformClick();
+                DayOfWeek enDay = DateTime.Today.AddDays(3).DayOfWeek;
+                Reflect.Field<RadioButton>(objForm, "radio" + enDay).Checked = true;
+                DateTimePicker objTime = Reflect.Field<DateTimePicker>(objForm, "dtpSel");
+                objTime.Value = objTime.Value.Date.AddHours(2).AddMinutes(15);   // then the time, in the picker
+                Reflect.Field<Button>(objForm, "btnOk").PerformClick();
+
+                objAutoDial.StopTimer();
+                Assert.Equal(enDay, objAutoDial.StartTime.DayOfWeek);
+                Assert.Equal(new TimeSpan(2, 15, 0), objAutoDial.StartTime.TimeOfDay);
+            }
+        }
+
+        [Fact]
         public void AutoDialForm_RefusesOtherObjects_AndSitesWithoutAPhoneNumber()
         {
             using (TestEnvironment objEnv = new TestEnvironment())
@@ -245,7 +314,7 @@ namespace PrimeLogUI.Tests
                 Assert.Contains(strLog, l => l.Contains("Weir North\t01234567890\tLogged Data Saved."));
                 Assert.Contains(strLog, l => l.Contains("Weir North\t01234567890\tLogger Readback Successful!\tSuccess"));
                 Assert.Equal(PWAutoDial.MaxRetries, strLog.Count(l => l.Contains("Pump 2\t0999111\tReading Configuration Failed")));
-                Assert.Contains(strLog, l => l.EndsWith("\tCable Site\t\t\tAbort"));
+                Assert.Equal(PWAutoDial.MaxRetries, strLog.Count(l => l.EndsWith("\tCable Site\t\t\tAbort")));   // not once more after a pass cut short by Gone
                 Assert.Contains(strLog, l => l.Contains("<< Auto Dial Finished. Completed 3 of 3"));
                 Assert.Equal(new[] { "Auto dial failed for the following sites :", "Cable Site", "Pump 2" }, strFailures);
                 Assert.Equal(dtStart + objAutoDial.Interval, objAutoDial.StartTime);
@@ -266,6 +335,7 @@ namespace PrimeLogUI.Tests
                 AutoDialSteps.ProgramSite(objEnv, "Weir North", "01234567890");
                 PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
                 objAutoDial.Objects.Add(new AutoDialObject("Weir North", ObjectType.Site));
+                objAutoDial.AutoDialEnabled = true;
                 objAutoDial.Interval = TimeSpan.FromSeconds(2);
                 objAutoDial.StartTime = DateTime.Now.AddSeconds(-1);
 
@@ -278,6 +348,78 @@ namespace PrimeLogUI.Tests
                 objEnv.WaitFor(() => false, 300);
                 objAutoDial.StopTimer();
                 Assert.True(blnRunAgain);
+            }
+        }
+
+        [Fact]
+        public void AutoDialRun_SwitchedOffMeanwhile_ArmsNoNextStart()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                AutoDialSteps.SetDialUp(objEnv);
+                AutoDialSteps.ProgramSite(objEnv, "Weir North", "01234567890");
+                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
+                objAutoDial.Objects.Add(new AutoDialObject("Weir North", ObjectType.Site));
+                objAutoDial.Interval = TimeSpan.FromSeconds(2);
+                objAutoDial.StartTime = DateTime.Now.AddSeconds(-1);
+                objAutoDial.AutoDialEnabled = false;   // as OK with "Enable auto dial" cleared leaves it while this run goes on
+
+                AutoDialSteps.Run(objEnv, objAutoDial);
+
+                objEnv.WaitFor(() => false, 4000);
+                objAutoDial.StopTimer();
+                Assert.Equal(1, AutoDialSteps.ActivityLines().Count(l => l.Contains(">> Start Auto Dial.")));
+            }
+        }
+
+        [Fact]
+        public void AutoDialRun_ThatEndsAfterTheNextStart_StartsTheNextRunAtOnce()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
+                objAutoDial.AutoDialEnabled = true;
+                DateTime dtStart = DateTime.Now.AddDays(-1).AddMinutes(-1);   // the next daily start passed a minute ago
+                objAutoDial.StartTime = dtStart;
+
+                AutoDialSteps.Run(objEnv, objAutoDial);
+
+                Assert.True(objEnv.WaitFor(() => objAutoDial.StartTime == dtStart.AddDays(2), 10000), "no next run");
+                objAutoDial.StopTimer();
+            }
+        }
+
+        [Fact]
+        public void AutoDialRun_CutShortByASiteDeletedMeanwhile_LeavesTheNextRunToEnd()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                AutoDialSteps.SetDialUp(objEnv);
+                AutoDialSteps.ProgramSite(objEnv, "Bridge", "0111222");
+                AutoDialSteps.ProgramSite(objEnv, "Pump 2", "0999111");
+                AutoDialSteps.ProgramSite(objEnv, "Weir North", "01234567890");
+                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
+                foreach (string strSite in new[] { "Bridge", "Pump 2", "Weir North" })
+                    objAutoDial.Objects.Add(new AutoDialObject(strSite, ObjectType.Site));
+                objAutoDial.ResumeAutoDial = true;    // Bridge is passed as done
+                objAutoDial.ResumeSite = "Pump 2";
+                objAutoDial.AutoDialEnabled = true;
+
+                // Pump 2's call waits while an alarm call holds the modem; meanwhile Weir North is deleted.
+                objEnv.AutoDial.Exec(new PlugCmd(null, "PWAutoDial", "setalarmreceive", true));
+                ModemPort.TheCall.CallStates = CallStates.Connected;
+                Exception[] objError = new Exception[1];
+                System.Threading.Thread objRun = AutoDialSteps.Start(objAutoDial, objError);
+                Assert.True(objEnv.WaitFor(() => AutoDialSteps.ActivityLines().Any(l => l.Contains("Pump 2\t0999111\tConfiguration Found!")), 10000));
+                objEnv.Database.RemoveSite("Weir North");
+                ModemPort.TheCall.CallStates = CallStates.Off;
+                Assert.True(objEnv.WaitFor(() => !objRun.IsAlive, 30000), "the auto-dial run did not end");
+
+                // The next run dials Bridge and Pump 2 again.
+                AutoDialSteps.Run(objEnv, objAutoDial);
+                objAutoDial.StopTimer();
+                Assert.Equal(2, AutoDialSteps.ActivityLines().Count(l => l.Contains("Pump 2\t0999111\tLogger Readback Successful!")));
+                Assert.Contains(AutoDialSteps.ActivityLines(), l => l.Contains("Bridge\t0111222\tLogger Readback Successful!"));
             }
         }
 
