@@ -1991,8 +1991,8 @@ namespace DalleRex.PrimeLogUI
 
 						labelOffset.Text = resourceManager.GetString("srOffset");
 
-						// The offset is always shown as a positive number.
-						textOffset.Text = System.Math.Abs(offset).ToString("F3");
+						// The offset is shown with its sign, as the Validating handler reads it back.
+						textOffset.Text = offset.ToString("F3");
 				
 						offset = objLC.AnaSensor.Sensor.GroundLevel;
 						offset = (float)DataUnitsType.ConvertUnits(offset, (DataUnitsEnum)DataUnitsType.GetPrimeLogBaseUnits(anyLogFuncType), (DataUnitsEnum)primeLogUnits);
@@ -2578,7 +2578,7 @@ namespace DalleRex.PrimeLogUI
 			}
 			else			
 			{
-				radioVolActive.Enabled = false;
+				radioVolActive.Enabled = comboEvent.Enabled;
 			}
 
 			if (comboEvent.Enabled)
@@ -3647,7 +3647,8 @@ namespace DalleRex.PrimeLogUI
 							{
 								primeLog.m_enUpdateClock = enSync.SyncTime;
 								// The seconds box is parsed only for SyncTime. Non-numeric text
-								// throws, the error is logged below, and the tabs are re-enabled.
+								// throws, the error is logged below, and the buttons, cursor and
+								// tabs are restored.
 								primeLog.m_intTimeBandSecs = System.Convert.ToInt32(textSeconds.Text);
 							}
 							// Values for the chlorine1pt sensor are taken from the file before
@@ -3713,6 +3714,8 @@ namespace DalleRex.PrimeLogUI
 				catch (Exception ex)
 				{
 					CLPrimeLog.LogError(this, ex);
+					SetUpControls(true);
+					this.Cursor = System.Windows.Forms.Cursors.Default;
 				}
 
 				tabControl1.Enabled = true;
@@ -4001,9 +4004,9 @@ namespace DalleRex.PrimeLogUI
 					LoggingFunctionEnum  anyLogFuncType = LoggingFunctionEnum.Nil;
 					DataUnitsType primeLogUnits = new DataUnitsType();
 					cha.GetUserUnits(ref anyLogFuncType, ref primeLogUnits);
-					// The calibrated value of a raw 0, converted to user units, is used as the
-					// channel's offset.
-					dblOffsetValue = cha.CalPressureValue(0, true, false);
+					// The calibrated value of a raw 0 is minus the offset; negated and converted to
+					// user units, it is the channel's offset as the offset box takes it.
+					dblOffsetValue = -cha.CalPressureValue(0, true, false);
 					dblOffsetValue = DataUnitsType.ConvertUnits(dblOffsetValue, (DataUnitsEnum)DataUnitsType.GetPrimeLogBaseUnits(anyLogFuncType), (DataUnitsEnum)primeLogUnits);
 					m_dblOffsetValue = dblOffsetValue;
 				}

@@ -48,6 +48,10 @@ namespace DalleRex.PrimeLogUI
 			System.Threading.Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CurrentCulture;
 
 			m_objSourcePlugIn = a_objSourcePlugIn;
+			// Opened by the Program form's Read Config, OK only hands the choice back to it (see
+			// btnOk_Click); no Readback form is created and the Program form stays open.
+			if (a_blnProgramForm)
+				CLPrimeLog.LastFormCreated = CLPrimeLog.FormID.Program;
 
 			InitializeComponent();
 
@@ -402,10 +406,11 @@ namespace DalleRex.PrimeLogUI
 		/// <param name="a_strSiteName">Out, a string populated with the name.</param>
 		public void GetDetails(ref string a_strPhoneNumber, ref string a_strSiteName)
 		{
-			// Typed text wins regardless of which radio is checked, and the site name is then left
-			// untouched. With no text and no clicked node, both refs keep their incoming values.
-			// The root node gives a null number.
-			if (txtPhoneNumber.Text == "")
+			// The checked radio decides, as in btnOk_Click: the site radio gives the clicked node's
+			// number and name, the number radio the typed text with the site name left untouched.
+			// With no clicked node, both refs keep their incoming values. The root node gives a
+			// null number.
+			if (radioPhoneSite.Checked)
 			{
 				if (m_trnClickedNode != null)
 				{

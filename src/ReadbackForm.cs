@@ -1097,9 +1097,9 @@ namespace DalleRex.PrimeLogUI
 						// The channel slots are fixed: 0, 1, 3 and 4 are digital, 2 and 5 are
 						// analogue. LoggChannel must hold at least six channels.
 						UpdateAnalogueChannel(primeLog, primeLog.LoggChannel[2], this.textAnalogue1,
-							this.labelAnalogue1Units, this.textAnalogue2, this.labelAnalogue2Units);
-						UpdateAnalogueChannel(primeLog, primeLog.LoggChannel[5], this.textAnalogue3,
-							this.labelAnalogue3Units, this.textAnalogue3, this.labelAnalogue3Units);
+							this.labelAnalogue1Units, this.textAnalogue3, this.labelAnalogue3Units);
+						UpdateAnalogueChannel(primeLog, primeLog.LoggChannel[5], this.textAnalogue2,
+							this.labelAnalogue2Units, this.textAnalogue4, this.labelAnalogue4Units);
 						UpdateDigitalChannel(primeLog.LoggChannel[0], this.textDigital1a,
 							this.textDig1aTotal, this.labelDig1aUnits, this.labelDig1aTotalUnits);
 						UpdateDigitalChannel(primeLog.LoggChannel[1], this.textDigital1b,

@@ -279,6 +279,42 @@ namespace PrimeLogUI.Tests
         }
 
         [Fact]
+        public void ReadConfig_OverTheModem_ReadsTheSitePickedAfterANumberWasTyped()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                ReadbackTests.SwitchToDialup(objEnv);
+                ProgramForm objForm = OpenProgramForm(objEnv);
+                Get<ComboBox>(objForm, "comboLoggerType").SelectedIndex = (int)enLoggerType.Prime2_PnA_2_PlsOnModem;
+                Get<TextBox>(objForm, "textSiteName").Text = "Reservoir";
+                Get<TextBox>(objForm, "txtPhoneNumber").Text = "01234 567890";
+                Click(objForm, "buttonProgramNow");
+                Click(objForm, "buttonNewConfig");
+
+                // in the site dialog a number is typed, then the site radio and the site are picked, then OK
+                objEnv.Answer = f =>
+                {
+                    if (!(f is ReadSiteSelection))
+                        return TestEnvironment.DefaultAnswer(f);
+                    Reflect.Field<RadioButton>(f, "radioPhoneNumber").PerformClick();
+                    Reflect.Field<TextBox>(f, "txtPhoneNumber").Text = "0555 000";
+                    Reflect.Field<RadioButton>(f, "radioPhoneSite").PerformClick();
+                    TreeView objTree = Reflect.Field<TreeView>(f, "trvSites");
+                    TreeNode objNode = objTree.Nodes[0].Nodes[0];
+                    Reflect.Call(f, "trvSites_MouseDown", objTree, new MouseEventArgs(MouseButtons.Left, 1, objNode.Bounds.X + 2, objNode.Bounds.Y + 2, 0));
+                    Reflect.Field<Button>(f, "btnOk").PerformClick();
+                    return DialogResult.OK;
+                };
+                Click(objForm, "buttonReadConfig");
+
+                Assert.False(objForm.IsDisposed);
+                Assert.Null(((CLPrimeLog)objEnv.PrimeLog).frmReadback);
+                Assert.Equal("Reservoir", Get<TextBox>(objForm, "textSiteName").Text);
+                Assert.Equal("01234 567890", Get<TextBox>(objForm, "txtPhoneNumber").Text);
+            }
+        }
+
+        [Fact]
         public void ReadConfig_WithNoLoggerConnected_LeavesAnEmptyLogger()
         {
             using (TestEnvironment objEnv = new TestEnvironment())
@@ -359,6 +395,45 @@ namespace PrimeLogUI.Tests
                 txtHigh.Text = "200";
                 Reflect.Call(objForm, "textHighThresh_Update", txtHigh, new CancelEventArgs());
                 Refused("The low threshold must be below the high threshold, and the deadband at most half the gap between them. Channel: Analogue 3\nLogging Function: Primary");
+            }
+        }
+
+        [Fact]
+        public void ProgramNow_AFailureLeavesTheFormUsable()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                ProgramForm objForm = OpenProgramForm(objEnv);
+                Get<RadioButton>(objForm, "radioMoreThan").Checked = true;
+                Get<TextBox>(objForm, "textSeconds").Text = "abc";
+                Click(objForm, "buttonProgramNow");
+                Assert.DoesNotContain("Program completed.", objEnv.Messages);
+                Assert.Equal(Cursors.Default, objForm.Cursor);
+
+                Get<TextBox>(objForm, "textSeconds").Text = "30";
+                Click(objForm, "buttonProgramNow");
+                Assert.Contains("Program completed.", objEnv.Messages);
+            }
+        }
+
+        [Fact]
+        public void Offset_NegativeKeepsItsSignWhenShownAgainAndProgrammed()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                ProgramForm objForm = OpenProgramForm(objEnv);
+                ShowChannel(objForm, enLoggerType.LoggerZero, "Analogue 3");
+                TextBox txtOffset = Get<TextBox>(objForm, "textOffset");
+                txtOffset.Text = "-250";
+                Reflect.Call(objForm, "textOffset_TextChanged", txtOffset, new CancelEventArgs());
+                // the channel shown again, then its offset box tabbed through
+                Get<TabControl>(objForm, "tabControl1").SelectedIndex = 0;
+                Get<TabControl>(objForm, "tabControl1").SelectedIndex = 1;
+                Assert.Equal("-250.000", txtOffset.Text);
+                Reflect.Call(objForm, "textOffset_TextChanged", txtOffset, new CancelEventArgs());
+                Click(objForm, "buttonProgramNow");
+
+                Assert.True(ReadLogger(objForm).LoggChannel[(int)enChanNum.PrimePlusAnaOn1].AnaSensor.Sensor.Offset < 0);
             }
         }
 

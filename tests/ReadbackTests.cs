@@ -156,6 +156,35 @@ namespace PrimeLogUI.Tests
             }
         }
 
+        [Fact]
+        public void CurrentValues_TwoAnalogueChannels_EachReadingAndFlowInItsOwnBox()
+        {
+            using (TestEnvironment objEnv = new TestEnvironment())
+            {
+                // analogue 1 a level sensor on a weir (a flow), analogue 2 the default pressure sensor
+                ClickMenu(objEnv, "Program");
+                ProgramForm objProgram = ((CLPrimeLog)objEnv.PrimeLog).frmProgram;
+                Reflect.Field<ComboBox>(objProgram, "comboLoggerType").SelectedIndex = (int)enLoggerType.Prime2_PnA_3_PlsOn;
+                Reflect.Field<TabControl>(objProgram, "tabControl1").SelectedIndex = 1;
+                foreach (string[] arrPick in new[] { new[] { "comboChannel", "Analogue 3" }, new[] { "comboSensorType", "Level 0-1 m" }, new[] { "comboApplication", "Rectangular weir" } })
+                {
+                    ComboBox objCombo = Reflect.Field<ComboBox>(objProgram, arrPick[0]);
+                    objCombo.SelectedIndex = objCombo.FindStringExact(arrPick[1]);
+                }
+                Reflect.Field<Button>(objProgram, "buttonProgramNow").PerformClick();
+                Assert.Contains("Program completed.", objEnv.Messages);
+                objProgram.Close();
+
+                ReadbackForm objForm = OpenReadback(objEnv);
+                Reflect.Field<CheckBox>(objForm, "checkCurrentValues").Checked = true;
+                double dblValue;
+                Assert.Equal("l/s", Reflect.Field<Label>(objForm, "labelAnalogue3Units").Text);    // Flow 1
+                Assert.True(double.TryParse(Reflect.Field<TextBox>(objForm, "textAnalogue3").Text, out dblValue));
+                Assert.Equal("mm", Reflect.Field<Label>(objForm, "labelAnalogue2Units").Text);     // Analogue 2
+                Assert.True(double.TryParse(Reflect.Field<TextBox>(objForm, "textAnalogue2").Text, out dblValue));
+            }
+        }
+
         /// <summary>Switches the plug-in to dial-up through its property page, as the properties dialog does.</summary>
         internal static void SwitchToDialup(TestEnvironment a_objEnv)
         {
