@@ -167,7 +167,7 @@ namespace PrimeLogUI.Tests
         }
 
         [Fact]
-        public void AutoDialForm_RemoveTakesTheSiteOffTheList_AndCancelLeavesTheSavedSchedule()
+        public void AutoDialForm_RemoveTakesTheSiteOffTheList_AndCancelOrClosingLeavesTheSavedSchedule()
         {
             using (TestEnvironment objEnv = new TestEnvironment())
             {
@@ -198,30 +198,11 @@ namespace PrimeLogUI.Tests
                 objRoot = Reflect.Field<TreeView>(objForm, "m_objAutoSitesTree").Nodes[0];
                 Assert.Equal(new[] { "Weir North" }, objRoot.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
                 Assert.True(Reflect.Field<RadioButton>(objForm, "radioDaily").Checked);
-                objAutoDial.StopTimer();
-            }
-        }
 
-        [Fact]
-        public void AutoDialForm_ClosedByItsWindow_LeavesTheSavedSchedule()
-        {
-            using (TestEnvironment objEnv = new TestEnvironment())
-            {
-                AutoDialSteps.SetDialUp(objEnv);
-                AutoDialSteps.ProgramSite(objEnv, "Weir North", "01234567890");
-                AutoDialSteps.ProgramSite(objEnv, "Pump 2", "0999111");
-                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
-                AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
-                AutoDialSteps.Drop(objAutoDial.frmAutoDial, objEnv.Database.FindObject("Weir North", ObjectType.Site, null, false));
-                Reflect.Field<Button>(objAutoDial.frmAutoDial, "btnOk").PerformClick();   // daily, Weir North
-
-                // Reopened: Pump 2 added, Weekly, and the window closed.
-                AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
-                AutoDialForm objForm = objAutoDial.frmAutoDial;
+                // Pump 2 added, Weekly, and the window closed: dropped as by Cancel.
                 AutoDialSteps.Drop(objForm, objEnv.Database.FindObject("Pump 2", ObjectType.Site, null, false));
                 Reflect.Field<RadioButton>(objForm, "radioWeekly").PerformClick();
                 objForm.Close();
-
                 objAutoDial.StopTimer();
                 Assert.Equal(new[] { "Weir North" }, objAutoDial.Objects.Cast<AutoDialObject>().Select(o => o.Name).ToArray());
                 Assert.Equal(objAutoDial.OneDay, objAutoDial.Interval);
