@@ -125,7 +125,7 @@ namespace PrimeLogUI.Tests
         }
 
         [Fact]
-        public void AutoDialForm_OK_SavesAWeeklySchedule_ThatIsThereAgainAfterARestart()
+        public void AutoDialForm_OK_SavesAWeeklyDayAndTime_ThatAreThereAgainAfterARestart()
         {
             using (TestEnvironment objEnv = new TestEnvironment())
             {
@@ -138,14 +138,18 @@ namespace PrimeLogUI.Tests
                 AutoDialSteps.Drop(objForm, objEnv.Database.FindObject("Weir North", ObjectType.Site, null, false));
                 Reflect.Field<CheckBox>(objForm, "chkEnabled").Checked = true;
                 Reflect.Field<RadioButton>(objForm, "radioWeekly").PerformClick();
-                Reflect.Field<RadioButton>(objForm, "radioThursday").Checked = true;
+                DayOfWeek enDay = DateTime.Today.AddDays(3).DayOfWeek;
+                Reflect.Field<RadioButton>(objForm, "radio" + enDay).Checked = true;
+                DateTimePicker objTime = Reflect.Field<DateTimePicker>(objForm, "dtpSel");
+                objTime.Value = objTime.Value.Date.AddHours(2).AddMinutes(15);   // then the time, in the picker
                 Reflect.Field<CheckBox>(objForm, "chkAutoUpdate").Checked = true;
                 Reflect.Field<Button>(objForm, "btnOk").PerformClick();
 
                 Assert.Null(objAutoDial.frmAutoDial);
                 Assert.Equal("Auto dial activated", objAutoDial.NotificationStatusText);
                 DateTime dtStart = objAutoDial.StartTime;
-                Assert.Equal(DayOfWeek.Thursday, dtStart.DayOfWeek);
+                Assert.Equal(enDay, dtStart.DayOfWeek);
+                Assert.Equal(new TimeSpan(2, 15, 0), dtStart.TimeOfDay);
                 Assert.True(dtStart > DateTime.Now && dtStart <= DateTime.Now.AddDays(7));
                 objAutoDial.StopTimer();
 
@@ -206,31 +210,6 @@ namespace PrimeLogUI.Tests
                 objAutoDial.StopTimer();
                 Assert.Equal(new[] { "Weir North" }, objAutoDial.Objects.Cast<AutoDialObject>().Select(o => o.Name).ToArray());
                 Assert.Equal(objAutoDial.OneDay, objAutoDial.Interval);
-            }
-        }
-
-        [Fact]
-        public void AutoDialForm_WeeklyDayThenATime_DialsOnThatDayAtThatTime()
-        {
-            using (TestEnvironment objEnv = new TestEnvironment())
-            {
-                AutoDialSteps.SetDialUp(objEnv);
-                AutoDialSteps.ProgramSite(objEnv, "Weir North", "01234567890");
-                PWAutoDial objAutoDial = (PWAutoDial)objEnv.AutoDial;
-                AutoDialSteps.Menu(objEnv, "AutoDial...").PerformClick();
-                AutoDialForm objForm = objAutoDial.frmAutoDial;
-                AutoDialSteps.Drop(objForm, objEnv.Database.FindObject("Weir North", ObjectType.Site, null, false));
-                Reflect.Field<CheckBox>(objForm, "chkEnabled").Checked = true;
-                Reflect.Field<RadioButton>(objForm, "radioWeekly").PerformClick();
-                DayOfWeek enDay = DateTime.Today.AddDays(3).DayOfWeek;
-                Reflect.Field<RadioButton>(objForm, "radio" + enDay).Checked = true;
-                DateTimePicker objTime = Reflect.Field<DateTimePicker>(objForm, "dtpSel");
-                objTime.Value = objTime.Value.Date.AddHours(2).AddMinutes(15);   // then the time, in the picker
-                Reflect.Field<Button>(objForm, "btnOk").PerformClick();
-
-                objAutoDial.StopTimer();
-                Assert.Equal(enDay, objAutoDial.StartTime.DayOfWeek);
-                Assert.Equal(new TimeSpan(2, 15, 0), objAutoDial.StartTime.TimeOfDay);
             }
         }
 
