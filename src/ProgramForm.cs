@@ -1235,7 +1235,7 @@ namespace DalleRex.PrimeLogUI
 				{
 					// A flag named chlorine1pt is set when any available analogue channel maps to
 					// sensor number 30. Only then are the values below read from the file.
-					if(PLUtility.Instance.IndexToSensorNumber((int)primeLog.LoggChannel[i].AnaSensor.SensorIndex, true) == 30)
+					if(PLUtility.Instance.IndexToSensorNumber(primeLog.LoggChannel[i].AnaSensor.SensorIndex, true) == 30)
 						chlorine1pt = true;
 				}
 			}
@@ -1316,7 +1316,7 @@ namespace DalleRex.PrimeLogUI
 
 			PopulatePresRatingBox();
 
-			int sensorNum = PLUtility.Instance.IndexToSensorNumber((int)primeLog.LoggChannel[System.Convert.ToInt32(enChanNum.PrimePlusAnaOn1)].AnaSensor.SensorIndex, true);
+			int sensorNum = PLUtility.Instance.IndexToSensorNumber(primeLog.LoggChannel[System.Convert.ToInt32(enChanNum.PrimePlusAnaOn1)].AnaSensor.SensorIndex, true);
 		
 			// A serial number of 0 is shown as a blank box.
 			if(primeLog.SerialNumber != 0)
@@ -1516,7 +1516,7 @@ namespace DalleRex.PrimeLogUI
 				intIndex = comboApplication.SelectedIndex;
 			else
 			{
-				sAppGroup.enAppGroup appGroup = PLUtility.Instance.SensorIndexToAppGroup((int)primeLog.LoggChannel[m_intChannelIndex].AnaSensor.SensorIndex);
+				sAppGroup.enAppGroup appGroup = PLUtility.Instance.SensorIndexToAppGroup(primeLog.LoggChannel[m_intChannelIndex].AnaSensor.SensorIndex);
 				intIndex = System.Convert.ToInt32(PLUtility.Instance.IndexToApp(appGroup, comboApplication.SelectedIndex));
 			}
 			primeLog.LoggChannel[m_intChannelIndex].SetApplication(intIndex);
@@ -1558,7 +1558,7 @@ namespace DalleRex.PrimeLogUI
 			}
 			else
 			{
-				sAppGroup.enAppGroup appGroup = PLUtility.Instance.SensorIndexToAppGroup((int)primeLog.LoggChannel[m_intChannelIndex].AnaSensor.SensorIndex);
+				sAppGroup.enAppGroup appGroup = PLUtility.Instance.SensorIndexToAppGroup(primeLog.LoggChannel[m_intChannelIndex].AnaSensor.SensorIndex);
 				iMaxItems = PLUtility.Instance.GetMaxApp(appGroup);
 				items = new string[iMaxItems];
 				for (count = 0; count < items.Length; count++)
@@ -1970,11 +1970,11 @@ namespace DalleRex.PrimeLogUI
 						if(objLC.AnaSensor.Sensor.PCAL == 0)
 						{
 							if( (a_intIndex == 0) || (a_intIndex == 1))
-								objLC.AnaSensor.Sensor.PCAL = (float)5000;
+								objLC.AnaSensor.Sensor.PCAL = 5000;
 							else
-								objLC.AnaSensor.Sensor.PCAL = (float)10000;
+								objLC.AnaSensor.Sensor.PCAL = 10000;
 						}
-						PCal = (float)objLC.AnaSensor.Sensor.PCAL / (float)100;
+						PCal = objLC.AnaSensor.Sensor.PCAL / 100;
 				
 						labelPCal.Text = resourceManager.GetString("srPCal");
 						textPCal.Text = PCal.ToString("F2");
@@ -2007,7 +2007,7 @@ namespace DalleRex.PrimeLogUI
 						break;
 					case enAnaSensType.mA_4_20:
 						// The offset is stored times 100. For example, 400 shows as 4.00 mA.
-						PCal = (float)objLC.AnaSensor.Sensor.Offset / (float)100;
+						PCal = objLC.AnaSensor.Sensor.Offset / 100;
 
 						labelPCal.Text = resourceManager.GetString("srOffset");
 						textPCal.Text = PCal.ToString("F2");
@@ -2025,7 +2025,7 @@ namespace DalleRex.PrimeLogUI
 						checkAutoZero.Checked = checkAutoZero.Visible = false;
 						break;
 					case enAnaSensType.Voltage:
-						PCal = (float)objLC.AnaSensor.Sensor.Offset / (float)100;
+						PCal = objLC.AnaSensor.Sensor.Offset / 100;
 						
 						labelPCal.Text = resourceManager.GetString("srOffset");
 						textPCal.Text = PCal.ToString("F2");
@@ -2109,7 +2109,7 @@ namespace DalleRex.PrimeLogUI
 						PCal = System.Convert.ToSingle(textPCal.Text);
 						// The entry is scaled back up by 100. For example, 50.00 is stored as
 						// 5000.
-						primeLog.LoggChannel[m_intChannelIndex].AnaSensor.Sensor.PCAL = PCal * (float)100;
+						primeLog.LoggChannel[m_intChannelIndex].AnaSensor.Sensor.PCAL = PCal * 100;
 						break;
 					case enAnaSensType.mA_4_20:
 						int sensorNum;
@@ -2122,7 +2122,7 @@ namespace DalleRex.PrimeLogUI
 							blnError = true;
 						// The value is stored even when it is flagged. Cancelling only keeps focus
 						// in the box.
-						primeLog.LoggChannel[m_intChannelIndex].AnaSensor.Sensor.Offset = PCal * (float)100;
+						primeLog.LoggChannel[m_intChannelIndex].AnaSensor.Sensor.Offset = PCal * 100;
 						break;
 					case enAnaSensType.Voltage:
 						PCal = System.Convert.ToSingle(textPCal.Text);
@@ -2144,7 +2144,7 @@ namespace DalleRex.PrimeLogUI
 									blnError = true;
 								break;
 						}
-						primeLog.LoggChannel[m_intChannelIndex].AnaSensor.Sensor.Offset = PCal * (float)100;
+						primeLog.LoggChannel[m_intChannelIndex].AnaSensor.Sensor.Offset = PCal * 100;
 						break;
 				}
 				if(blnError)
@@ -2804,7 +2804,7 @@ namespace DalleRex.PrimeLogUI
 				}
 				// Text that cannot be parsed becomes 0 and is shown as 0.00.
 				textHighThresh.Text = resultDouble.ToString("F2");
-				resultDouble = DataUnitsType.ConvertUnits((double)resultDouble, (DataUnitsEnum)primeLogUnits, (DataUnitsEnum)DataUnitsType.GetPrimeLogBaseUnits(anyLogFuncType));
+				resultDouble = DataUnitsType.ConvertUnits(resultDouble, (DataUnitsEnum)primeLogUnits, (DataUnitsEnum)DataUnitsType.GetPrimeLogBaseUnits(anyLogFuncType));
 				objChannel.m_objLoggerData[m_intLoggingFunctionIndex].mEvent[m_intEventIndex].HighThreshold = (float)resultDouble;
 			}
 		}
@@ -2831,7 +2831,7 @@ namespace DalleRex.PrimeLogUI
 				}
 				textLowThresh.Text = resultDouble.ToString("F2");
 		
-				resultDouble = DalleRex.CommonData.DataUnitsType.ConvertUnits((double)resultDouble, (DalleRex.CommonData.DataUnitsEnum)primeLogUnits, (DalleRex.CommonData.DataUnitsEnum)DataUnitsType.GetPrimeLogBaseUnits(anyLogFuncType));
+				resultDouble = DalleRex.CommonData.DataUnitsType.ConvertUnits(resultDouble, (DalleRex.CommonData.DataUnitsEnum)primeLogUnits, (DalleRex.CommonData.DataUnitsEnum)DataUnitsType.GetPrimeLogBaseUnits(anyLogFuncType));
 				objChannel.m_objLoggerData[m_intLoggingFunctionIndex].mEvent[m_intEventIndex].LowThreshold = (float)resultDouble;
 			}
 		}
@@ -2858,7 +2858,7 @@ namespace DalleRex.PrimeLogUI
 				}
 				textDeadband.Text = resultDouble.ToString("F2");
 		
-				resultDouble = DalleRex.CommonData.DataUnitsType.ConvertUnits((double)resultDouble, (DalleRex.CommonData.DataUnitsEnum)primeLogUnits, (DalleRex.CommonData.DataUnitsEnum)DataUnitsType.GetPrimeLogBaseUnits(anyLogFuncType));
+				resultDouble = DalleRex.CommonData.DataUnitsType.ConvertUnits(resultDouble, (DalleRex.CommonData.DataUnitsEnum)primeLogUnits, (DalleRex.CommonData.DataUnitsEnum)DataUnitsType.GetPrimeLogBaseUnits(anyLogFuncType));
 				objChannel.m_objLoggerData[m_intLoggingFunctionIndex].mEvent[m_intEventIndex].DeadBand = (float)resultDouble;
 			}
 		}
@@ -3660,7 +3660,7 @@ namespace DalleRex.PrimeLogUI
 							{
 								textSerNo.Text = primeLog.SerialNumber.ToString();
 
-								int sensor = PLUtility.Instance.IndexToSensorNumber((int)primeLog.LoggChannel[System.Convert.ToInt32(enChanNum.PrimePlusAnaOn1)].AnaSensor.SensorIndex, true);
+								int sensor = PLUtility.Instance.IndexToSensorNumber(primeLog.LoggChannel[System.Convert.ToInt32(enChanNum.PrimePlusAnaOn1)].AnaSensor.SensorIndex, true);
 								if(primeLog.LoggChannel[System.Convert.ToInt32(enChanNum.PrimePlusAnaOn1)].AnaSensor.SensorInternal)
 								{
 									int indexRating = PLUtility.Instance.SensorToPresRating(sensor);
@@ -3998,7 +3998,7 @@ namespace DalleRex.PrimeLogUI
 			double dblOffsetValue = 0;
 			if(a_intChannelNum == System.Convert.ToInt32(enChanNum.PrimePlusAnaOn1) || a_intChannelNum == System.Convert.ToInt32(enChanNum.PrimePlusAnaOn2))
 			{
-				Channel cha = (Channel)primeLog.LoggChannel[a_intChannelNum];
+				Channel cha = primeLog.LoggChannel[a_intChannelNum];
 				if(cha.ChannelAvailable)
 				{
 					LoggingFunctionEnum  anyLogFuncType = LoggingFunctionEnum.Nil;
