@@ -1455,11 +1455,11 @@ namespace DalleRex.PrimeLogUI
 
 			// Channel index 2 takes the sensor for the chosen rating. Channel 5 follows only when
 			// it is available. Nothing changes when the sensor is already the same.
-			if(index != primeLog.LoggChannel[2].AnaSensor.SensorIndex)
+			if(index != primeLog.LoggChannel[System.Convert.ToInt32(enChanNum.PrimePlusAnaOn1)].AnaSensor.SensorIndex)
 			{
-				primeLog.LoggChannel[2].AnaSensor.SetSensor(index);
-				if(primeLog.LoggChannel[5].ChannelAvailable)
-					primeLog.LoggChannel[5].AnaSensor.SetSensor(index);
+				primeLog.LoggChannel[System.Convert.ToInt32(enChanNum.PrimePlusAnaOn1)].AnaSensor.SetSensor(index);
+				if(primeLog.LoggChannel[System.Convert.ToInt32(enChanNum.PrimePlusAnaOn2)].ChannelAvailable)
+					primeLog.LoggChannel[System.Convert.ToInt32(enChanNum.PrimePlusAnaOn2)].AnaSensor.SetSensor(index);
 			}
 		}
 
@@ -2274,13 +2274,13 @@ namespace DalleRex.PrimeLogUI
 			// names 1 and 2. Combo position 1 is therefore logger data slot 3. For example, combo
 			// 0 maps to slot 0 and combo 1 maps to slot 3.
 			if (m_intLoggingFunctionIndex == 1)
-				m_intLoggingFunctionIndex = 3;
+				m_intLoggingFunctionIndex = (int)enLogFuncType.Total;
 
 			LoggerData objLoggerData = primeLog.LoggChannel[m_intChannelIndex].m_objLoggerData[m_intLoggingFunctionIndex];
 			LoggingFunctionEnum intMeasType = primeLog.LoggChannel[m_intChannelIndex].MeasType;
 
 			// Slot 3 is the total. Rain totals are heights and everything else is volume.
-			if (m_intLoggingFunctionIndex == 3)
+			if (m_intLoggingFunctionIndex == (int)enLogFuncType.Total)
 			{
 				if (primeLog.LoggChannel[m_intChannelIndex].ChannelType == enChanType.Digital)
 				{
@@ -2449,10 +2449,10 @@ namespace DalleRex.PrimeLogUI
 				// Cyclic is briefly stored as StopWhenFull so the memory calculation gives a
 				// stop-when-full figure. The saved mode is put back straight after, so the channel
 				// keeps Cyclic.
-				if(comboMode.SelectedIndex == 3) // cyclic
+				if(comboMode.SelectedIndex == System.Convert.ToInt32(enLogFuncMode.Cyclic))
 					primeLog.LoggChannel[m_intChannelIndex].m_objLoggerData[m_intLoggingFunctionIndex].LoggingMode = enLogFuncMode.StopWhenFull;
 				ShowStopWhenFullReadingsDuration(false);
-				if(comboMode.SelectedIndex == 3) // cyclic
+				if(comboMode.SelectedIndex == System.Convert.ToInt32(enLogFuncMode.Cyclic))
 					primeLog.LoggChannel[m_intChannelIndex].m_objLoggerData[m_intLoggingFunctionIndex].LoggingMode = enFunc;
 			}
 			else
@@ -2461,7 +2461,7 @@ namespace DalleRex.PrimeLogUI
 			}
 			// Mode index 3 is Cyclic, per PopulateLoggingModeBox. It relabels the duration box as
 			// the wraparound date, and every other mode takes its label from the form resources.
-			if(comboMode.SelectedIndex != 3)
+			if(comboMode.SelectedIndex != System.Convert.ToInt32(enLogFuncMode.Cyclic))
 			{
 				System.Resources.ResourceManager rm = new System.Resources.ResourceManager(typeof(ProgramForm));
 				labelDuration.Text = rm.GetString("labelDuration.textbuffer");
@@ -2540,7 +2540,7 @@ namespace DalleRex.PrimeLogUI
 				UpdateEventThresholds(primeLog.LoggChannel[m_intChannelIndex], primeLog.LoggChannel[m_intChannelIndex].m_objLoggerData[m_intLoggingFunctionIndex].mEvent[m_intEventIndex]);
 
 			// Slot 3 carries the total, so the flow meter panel's total index follows its units.
-			if( m_intLoggingFunctionIndex == 3 )
+			if( m_intLoggingFunctionIndex == (int)enLogFuncType.Total )
 				m_objFlowMeter.UpdateFlowTotalIndexUnits( primeLog.LoggChannel[m_intChannelIndex].m_objLoggerData[m_intLoggingFunctionIndex].MeasurementUnits );
 
 		}
