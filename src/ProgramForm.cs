@@ -2496,13 +2496,13 @@ namespace DalleRex.PrimeLogUI
 		{
 			if (comboInterval.SelectedIndex != 0)
 			{
-				int intMeasInt;
-				intMeasInt = (int)primeLog.CalcStopWhenFullMemory(m_intChannelIndex, m_intLoggingFunctionIndex, bForceCyclicTime);
+				int intReadings;
+				intReadings = (int)primeLog.CalcStopWhenFullMemory(m_intChannelIndex, m_intLoggingFunctionIndex, bForceCyclicTime);
 
 				// The end time is the reading count times the interval, counted from now. For
 				// example, 1000 readings at 60 s gives 60000 s, about 16.7 hours.
-				ulong iDuration = System.Convert.ToUInt64(intMeasInt * PLUtility.Instance.IndexToMeasInt(comboInterval.SelectedIndex));
-				textReadings.Text = String.Format("{0,2}", intMeasInt);
+				ulong iDuration = System.Convert.ToUInt64(intReadings * PLUtility.Instance.IndexToMeasInt(comboInterval.SelectedIndex));
+				textReadings.Text = String.Format("{0,2}", intReadings);
 				textDuration.Text = System.DateTime.Now.AddSeconds(iDuration).ToString();
 				return;
 			}
@@ -2946,9 +2946,9 @@ namespace DalleRex.PrimeLogUI
 				{
 					// Outputs already taken by this function's events are listed first, so those
 					// events can still be chosen.
-					int iEvent = objChannel.m_objLoggerData[m_intLoggingFunctionIndex].mEvent[count].Output;
-					if(iEvent != (int)enDigOut.eDigOutNone)
-						items[index++] = PLUtility.Instance.DigitalOutput[iEvent];
+					int iDigOut = objChannel.m_objLoggerData[m_intLoggingFunctionIndex].mEvent[count].Output;
+					if(iDigOut != (int)enDigOut.eDigOutNone)
+						items[index++] = PLUtility.Instance.DigitalOutput[iDigOut];
 				}
 				int start;
 				int end;
