@@ -2627,8 +2627,7 @@ namespace DalleRex.PrimeLogUI
 		{
 			int iEventIndex = PLUtility.Instance.DigitalOutputToIndex(comboEvent.Text) ;
 
-			int iPolarity = comboDigOutActive.SelectedIndex == 0 ? 0:1;
-			primeLog.DigOutput[iEventIndex].ActiveHigh = iPolarity != 0;
+			primeLog.DigOutput[iEventIndex].ActiveHigh = comboDigOutActive.SelectedIndex != 0;
 		}
 
 		private void radioNotSet_CheckedChanged(object sender, System.EventArgs e)
@@ -3889,10 +3888,7 @@ namespace DalleRex.PrimeLogUI
 			a_objOpenFileDialog.Filter = "DalleRex Site Setup Files|*.setup.xml|XML Files|*.xml|All Files|*.*||";
 			a_objOpenFileDialog.FilterIndex = 1;
 			a_objOpenFileDialog.RestoreDirectory = true;
-			DialogResult a_objDialogResult = a_objOpenFileDialog.ShowDialog(); 
-
-
-			return a_objDialogResult;
+			return a_objOpenFileDialog.ShowDialog();
 		}
 
 		public static bool IsValidSiteName(string strName)
