@@ -346,10 +346,10 @@ namespace DalleRex.PrimeLogUI
 			foreach (PWObject a_objPWSites  in  m_objDataBase.Manager.LookUpFamilySites(PrimeLogConfig.LOGGER_FAMILY))
 			{
 				// Sites with an empty phone number are not listed.
-				if (((BasePWObject)a_objPWSites).PhoneNumber != "")
+				if (a_objPWSites.PhoneNumber != "")
 				{
-					TreeNode a_objNodeSite	= new TreeNode(((BasePWObject)a_objPWSites).Name);
-					a_objNodeSite.Tag		= ((BasePWObject)a_objPWSites).PhoneNumber;
+					TreeNode a_objNodeSite	= new TreeNode(a_objPWSites.Name);
+					a_objNodeSite.Tag		= a_objPWSites.PhoneNumber;
 					a_objNodeSite.ImageIndex = 1;
 					m_objRootNode.Nodes.Add(a_objNodeSite);
 				}
