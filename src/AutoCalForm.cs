@@ -552,10 +552,10 @@ namespace DalleRex.PrimeLogUI
         /// <summary>
         /// These are placeholders until GetUserUnits fills them from the logger.
         /// </summary>
-        private LoggingFunctionEnum m_intMeasType =
+        private LoggingFunctionEnum m_enMeasType =
             LoggingFunctionEnum.UndefinedLogFunction;
-        private DataUnitsType m_intUnitsIndex = new DataUnitsType();
-        private void PopulateFields(ref LoggingFunctionEnum a_intMeasUnits, ref DataUnitsType a_intUnitsIndex)
+        private DataUnitsType m_objUnits = new DataUnitsType();
+        private void PopulateFields(ref LoggingFunctionEnum a_enMeasType, ref DataUnitsType a_objUnits)
         {
             bool blnAnalogue1Avail = false;
             bool blnAnalogue2Avail = false;
@@ -568,16 +568,16 @@ namespace DalleRex.PrimeLogUI
 
             if (primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].ChannelAvailable)
             {
-                // a_intMeasUnits and a_intUnitsIndex are the form's own unit fields passed by ref.
+                // a_enMeasType and a_objUnits are the form's own unit fields passed by ref.
                 // When analogue 2 is available, they end up holding analogue 2's units.
-                primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].GetUserUnits(ref a_intMeasUnits, ref a_intUnitsIndex);
-                lblA1units1.Text = lblA1units2.Text = lblA1units.Text = a_intUnitsIndex.ShortDescription;
+                primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].GetUserUnits(ref a_enMeasType, ref a_objUnits);
+                lblA1units1.Text = lblA1units2.Text = lblA1units.Text = a_objUnits.ShortDescription;
                 lblA1units1.Visible = lblA1units2.Visible = lblA1units.Visible = true;
             }
             if (primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].ChannelAvailable)
             {
-                primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].GetUserUnits(ref a_intMeasUnits, ref a_intUnitsIndex);
-                lblA2Units1.Text = lblA2Units2.Text = lblA2Units.Text = a_intUnitsIndex.ShortDescription;
+                primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].GetUserUnits(ref a_enMeasType, ref a_objUnits);
+                lblA2Units1.Text = lblA2Units2.Text = lblA2Units.Text = a_objUnits.ShortDescription;
                 lblA2Units1.Visible = lblA2Units2.Visible = lblA2Units.Visible = true;
             }
 
@@ -720,7 +720,7 @@ namespace DalleRex.PrimeLogUI
                                 if (objChannel.m_objLoggerData[Convert.ToInt32(enLogFuncType.enEventLogger)].LoggingMode != enLogFuncMode.disabled ||
                                     objChannel.m_objLoggerData[Convert.ToInt32(enLogFuncType.enWaveLogger)].LoggingMode != enLogFuncMode.disabled)
                                 {
-                                    PopulateFields(ref this.m_intMeasType, ref this.m_intUnitsIndex);
+                                    PopulateFields(ref this.m_enMeasType, ref this.m_objUnits);
                                     // The form is kept open only when analogue 1 passes the checks
                                     // above. Otherwise CloseAfterCreate stays true.
                                     m_blnCloseForm = false;
@@ -732,18 +732,18 @@ namespace DalleRex.PrimeLogUI
                                     if (chkAnalogue1.Checked == true)
                                     {
                                         intIndex = Convert.ToInt32(enChanNum.Analogue1);
-                                        primeLog.LoggChannel[intIndex].GetUserUnits(ref m_intMeasType, ref m_intUnitsIndex);
+                                        primeLog.LoggChannel[intIndex].GetUserUnits(ref m_enMeasType, ref m_objUnits);
                                         // The false/false call gives the uncalibrated reading and
                                         // true/true gives the calibrated one. Both are converted
                                         // from base units to the channel's user units and shown to
                                         // two decimals.
                                         douUnCalVal = DataUnitsType.ConvertUnits(
                                                         (primeLog.LoggChannel[intIndex].CalPressureValue(intAutoCal, false, false)),
-                                                        DataUnitsType.GetPrimeLogBaseUnits(m_intMeasType), m_intUnitsIndex);
+                                                        DataUnitsType.GetPrimeLogBaseUnits(m_enMeasType), m_objUnits);
                                         txtReadingOne.Text = douUnCalVal.ToString("F2");
                                         douCalVal = DataUnitsType.ConvertUnits(
                                                     (primeLog.LoggChannel[intIndex].CalPressureValue(intAutoCal, true, true)),
-                                                    DataUnitsType.GetPrimeLogBaseUnits(m_intMeasType), m_intUnitsIndex);
+                                                    DataUnitsType.GetPrimeLogBaseUnits(m_enMeasType), m_objUnits);
                                         txtCurrentReadingOne.Text = douCalVal.ToString("F2");
                                     }
                                     // This is set even when the checkbox is unchecked, because the
@@ -769,15 +769,15 @@ namespace DalleRex.PrimeLogUI
                                     if (chkAnalogue2.Checked == true)
                                     {
                                         intIndex = Convert.ToInt32(enChanNum.Analogue2);
-                                        primeLog.LoggChannel[intIndex].GetUserUnits(ref m_intMeasType, ref m_intUnitsIndex);
+                                        primeLog.LoggChannel[intIndex].GetUserUnits(ref m_enMeasType, ref m_objUnits);
                                         douUnCalVal = DataUnitsType.ConvertUnits(
                                                         (primeLog.LoggChannel[intIndex].CalPressureValue(intAutoCal, false, false)),
-                                                        DataUnitsType.GetPrimeLogBaseUnits(m_intMeasType), m_intUnitsIndex);
+                                                        DataUnitsType.GetPrimeLogBaseUnits(m_enMeasType), m_objUnits);
                                         txtReadingTwo.Text = douUnCalVal.ToString("F2");
 
                                         douCalVal = DataUnitsType.ConvertUnits(
                                                         (primeLog.LoggChannel[intIndex].CalPressureValue(intAutoCal, true, true)),
-                                                        DataUnitsType.GetPrimeLogBaseUnits(m_intMeasType), m_intUnitsIndex);
+                                                        DataUnitsType.GetPrimeLogBaseUnits(m_enMeasType), m_objUnits);
                                         txtCurrentReadingTwo.Text = douCalVal.ToString("F2");
                                     }
                                     blnOk = true;
@@ -860,8 +860,8 @@ namespace DalleRex.PrimeLogUI
                     }
 
                     // The difference is converted in analogue 1's own units.
-                    primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].GetUserUnits(ref m_intMeasType, ref m_intUnitsIndex);
-                    douCalPressure = DataUnitsType.ConvertUnits(douCalAmount, m_intUnitsIndex, DataUnitsType.GetPrimeLogBaseUnits(m_intMeasType));
+                    primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].GetUserUnits(ref m_enMeasType, ref m_objUnits);
+                    douCalPressure = DataUnitsType.ConvertUnits(douCalAmount, m_objUnits, DataUnitsType.GetPrimeLogBaseUnits(m_enMeasType));
                     // The difference goes from display units to base units here, then through
                     // UnCalPressureValue into the sensor's Offset, which is stored as a float.
                     primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].AnaSensor.Sensor.Offset = (float)primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue1)].UnCalPressureValue(douCalPressure, false, false);
@@ -885,8 +885,8 @@ namespace DalleRex.PrimeLogUI
                         douCalAmount = (Convert.ToDouble(txtReadingTwo.Text) - Convert.ToDouble(txtValueTwo.Text));
                     }
 
-                    primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].GetUserUnits(ref m_intMeasType, ref m_intUnitsIndex);
-                    douCalPressure = DataUnitsType.ConvertUnits(douCalAmount, m_intUnitsIndex, DataUnitsType.GetPrimeLogBaseUnits(m_intMeasType));
+                    primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].GetUserUnits(ref m_enMeasType, ref m_objUnits);
+                    douCalPressure = DataUnitsType.ConvertUnits(douCalAmount, m_objUnits, DataUnitsType.GetPrimeLogBaseUnits(m_enMeasType));
                     primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].AnaSensor.Sensor.Offset = (float)primeLog.LoggChannel[Convert.ToInt32(enChanNum.Analogue2)].UnCalPressureValue(douCalPressure, false, false);
 
                     primeLog.AutoCal(Convert.ToInt32(enChanNum.Analogue2), primeLog, false);
