@@ -561,8 +561,8 @@ namespace DalleRex.PrimeLogUI
             bool blnAnalogue2Avail = false;
             txtSerialNo.Text = primeLog.SerialNumber.ToString();
             txtSiteName.Text = primeLog.SiteName;
-            enLoggerType e = primeLog.LoggerType;
-            txtLoggerType.Text = PLUtility.Instance.IndexToLoggerString((int)e);
+            enLoggerType enLogger = primeLog.LoggerType;
+            txtLoggerType.Text = PLUtility.Instance.IndexToLoggerString((int)enLogger);
             // The unit labels stay hidden for any channel that is not available.
             lblA1units.Visible = lblA2Units.Visible = false;
 
@@ -583,7 +583,7 @@ namespace DalleRex.PrimeLogUI
 
             // Logger types not listed leave both flags false, so both checkboxes stay clear and
             // the button is disabled.
-            switch (e)
+            switch (enLogger)
             {
                 case enLoggerType.Poro:
                 case enLoggerType.Squirrel:
