@@ -736,7 +736,7 @@ namespace DalleRex.PrimeLogUI
 
     public string LoadSettings()
     {
-      String strPhoneNumber = "";
+      String strInterval = "";
       String strTemp = "";
       String strName = "";
 
@@ -756,8 +756,8 @@ namespace DalleRex.PrimeLogUI
           LanguageConversion objLanguageConversion = new LanguageConversion();
           StartTime = DateTime.Parse(strTemp, objLanguageConversion.DateTimeFormat);
         }
-        if ((strPhoneNumber = objConfigFile.GetString("AutoDial", "interval", strPhoneNumber)) != "")
-          Interval = TimeSpan.Parse(strPhoneNumber);
+        if ((strInterval = objConfigFile.GetString("AutoDial", "interval", strInterval)) != "")
+          Interval = TimeSpan.Parse(strInterval);
 
         System.Xml.XmlNodeList objNodes = objConfigFile.GetXMLChildNodes("AutoDial");
         if ((objNodes != null) && (objNodes.Count>0))
