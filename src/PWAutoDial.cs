@@ -951,10 +951,10 @@ namespace DalleRex.PrimeLogUI
 
     private void objProcess_SendReceive(object sender, ModemStatusEventArgs e)
     {
-      Icon iconIdle = ResourceManagerEx.GetIcon("Send", Assembly.GetAssembly(typeof(PWAutoDial)));
-      objNotificationStatus.StatusIcon.Icon = iconIdle;
+      Icon iconSend = ResourceManagerEx.GetIcon("Send", Assembly.GetAssembly(typeof(PWAutoDial)));
+      objNotificationStatus.StatusIcon.Icon = iconSend;
       objNotificationStatus.StatusIcon.Text = string.Format("{0}\n{1}",resourceManager.GetString("srReadback"),e.SiteName);
-      m_TempIcon = iconIdle;
+      m_TempIcon = iconSend;
       m_blnSendReceive = true;
       m_objStatusIconTimer.Start();
     }
