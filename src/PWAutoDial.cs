@@ -723,7 +723,7 @@ namespace DalleRex.PrimeLogUI
           // following week.
           StartTime = objDateTime.AddDays(DaysInWeek + ((int)a_objDayOfWeek - (int)DateTime.Now.DayOfWeek));
           if (StartTime.Date < DateTime.Now.Date)
-            StartTime = StartTime.AddDays(7);
+            StartTime = StartTime.AddDays(DaysInWeek);
           return;
         }
       }
