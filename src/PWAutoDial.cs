@@ -868,12 +868,12 @@ namespace DalleRex.PrimeLogUI
         {
           lock(this)
           {
-            foreach(AutoDialObject p_objAutoDialObject in Objects)
+            foreach(AutoDialObject objAutoDialObject in Objects)
             {
               // Renames match the name exactly, while removals below ignore case.
-              if (p_objAutoDialObject.Name == e.OldName)
+              if (objAutoDialObject.Name == e.OldName)
               {
-                p_objAutoDialObject.Name = e.PWObject.Name;
+                objAutoDialObject.Name = e.PWObject.Name;
                 break;
               }
             }
