@@ -528,15 +528,15 @@ namespace DalleRex.PrimeLogUI
 								}
 
 								bool blnExisting = false;
-								TreeNode m_objNewNode = new TreeNode(pwObjData.Name, 1, 1);
-								m_objNewNode.Tag = pwObjData;
+								TreeNode objNewNode = new TreeNode(pwObjData.Name, 1, 1);
+								objNewNode.Tag = pwObjData;
 
 								// The bound comes from Objects while the index is into the root's
 								// children, so both lists must stay the same length. Duplicates
 								// are detected by display name only.
 								for (int i = 0; i < m_objAutoDial.Objects.Count; i++)
 								{
-									if (m_objNewNode.Text == m_objRootNode.Nodes[i].Text)
+									if (objNewNode.Text == m_objRootNode.Nodes[i].Text)
 									{
 										blnExisting = true;
 										break;
@@ -545,7 +545,7 @@ namespace DalleRex.PrimeLogUI
 
 								if (!blnExisting)
 								{
-									m_objRootNode.Nodes.Add(m_objNewNode);
+									m_objRootNode.Nodes.Add(objNewNode);
 									m_objAutoDial.Objects.Add(new AutoDialObject(pwObjData.Name, pwObjData.DataObjectType));
 									m_objAutoSitesTree.ExpandAll();
 							
