@@ -823,12 +823,12 @@ namespace DalleRex.PrimeLogUI
 		{
 			int i = -1;
 
-			foreach (AutoDialObject m_objLogger in m_objAutoDial.Objects)
+			foreach (AutoDialObject objAutoDialObject in m_objAutoDial.Objects)
 			{
 				i++;
 				// AutoDialObject.ToString() must return the same text as Name, because
 				// PopulateControl builds the node text from Name.
-				if (m_objLogger.ToString() == m_trnClickedNode.Text)
+				if (objAutoDialObject.ToString() == m_trnClickedNode.Text)
 				{
 					// The loop must stop straight after RemoveAt, since it is enumerating the
 					// collection it just changed.
@@ -863,9 +863,9 @@ namespace DalleRex.PrimeLogUI
 
 		private void PopulateControl()
 		{
-			foreach (AutoDialObject m_objLogger in m_objAutoDial.Objects)
+			foreach (AutoDialObject objAutoDialObject in m_objAutoDial.Objects)
 			{
-				m_objRootNode.Nodes.Add(new TreeNode(m_objLogger.Name, 1, 1));
+				m_objRootNode.Nodes.Add(new TreeNode(objAutoDialObject.Name, 1, 1));
 			}
 
 			if (m_objAutoDial.Objects.Count > 0)
