@@ -438,7 +438,7 @@ namespace DalleRex.PrimeLogUI
 		{
 			get
 			{
-				return m_objSourcePlugIn as IPlugBI;
+				return m_objSourcePlugIn;
 			}
 		}
 		bool IPlugInForm.CloseAfterCreate
