@@ -15,7 +15,7 @@ namespace DalleRex.PrimeLogUI
         public string Name
         {
             get { return m_strObjectName; }
-            set { m_strObjectName = (string)value; }
+            set { m_strObjectName = value; }
         }
 
         /// <summary>
