@@ -234,8 +234,8 @@ namespace DalleRex.PrimeLogUI
 			    
 				// The database is taken last, so an earlier failure in this block leaves it null
 				// for the Readback form.
-				HostAppInfo ObjHostInfo = m_objHost.GetAppInfo();
-				m_objDataBase = (DataBase)ObjHostInfo.Database;
+				HostAppInfo objHostInfo = m_objHost.GetAppInfo();
+				m_objDataBase = (DataBase)objHostInfo.Database;
 			}
 			catch(Exception exp)
 			{
