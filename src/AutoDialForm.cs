@@ -438,7 +438,7 @@ namespace DalleRex.PrimeLogUI
 		{
 			get
 			{
-				return m_objSourcePlugIn as IPlugBI;
+				return m_objSourcePlugIn;
 			}
 		}
 		bool IPlugInForm.CloseAfterCreate
@@ -528,15 +528,15 @@ namespace DalleRex.PrimeLogUI
 								}
 
 								bool blnExisting = false;
-								TreeNode m_objNewNode = new TreeNode(pwObjData.Name, 1, 1);
-								m_objNewNode.Tag = pwObjData;
+								TreeNode objNewNode = new TreeNode(pwObjData.Name, 1, 1);
+								objNewNode.Tag = pwObjData;
 
 								// The bound comes from Objects while the index is into the root's
 								// children, so both lists must stay the same length. Duplicates
 								// are detected by display name only.
 								for (int i = 0; i < m_objAutoDial.Objects.Count; i++)
 								{
-									if (m_objNewNode.Text == m_objRootNode.Nodes[i].Text)
+									if (objNewNode.Text == m_objRootNode.Nodes[i].Text)
 									{
 										blnExisting = true;
 										break;
@@ -545,7 +545,7 @@ namespace DalleRex.PrimeLogUI
 
 								if (!blnExisting)
 								{
-									m_objRootNode.Nodes.Add(m_objNewNode);
+									m_objRootNode.Nodes.Add(objNewNode);
 									m_objAutoDial.Objects.Add(new AutoDialObject(pwObjData.Name, pwObjData.DataObjectType));
 									m_objAutoSitesTree.ExpandAll();
 							
@@ -823,12 +823,12 @@ namespace DalleRex.PrimeLogUI
 		{
 			int i = -1;
 
-			foreach (AutoDialObject m_objLogger in m_objAutoDial.Objects)
+			foreach (AutoDialObject objAutoDialObject in m_objAutoDial.Objects)
 			{
 				i++;
 				// AutoDialObject.ToString() must return the same text as Name, because
 				// PopulateControl builds the node text from Name.
-				if (m_objLogger.ToString() == m_trnClickedNode.Text)
+				if (objAutoDialObject.ToString() == m_trnClickedNode.Text)
 				{
 					// The loop must stop straight after RemoveAt, since it is enumerating the
 					// collection it just changed.
@@ -863,9 +863,9 @@ namespace DalleRex.PrimeLogUI
 
 		private void PopulateControl()
 		{
-			foreach (AutoDialObject m_objLogger in m_objAutoDial.Objects)
+			foreach (AutoDialObject objAutoDialObject in m_objAutoDial.Objects)
 			{
-				m_objRootNode.Nodes.Add(new TreeNode(m_objLogger.Name, 1, 1));
+				m_objRootNode.Nodes.Add(new TreeNode(objAutoDialObject.Name, 1, 1));
 			}
 
 			if (m_objAutoDial.Objects.Count > 0)

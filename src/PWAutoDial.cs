@@ -723,7 +723,7 @@ namespace DalleRex.PrimeLogUI
           // following week.
           StartTime = objDateTime.AddDays(DaysInWeek + ((int)a_objDayOfWeek - (int)DateTime.Now.DayOfWeek));
           if (StartTime.Date < DateTime.Now.Date)
-            StartTime = StartTime.AddDays(7);
+            StartTime = StartTime.AddDays(DaysInWeek);
           return;
         }
       }
@@ -736,7 +736,7 @@ namespace DalleRex.PrimeLogUI
 
     public string LoadSettings()
     {
-      String strPhoneNumber = "";
+      String strInterval = "";
       String strTemp = "";
       String strName = "";
 
@@ -756,8 +756,8 @@ namespace DalleRex.PrimeLogUI
           LanguageConversion objLanguageConversion = new LanguageConversion();
           StartTime = DateTime.Parse(strTemp, objLanguageConversion.DateTimeFormat);
         }
-        if ((strPhoneNumber = objConfigFile.GetString("AutoDial", "interval", strPhoneNumber)) != "")
-          Interval = TimeSpan.Parse(strPhoneNumber);
+        if ((strInterval = objConfigFile.GetString("AutoDial", "interval", strInterval)) != "")
+          Interval = TimeSpan.Parse(strInterval);
 
         System.Xml.XmlNodeList objNodes = objConfigFile.GetXMLChildNodes("AutoDial");
         if ((objNodes != null) && (objNodes.Count>0))
@@ -868,12 +868,12 @@ namespace DalleRex.PrimeLogUI
         {
           lock(this)
           {
-            foreach(AutoDialObject p_objAutoDialObject in Objects)
+            foreach(AutoDialObject objAutoDialObject in Objects)
             {
               // Renames match the name exactly, while removals below ignore case.
-              if (p_objAutoDialObject.Name == e.OldName)
+              if (objAutoDialObject.Name == e.OldName)
               {
-                p_objAutoDialObject.Name = e.PWObject.Name;
+                objAutoDialObject.Name = e.PWObject.Name;
                 break;
               }
             }
@@ -951,10 +951,10 @@ namespace DalleRex.PrimeLogUI
 
     private void objProcess_SendReceive(object sender, ModemStatusEventArgs e)
     {
-      Icon iconIdle = ResourceManagerEx.GetIcon("Send", Assembly.GetAssembly(typeof(PWAutoDial)));
-      objNotificationStatus.StatusIcon.Icon = iconIdle;
+      Icon iconSend = ResourceManagerEx.GetIcon("Send", Assembly.GetAssembly(typeof(PWAutoDial)));
+      objNotificationStatus.StatusIcon.Icon = iconSend;
       objNotificationStatus.StatusIcon.Text = string.Format("{0}\n{1}",resourceManager.GetString("srReadback"),e.SiteName);
-      m_TempIcon = iconIdle;
+      m_TempIcon = iconSend;
       m_blnSendReceive = true;
       m_objStatusIconTimer.Start();
     }
