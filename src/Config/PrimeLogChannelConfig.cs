@@ -86,7 +86,7 @@ namespace DalleRex.PrimeLogUI.Config
 				// element beside DigitalSensor, not inside it. The loader finds them with
 				// GetElementsByTagName on the channel element, so this flat layout must stay as it
 				// is.
-				XmlElement objChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+				XmlElement objChildElement = objLoggerConfigElement.AppendChild(
 					XMLDocument.CreateElement("DigitalSensor")) as XmlElement;
 
 				objChildElement.SetAttribute("SensorType", objDigitalSensor.SensorType.ToString());
@@ -95,7 +95,7 @@ namespace DalleRex.PrimeLogUI.Config
 
 				if (objFlowMeter != null)
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("FlowMeter")) as XmlElement;
 
 					objChildChildElement.SetAttribute("SensorNumber", objFlowMeter.SensorNumber.ToString());
@@ -108,7 +108,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objRainGauge != null)
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("RainGauge")) as XmlElement;
 
 					objChildChildElement.SetAttribute("HeightPerTip", objRainGauge.HeightPerTip.ToString());
@@ -117,7 +117,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objPump != null)
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("Pump")) as XmlElement;
 
 					objChildChildElement.SetAttribute("FlowRate", objPump.FlowRate.ToString());
@@ -128,7 +128,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objOverflowSensor != null)
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("OverflowSensor")) as XmlElement;
 
 					objChildChildElement.SetAttribute("ActiveHigh", objOverflowSensor.ActiveHigh.ToString());
@@ -139,7 +139,7 @@ namespace DalleRex.PrimeLogUI.Config
 			//ANALOGUE
 			else if (objAnalogueSensor != null)
 			{
-				XmlElement objChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+				XmlElement objChildElement = objLoggerConfigElement.AppendChild(
 					XMLDocument.CreateElement("AnalogueSensor")) as XmlElement;
 
 				objChildElement.SetAttribute("SensorType", objAnalogueSensor.Sensor.enType.ToString());
@@ -154,7 +154,7 @@ namespace DalleRex.PrimeLogUI.Config
 				// rather than Sensor, so that field must be set when Sensor is.
 				if (objAnalogueSensor.Sensor.GetType() == typeof(TransducerSensor))
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("TransducerSensor")) as XmlElement;
 
 					objChildChildElement.SetAttribute("NonLinearity", objTransducerSensor.NonLinear.ToString());
@@ -165,7 +165,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objAnalogueSensor.Sensor.GetType() == typeof(CurrentSensor))
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("CurrentSensor")) as XmlElement;
 
 					objChildChildElement.SetAttribute("CurrentGain", objCurrentSensor.CurrentGain.ToString());
@@ -182,7 +182,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objAnalogueSensor.Sensor.GetType() == typeof(VoltageSensor))
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("VoltageSensor")) as XmlElement;
 
 					objChildChildElement.SetAttribute("VoltageGain", objVoltageSensor.VoltGain.ToString());
@@ -200,7 +200,7 @@ namespace DalleRex.PrimeLogUI.Config
 				// or the cast throws out of Save.
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.BasicRectangularWeir)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("RectangularWeir")) as XmlElement;
 
 					objBasicRectElement.SetAttribute("Width", ((RectangularWeir)objAnalogueSensor.Application).Width.ToString());
@@ -210,7 +210,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.ConstrictedRectWeir)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("ConstrictedRectangularWeir")) as XmlElement;
 
 					objBasicRectElement.SetAttribute("ChannelWidth", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
@@ -221,7 +221,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.VNotchWeir)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("VNotchWeir")) as XmlElement;
 
 					objBasicRectElement.SetAttribute("ChannelWidth", ((VNotchWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
@@ -232,7 +232,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.Venturi)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("VenturiChannel")) as XmlElement;
 
 					objBasicRectElement.SetAttribute("ChannelWidth", ((VenturiChannel)objAnalogueSensor.Application).ChannelWidth.ToString());
@@ -243,7 +243,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.PolynomialFormula)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("PolynomialFormula")) as XmlElement;
 
 					objBasicRectElement.SetAttribute("A", ((PolynomialFormula)objAnalogueSensor.Application).A.ToString());
@@ -261,7 +261,7 @@ namespace DalleRex.PrimeLogUI.Config
 				// setup saved without a table saves again without one.
 				if (objAnalogueSensor.Application is LookupTable)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("LookupTable")) as XmlElement;
 
 					objBasicRectElement.SetAttribute("Entries", ((LookupTable)objAnalogueSensor.Application).Entries.ToString());
@@ -269,7 +269,7 @@ namespace DalleRex.PrimeLogUI.Config
 					objBasicRectElement.SetAttribute("FlowUnits", ((LookupTable)objAnalogueSensor.Application).FlowUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Flow).ToString());
 					for (int iEntry = 0; iEntry < ((LookupTable)objAnalogueSensor.Application).Entries; iEntry++)
 					{
-						XmlElement objEntryElement = (XmlNode)objLoggerConfigElement.AppendChild(
+						XmlElement objEntryElement = objLoggerConfigElement.AppendChild(
 							XMLDocument.CreateElement("TableEntry")) as XmlElement;
 
 						objEntryElement.SetAttribute("Index", iEntry.ToString());
