@@ -370,14 +370,14 @@ namespace DalleRex.PrimeLogUI.Config
 							
 							// The units come from the first logging function. The method relies on
 							// at least one logging function being configured.
-							strUnits = (((ArrayList)LoggingFunctions)[0] as LoggingFunctionConfig).DataUnits.Description;
+							strUnits = (LoggingFunctions[0] as LoggingFunctionConfig).DataUnits.Description;
 							switch(objAnalogueSensor.Sensor.enType)
 							{
 								case enAnaSensType.Pressure:
 								{
 									// arData is filled in label and value pairs, which the report
 									// prints side by side.
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srSensor"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srSensor"));
 									arData.Add(PLUtility.Instance.IndexToSensorDeascription(objAnalogueSensor.SensorIndex));
 
 									//Transducer Sensor
@@ -385,7 +385,7 @@ namespace DalleRex.PrimeLogUI.Config
 									arData.Add("PCAL :");
 									arData.Add(String.Format("{0} mV @ 10V", objAnalogueSensor.Sensor.PCAL.ToString()));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srPressureOffset"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srPressureOffset"));
 									// PCAL is scaled on the live sensor object for the offset
 									// calculation only, and put back right after it, so the
 									// stored calibration is unchanged by the report.
@@ -401,45 +401,45 @@ namespace DalleRex.PrimeLogUI.Config
 									fltDepthOffset = DataUnitsType.ConvertUnits(fltDepthOffset, DalleRex.CommonData.DataUnitsEnum.metres, DataUnitsType.Parse(strUnits));
 									arData.Add(String.Format("{0} {1}", fltDepthOffset, strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srGroundLevel"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srGroundLevel"));
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", objAnalogueSensor.Sensor.GroundLevel.ToString(), strUnits));
 									break;
 								}
 								case enAnaSensType.Current:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srSensor"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srSensor"));
 									arData.Add(PLUtility.Instance.IndexToSensorDeascription(objAnalogueSensor.SensorIndex));
 
 									//Current Sensor Linear
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srOffset") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srOffset") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((CurrentSensor)objAnalogueSensor.Sensor).Offset.ToString(), strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinScale") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinScale") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((CurrentSensor)objAnalogueSensor.Sensor).MinScale.ToString(), strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFullScale") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srFullScale") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((CurrentSensor)objAnalogueSensor.Sensor).FullScale.ToString(), strUnits));
 									break;
 								}
 								case enAnaSensType.Voltage:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srSensor"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srSensor"));
 									arData.Add(PLUtility.Instance.IndexToSensorDeascription(objAnalogueSensor.SensorIndex));
 
 									//Voltage Sensor Linear
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srOffset") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srOffset") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((VoltageSensor)objAnalogueSensor.Sensor).Offset.ToString(), strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinScale") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinScale") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((VoltageSensor)objAnalogueSensor.Sensor).MinScale.ToString(), strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFullScale") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srFullScale") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((VoltageSensor)objAnalogueSensor.Sensor).FullScale.ToString(), strUnits));
 									break;
@@ -450,80 +450,80 @@ namespace DalleRex.PrimeLogUI.Config
 							{
 								case enAnaApp.BasicRectangularWeir:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCrestHeight"));
-									arData.Add(String.Format("{0} {1}", objRectangularWeir.CrestHeight.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCrestHeight"));
+									arData.Add(String.Format("{0} {1}", objRectangularWeir.CrestHeight.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srWidth"));
-									arData.Add(String.Format("{0} {1}", objRectangularWeir.Width.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srWidth"));
+									arData.Add(String.Format("{0} {1}", objRectangularWeir.Width.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objRectangularWeir.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objRectangularWeir.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objRectangularWeir.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objRectangularWeir.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 									break;
 								}
 								case enAnaApp.ConstrictedRectWeir:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCrestHeight"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.CrestHeight.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCrestHeight"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.CrestHeight.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srChannelWidth"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.ChannelWidth.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srChannelWidth"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.ChannelWidth.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srNotchWidth"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.NotchWidth.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srNotchWidth"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.NotchWidth.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 									break;
 								}
 								case enAnaApp.VNotchWeir:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCrestHeight"));
-									arData.Add(String.Format("{0} {1}", objVNotchWeir.CrestHeight.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCrestHeight"));
+									arData.Add(String.Format("{0} {1}", objVNotchWeir.CrestHeight.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srChannelWidth"));
-									arData.Add(String.Format("{0} {1}", objVNotchWeir.ChannelWidth.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srChannelWidth"));
+									arData.Add(String.Format("{0} {1}", objVNotchWeir.ChannelWidth.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objVNotchWeir.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objVNotchWeir.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objVNotchWeir.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objVNotchWeir.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srNotchAngle"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srNotchAngle"));
 									arData.Add(String.Format("{0} {1}", objVNotchWeir.NotchAngle.ToString(), "degrees"));
 									break;
 								}
 								case enAnaApp.Venturi:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srChannelWidth"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.ChannelWidth.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srChannelWidth"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.ChannelWidth.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCoeffInVel"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.CoeffInVel.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCoeffInVel"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.CoeffInVel.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCoeffWallFric"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.CoeffWallFric.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCoeffWallFric"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.CoeffWallFric.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 									break;
 								}
 								case enAnaApp.PolynomialFormula:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objPolynomialFormula.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objPolynomialFormula.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objPolynomialFormula.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objPolynomialFormula.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
 									arData.Add("A : ");
 									arData.Add(objPolynomialFormula.A.ToString());
@@ -553,41 +553,41 @@ namespace DalleRex.PrimeLogUI.Config
 									break;
 								case CmdHostDigitalInfo.enDigApp.FlowMeter:
 									{
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFlowMeter"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srFlowMeter"));
 										arData.Add(SensorName);
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFCAL"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srFCAL"));
 										arData.Add(objFlowMeter.FCAL.ToString());
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFlowTotalIndex:"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srFlowTotalIndex:"));
 										arData.Add(objFlowMeter.FlowTotalIndex.ToString());
 										break;
 									}
 								case CmdHostDigitalInfo.enDigApp.Overflow:
 									{
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srOverflow"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srOverflow"));
 										arData.Add(SensorName);
 										break;
 									}
 								case CmdHostDigitalInfo.enDigApp.Pump:
 									{
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srPump"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srPump"));
 										arData.Add(SensorName);
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srActiveHigh"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srActiveHigh"));
 										arData.Add(objPump.ActiveHighText);
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFlowRate"));
-										arData.Add(String.Format("{0} {1}", objPump.FlowRate.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srm^3/h")));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srFlowRate"));
+										arData.Add(String.Format("{0} {1}", objPump.FlowRate.ToString(), PrimeLogConfig.resourceManager.GetString("srm^3/h")));
 										break;
 									}
 								case CmdHostDigitalInfo.enDigApp.RainGauge:
 									{
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srRainGauge"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srRainGauge"));
 										arData.Add(SensorName);
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srHeightPerTip"));
-										arData.Add(String.Format("{0} {1}", objRainGauge.HeightPerTip.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmm")));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srHeightPerTip"));
+										arData.Add(String.Format("{0} {1}", objRainGauge.HeightPerTip.ToString(), PrimeLogConfig.resourceManager.GetString("srmm")));
 										break;
 									}
 							}
