@@ -200,73 +200,73 @@ namespace DalleRex.PrimeLogUI.Config
 				// or the cast throws out of Save.
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.BasicRectangularWeir)
 				{
-					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("RectangularWeir")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("Width", ((RectangularWeir)objAnalogueSensor.Application).Width.ToString());
-					objBasicRectElement.SetAttribute("CrestHeight", ((RectangularWeir)objAnalogueSensor.Application).CrestHeight.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((RectangularWeir)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((RectangularWeir)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("Width", ((RectangularWeir)objAnalogueSensor.Application).Width.ToString());
+					objApplicationElement.SetAttribute("CrestHeight", ((RectangularWeir)objAnalogueSensor.Application).CrestHeight.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((RectangularWeir)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((RectangularWeir)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.ConstrictedRectWeir)
 				{
-					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("ConstrictedRectangularWeir")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("ChannelWidth", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
-					objBasicRectElement.SetAttribute("NotchWidth", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).NotchWidth.ToString());
-					objBasicRectElement.SetAttribute("CrestHeight", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).CrestHeight.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("ChannelWidth", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
+					objApplicationElement.SetAttribute("NotchWidth", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).NotchWidth.ToString());
+					objApplicationElement.SetAttribute("CrestHeight", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).CrestHeight.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.VNotchWeir)
 				{
-					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("VNotchWeir")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("ChannelWidth", ((VNotchWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
-					objBasicRectElement.SetAttribute("NotchAngle", ((VNotchWeir)objAnalogueSensor.Application).NotchAngle.ToString());
-					objBasicRectElement.SetAttribute("CrestHeight", ((VNotchWeir)objAnalogueSensor.Application).CrestHeight.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((VNotchWeir)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((VNotchWeir)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("ChannelWidth", ((VNotchWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
+					objApplicationElement.SetAttribute("NotchAngle", ((VNotchWeir)objAnalogueSensor.Application).NotchAngle.ToString());
+					objApplicationElement.SetAttribute("CrestHeight", ((VNotchWeir)objAnalogueSensor.Application).CrestHeight.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((VNotchWeir)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((VNotchWeir)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.Venturi)
 				{
-					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("VenturiChannel")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("ChannelWidth", ((VenturiChannel)objAnalogueSensor.Application).ChannelWidth.ToString());
-					objBasicRectElement.SetAttribute("CoeffInVel", ((VenturiChannel)objAnalogueSensor.Application).CoeffInVel.ToString());
-					objBasicRectElement.SetAttribute("CoeffWallFric", ((VenturiChannel)objAnalogueSensor.Application).CoeffWallFric.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((VenturiChannel)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((VenturiChannel)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("ChannelWidth", ((VenturiChannel)objAnalogueSensor.Application).ChannelWidth.ToString());
+					objApplicationElement.SetAttribute("CoeffInVel", ((VenturiChannel)objAnalogueSensor.Application).CoeffInVel.ToString());
+					objApplicationElement.SetAttribute("CoeffWallFric", ((VenturiChannel)objAnalogueSensor.Application).CoeffWallFric.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((VenturiChannel)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((VenturiChannel)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.PolynomialFormula)
 				{
-					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("PolynomialFormula")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("A", ((PolynomialFormula)objAnalogueSensor.Application).A.ToString());
-					objBasicRectElement.SetAttribute("B", ((PolynomialFormula)objAnalogueSensor.Application).B.ToString());
-					objBasicRectElement.SetAttribute("C", ((PolynomialFormula)objAnalogueSensor.Application).C.ToString());
-					objBasicRectElement.SetAttribute("D", ((PolynomialFormula)objAnalogueSensor.Application).D.ToString());
+					objApplicationElement.SetAttribute("A", ((PolynomialFormula)objAnalogueSensor.Application).A.ToString());
+					objApplicationElement.SetAttribute("B", ((PolynomialFormula)objAnalogueSensor.Application).B.ToString());
+					objApplicationElement.SetAttribute("C", ((PolynomialFormula)objAnalogueSensor.Application).C.ToString());
+					objApplicationElement.SetAttribute("D", ((PolynomialFormula)objAnalogueSensor.Application).D.ToString());
 					// The attribute is written as lowercase "n" because LoadAnalogueChannels reads
 					// "n".
-					objBasicRectElement.SetAttribute("n", ((PolynomialFormula)objAnalogueSensor.Application).N.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((PolynomialFormula)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((PolynomialFormula)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("n", ((PolynomialFormula)objAnalogueSensor.Application).N.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((PolynomialFormula)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((PolynomialFormula)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				// A lookup table is written as its size and units, then one TableEntry element per
 				// entry beside it, as LoadAnalogueChannels reads them. This tests the object, so a
 				// setup saved without a table saves again without one.
 				if (objAnalogueSensor.Application is LookupTable)
 				{
-					XmlElement objBasicRectElement = objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("LookupTable")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("Entries", ((LookupTable)objAnalogueSensor.Application).Entries.ToString());
-					objBasicRectElement.SetAttribute("HeightUnits", ((LookupTable)objAnalogueSensor.Application).HeightUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Height).ToString());
-					objBasicRectElement.SetAttribute("FlowUnits", ((LookupTable)objAnalogueSensor.Application).FlowUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Flow).ToString());
+					objApplicationElement.SetAttribute("Entries", ((LookupTable)objAnalogueSensor.Application).Entries.ToString());
+					objApplicationElement.SetAttribute("HeightUnits", ((LookupTable)objAnalogueSensor.Application).HeightUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Height).ToString());
+					objApplicationElement.SetAttribute("FlowUnits", ((LookupTable)objAnalogueSensor.Application).FlowUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Flow).ToString());
 					for (int iEntry = 0; iEntry < ((LookupTable)objAnalogueSensor.Application).Entries; iEntry++)
 					{
 						XmlElement objEntryElement = objLoggerConfigElement.AppendChild(
@@ -626,10 +626,10 @@ namespace DalleRex.PrimeLogUI.Config
 				objDigitalSensor = new DigitalSensor();
 				objDigitalSensor.SensorType = DalleRex.CommonData.LoggerConfig.GetXMLAttributeInt(digitalNodeList[0], "SensorType", "");
 				objDigitalSensor.SensorConfig = DalleRex.CommonData.LoggerConfig.GetXMLAttributeByte(digitalNodeList[0], "SensorConfig", "");
-				string tmpString = DalleRex.CommonData.LoggerConfig.GetXMLAttributeString(digitalNodeList[0], "Application", "");
+				string strApplication = DalleRex.CommonData.LoggerConfig.GetXMLAttributeString(digitalNodeList[0], "Application", "");
 				// If the Application name does not match an enDigApp member, Enum.Parse throws.
 				// The exception is caught below and the digital load returns false.
-				objDigitalSensor.ApplicationInt = (CmdHostDigitalInfo.enDigApp)Enum.Parse(typeof(CmdHostDigitalInfo.enDigApp), tmpString, true);
+				objDigitalSensor.ApplicationInt = (CmdHostDigitalInfo.enDigApp)Enum.Parse(typeof(CmdHostDigitalInfo.enDigApp), strApplication, true);
 				objDigitalSensor.Application = new DigitalApplication();
 
 				objNodeList = objLoggerConfigNode.GetElementsByTagName("FlowMeter");
@@ -690,9 +690,9 @@ namespace DalleRex.PrimeLogUI.Config
 					// The Pump then gets the converted number together with the original unit. For
 					// example, a pre-1.05 file with FlowRate 2 and no FlowRateUnits is read as 2
 					// l/s, which gives 7.2 m^3/h.
-					double dummy = DataUnitsType.ConvertUnits(DalleRex.CommonData.LoggerConfig.GetXMLAttributeDouble(objNodeList[0], "FlowRate", ""), unitType, DataUnitsEnum.cubicMetresPerHour);
+					double dblFlowRate = DataUnitsType.ConvertUnits(DalleRex.CommonData.LoggerConfig.GetXMLAttributeDouble(objNodeList[0], "FlowRate", ""), unitType, DataUnitsEnum.cubicMetresPerHour);
 
-					objPump = new Pump((float)dummy, unitType,
+					objPump = new Pump((float)dblFlowRate, unitType,
 						DalleRex.CommonData.LoggerConfig.GetXMLAttributeBoolean(objNodeList[0],"ActiveHigh",""));
 					objDigitalSensor.Application.m_usM1 = DalleRex.CommonData.LoggerConfig.GetXMLAttributeUShort(objNodeList[0], "M1", "");
 					objDigitalSensor.Application.m_usC1 = DalleRex.CommonData.LoggerConfig.GetXMLAttributeUShort(objNodeList[0], "C1", "");
