@@ -98,7 +98,7 @@ namespace DalleRex.PrimeLogUI.Config
 							// A fresh application object replaces the device's one, so every
 							// field, including C1 and M1 below, has to be copied after this line
 							// and not before.
-							a_objLogger.LoggChannel[i].DigSensor.Application = (DalleRex.PrimeLogControl.DigitalApplication)new DalleRex.PrimeLogControl.FlowMeter();
+							a_objLogger.LoggChannel[i].DigSensor.Application = new DalleRex.PrimeLogControl.FlowMeter();
 							a_objLogger.LoggChannel[i].SensorType = DalleRex.PrimeLogControl.PLUtility.Instance.SensorNameToIndex(objChannelConfig.SensorName);
 							((DalleRex.PrimeLogControl.FlowMeter)a_objLogger.LoggChannel[i].DigSensor.Application).SensorNumber = objFlowMeter.SensorNumber;
 							((DalleRex.PrimeLogControl.FlowMeter)a_objLogger.LoggChannel[i].DigSensor.Application).FCAL = objFlowMeter.FCAL;
@@ -113,7 +113,7 @@ namespace DalleRex.PrimeLogUI.Config
 						else if (objChannelConfig.objDigitalSensor.ApplicationInt == DalleRex.PrimeLogComms.CmdHostDigitalInfo.enDigApp.RainGauge)
 						{
 							DalleRex.PrimeLogControl.RainGauge objRainGauge = objChannelConfig.objRainGauge;
-							a_objLogger.LoggChannel[i].DigSensor.Application = (DalleRex.PrimeLogControl.DigitalApplication)new DalleRex.PrimeLogControl.RainGauge();
+							a_objLogger.LoggChannel[i].DigSensor.Application = new DalleRex.PrimeLogControl.RainGauge();
 							((DalleRex.PrimeLogControl.RainGauge)a_objLogger.LoggChannel[i].DigSensor.Application).HeightPerTip = objRainGauge.HeightPerTip;
 							a_objLogger.LoggChannel[i].DigSensor.Application.m_usC1 = objChannelConfig.objDigitalSensor.Application.m_usC1;
 							a_objLogger.LoggChannel[i].DigSensor.Application.m_usM1 = objChannelConfig.objDigitalSensor.Application.m_usM1;
@@ -121,7 +121,7 @@ namespace DalleRex.PrimeLogUI.Config
 						else if (objChannelConfig.objDigitalSensor.ApplicationInt == DalleRex.PrimeLogComms.CmdHostDigitalInfo.enDigApp.Pump)
 						{
 							DalleRex.PrimeLogControl.Pump objPump = objChannelConfig.objPump;
-							a_objLogger.LoggChannel[i].DigSensor.Application = (DalleRex.PrimeLogControl.DigitalApplication)new DalleRex.PrimeLogControl.Pump();
+							a_objLogger.LoggChannel[i].DigSensor.Application = new DalleRex.PrimeLogControl.Pump();
 							((DalleRex.PrimeLogControl.Pump)a_objLogger.LoggChannel[i].DigSensor.Application).FlowRate = objPump.FlowRate;
 							((DalleRex.PrimeLogControl.Pump)a_objLogger.LoggChannel[i].DigSensor.Application).ActiveHigh = objPump.ActiveHigh;
 							a_objLogger.LoggChannel[i].DigSensor.Application.m_usC1 = objChannelConfig.objDigitalSensor.Application.m_usC1;
@@ -130,7 +130,7 @@ namespace DalleRex.PrimeLogUI.Config
 						else if (objChannelConfig.objDigitalSensor.ApplicationInt == DalleRex.PrimeLogComms.CmdHostDigitalInfo.enDigApp.Overflow)
 						{
 							DalleRex.PrimeLogControl.OverflowSensor objOverflowSensor = objChannelConfig.objOverflowSensor;
-							a_objLogger.LoggChannel[i].DigSensor.Application = (DalleRex.PrimeLogControl.DigitalApplication)new DalleRex.PrimeLogControl.OverflowSensor();
+							a_objLogger.LoggChannel[i].DigSensor.Application = new DalleRex.PrimeLogControl.OverflowSensor();
 							((DalleRex.PrimeLogControl.OverflowSensor)a_objLogger.LoggChannel[i].DigSensor.Application).ActiveHigh = objOverflowSensor.ActiveHigh;
 							a_objLogger.LoggChannel[i].DigSensor.Application.m_usC1 = objChannelConfig.objDigitalSensor.Application.m_usC1;
 							a_objLogger.LoggChannel[i].DigSensor.Application.m_usM1 = objChannelConfig.objDigitalSensor.Application.m_usM1;
@@ -162,11 +162,11 @@ namespace DalleRex.PrimeLogUI.Config
 						{
 							DalleRex.PrimeLogControl.Sensors.TransducerSensor objTransducerSensor = objChannelConfig.objTransducerSensor;
 							a_objLogger.LoggChannel[i].AnaSensor.Sensor = new DalleRex.PrimeLogControl.Sensors.TransducerSensor();
-							((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).PCAL = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).PCAL * 100;
-							((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).GroundLevel = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).GroundLevel;
-							((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).Offset = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).Offset;
-							((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).AmpGain = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).AmpGain;
-							((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).Range = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).Range;
+							a_objLogger.LoggChannel[i].AnaSensor.Sensor.PCAL = objTransducerSensor.PCAL * 100;
+							a_objLogger.LoggChannel[i].AnaSensor.Sensor.GroundLevel = objTransducerSensor.GroundLevel;
+							a_objLogger.LoggChannel[i].AnaSensor.Sensor.Offset = objTransducerSensor.Offset;
+							a_objLogger.LoggChannel[i].AnaSensor.Sensor.AmpGain = objTransducerSensor.AmpGain;
+							a_objLogger.LoggChannel[i].AnaSensor.Sensor.Range = objTransducerSensor.Range;
 							((DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).NonLinear = objTransducerSensor.NonLinear;
 						}
 						else if (objChannelConfig.objAnalogueSensor.Sensor.enType == DalleRex.PrimeLogControl.enAnaSensType.Current)
@@ -206,7 +206,7 @@ namespace DalleRex.PrimeLogUI.Config
 						if (objChannelConfig.objAnalogueSensor.ApplicationInt == DalleRex.PrimeLogControl.enAnaApp.RectangularWeir)
 						{
 							DalleRex.PrimeLogControl.RectangularWeir objRectangularWeir = objChannelConfig.objRectangularWeir;
-							a_objLogger.LoggChannel[i].AnaSensor.Application = (DalleRex.PrimeLogControl.AnalogueApplication)new DalleRex.PrimeLogControl.RectangularWeir();
+							a_objLogger.LoggChannel[i].AnaSensor.Application = new DalleRex.PrimeLogControl.RectangularWeir();
 							((DalleRex.PrimeLogControl.RectangularWeir)a_objLogger.LoggChannel[i].AnaSensor.Application).Width = objRectangularWeir.Width;
 							((DalleRex.PrimeLogControl.RectangularWeir)a_objLogger.LoggChannel[i].AnaSensor.Application).CrestHeight = objRectangularWeir.CrestHeight;
 							((DalleRex.PrimeLogControl.RectangularWeir)a_objLogger.LoggChannel[i].AnaSensor.Application).MaxHead = objRectangularWeir.MaxHead;
@@ -215,7 +215,7 @@ namespace DalleRex.PrimeLogUI.Config
 						else if (objChannelConfig.objAnalogueSensor.ApplicationInt == DalleRex.PrimeLogControl.enAnaApp.ConstrictedRectangularWeir)
 						{
 							DalleRex.PrimeLogControl.ConstrictedRectangularWeir objConstrictedRectangularWeir = objChannelConfig.objConstrictedRectangularWeir;
-							a_objLogger.LoggChannel[i].AnaSensor.Application = (DalleRex.PrimeLogControl.AnalogueApplication)new DalleRex.PrimeLogControl.ConstrictedRectangularWeir();
+							a_objLogger.LoggChannel[i].AnaSensor.Application = new DalleRex.PrimeLogControl.ConstrictedRectangularWeir();
 							((DalleRex.PrimeLogControl.ConstrictedRectangularWeir)a_objLogger.LoggChannel[i].AnaSensor.Application).ChannelWidth = objConstrictedRectangularWeir.ChannelWidth;
 							((DalleRex.PrimeLogControl.ConstrictedRectangularWeir)a_objLogger.LoggChannel[i].AnaSensor.Application).NotchWidth = objConstrictedRectangularWeir.NotchWidth;
 							((DalleRex.PrimeLogControl.ConstrictedRectangularWeir)a_objLogger.LoggChannel[i].AnaSensor.Application).CrestHeight = objConstrictedRectangularWeir.CrestHeight;
@@ -225,7 +225,7 @@ namespace DalleRex.PrimeLogUI.Config
 						else if (objChannelConfig.objAnalogueSensor.ApplicationInt == DalleRex.PrimeLogControl.enAnaApp.VNotchWeir)
 						{
 							DalleRex.PrimeLogControl.VNotchWeir objVNotchWeir = objChannelConfig.objVNotchWeir;
-							a_objLogger.LoggChannel[i].AnaSensor.Application = (DalleRex.PrimeLogControl.AnalogueApplication)new DalleRex.PrimeLogControl.VNotchWeir();
+							a_objLogger.LoggChannel[i].AnaSensor.Application = new DalleRex.PrimeLogControl.VNotchWeir();
 							((DalleRex.PrimeLogControl.VNotchWeir)a_objLogger.LoggChannel[i].AnaSensor.Application).ChannelWidth = objVNotchWeir.ChannelWidth;
 							((DalleRex.PrimeLogControl.VNotchWeir)a_objLogger.LoggChannel[i].AnaSensor.Application).NotchAngle = objVNotchWeir.NotchAngle;
 							((DalleRex.PrimeLogControl.VNotchWeir)a_objLogger.LoggChannel[i].AnaSensor.Application).CrestHeight = objVNotchWeir.CrestHeight;
@@ -235,7 +235,7 @@ namespace DalleRex.PrimeLogUI.Config
 						else if (objChannelConfig.objAnalogueSensor.ApplicationInt == DalleRex.PrimeLogControl.enAnaApp.VenturiChannel)
 						{
 							DalleRex.PrimeLogControl.VenturiChannel objVenturiChannel = objChannelConfig.objVenturiChannel;
-							a_objLogger.LoggChannel[i].AnaSensor.Application = (DalleRex.PrimeLogControl.AnalogueApplication)new DalleRex.PrimeLogControl.VenturiChannel();
+							a_objLogger.LoggChannel[i].AnaSensor.Application = new DalleRex.PrimeLogControl.VenturiChannel();
 							((DalleRex.PrimeLogControl.VenturiChannel)a_objLogger.LoggChannel[i].AnaSensor.Application).ChannelWidth = objVenturiChannel.ChannelWidth;
 							((DalleRex.PrimeLogControl.VenturiChannel)a_objLogger.LoggChannel[i].AnaSensor.Application).CoeffInVel = objVenturiChannel.CoeffInVel;
 							((DalleRex.PrimeLogControl.VenturiChannel)a_objLogger.LoggChannel[i].AnaSensor.Application).CoeffWallFric = objVenturiChannel.CoeffWallFric;
@@ -245,7 +245,7 @@ namespace DalleRex.PrimeLogUI.Config
 						else if (objChannelConfig.objAnalogueSensor.ApplicationInt == DalleRex.PrimeLogControl.enAnaApp.PolynomialFormula)
 						{
 							DalleRex.PrimeLogControl.PolynomialFormula objPolynomialFormula = objChannelConfig.objPolynomialFormula;
-							a_objLogger.LoggChannel[i].AnaSensor.Application = (DalleRex.PrimeLogControl.AnalogueApplication)new DalleRex.PrimeLogControl.PolynomialFormula();
+							a_objLogger.LoggChannel[i].AnaSensor.Application = new DalleRex.PrimeLogControl.PolynomialFormula();
 							((DalleRex.PrimeLogControl.PolynomialFormula)a_objLogger.LoggChannel[i].AnaSensor.Application).A = objPolynomialFormula.A;
 							((DalleRex.PrimeLogControl.PolynomialFormula)a_objLogger.LoggChannel[i].AnaSensor.Application).B = objPolynomialFormula.B;
 							((DalleRex.PrimeLogControl.PolynomialFormula)a_objLogger.LoggChannel[i].AnaSensor.Application).C = objPolynomialFormula.C;
@@ -454,11 +454,11 @@ namespace DalleRex.PrimeLogUI.Config
 								// objTransducerSensor is the same object, so the values land in
 								// the stored configuration.
 								objAnalogueSensor.Sensor = objTransducerSensor;									
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).PCAL = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).PCAL / 100;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).GroundLevel = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).GroundLevel;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).Offset = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).Offset;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).AmpGain = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).AmpGain;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objTransducerSensor).Range = ((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)(DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).Range;
+								objTransducerSensor.PCAL = a_objLogger.LoggChannel[i].AnaSensor.Sensor.PCAL / 100;
+								objTransducerSensor.GroundLevel = a_objLogger.LoggChannel[i].AnaSensor.Sensor.GroundLevel;
+								objTransducerSensor.Offset = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Offset;
+								objTransducerSensor.AmpGain = a_objLogger.LoggChannel[i].AnaSensor.Sensor.AmpGain;
+								objTransducerSensor.Range = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Range;
 								objTransducerSensor.NonLinear = ((DalleRex.PrimeLogControl.Sensors.TransducerSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).NonLinear;
 							}
 							else if (a_objLogger.LoggChannel[i].AnaSensor.Sensor is DalleRex.PrimeLogControl.Sensors.CurrentSensor)
@@ -470,10 +470,10 @@ namespace DalleRex.PrimeLogUI.Config
 								objCurrentSensor.CurrentOffset = ((DalleRex.PrimeLogControl.Sensors.CurrentSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).CurrentOffset;
 								objCurrentSensor.MinScale = ((DalleRex.PrimeLogControl.Sensors.CurrentSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).MinScale;
 								objCurrentSensor.FullScale = ((DalleRex.PrimeLogControl.Sensors.CurrentSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).FullScale;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objCurrentSensor).Offset = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Offset;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objCurrentSensor).GroundLevel = a_objLogger.LoggChannel[i].AnaSensor.Sensor.GroundLevel;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objCurrentSensor).PCAL = a_objLogger.LoggChannel[i].AnaSensor.Sensor.PCAL / 100;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objCurrentSensor).Range = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Range;
+								objCurrentSensor.Offset = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Offset;
+								objCurrentSensor.GroundLevel = a_objLogger.LoggChannel[i].AnaSensor.Sensor.GroundLevel;
+								objCurrentSensor.PCAL = a_objLogger.LoggChannel[i].AnaSensor.Sensor.PCAL / 100;
+								objCurrentSensor.Range = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Range;
 							}
 							
 							else if (a_objLogger.LoggChannel[i].AnaSensor.Sensor is DalleRex.PrimeLogControl.Sensors.VoltageSensor)
@@ -485,10 +485,10 @@ namespace DalleRex.PrimeLogUI.Config
 								objVoltageSensor.VoltOffset = ((DalleRex.PrimeLogControl.Sensors.VoltageSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).VoltOffset;
 								objVoltageSensor.MinScale = ((DalleRex.PrimeLogControl.Sensors.VoltageSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).MinScale;
 								objVoltageSensor.FullScale = ((DalleRex.PrimeLogControl.Sensors.VoltageSensor)a_objLogger.LoggChannel[i].AnaSensor.Sensor).FullScale;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objVoltageSensor).Offset = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Offset;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objVoltageSensor).GroundLevel = a_objLogger.LoggChannel[i].AnaSensor.Sensor.GroundLevel;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objVoltageSensor).PCAL = a_objLogger.LoggChannel[i].AnaSensor.Sensor.PCAL / 100;
-								((DalleRex.PrimeLogControl.Sensors.AnalogueSensorType)objVoltageSensor).Range = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Range;
+								objVoltageSensor.Offset = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Offset;
+								objVoltageSensor.GroundLevel = a_objLogger.LoggChannel[i].AnaSensor.Sensor.GroundLevel;
+								objVoltageSensor.PCAL = a_objLogger.LoggChannel[i].AnaSensor.Sensor.PCAL / 100;
+								objVoltageSensor.Range = a_objLogger.LoggChannel[i].AnaSensor.Sensor.Range;
 							}
 
 							// NONE and LEVELL_GAIN need no extra application object.
