@@ -118,7 +118,7 @@ namespace DalleRex.PrimeLogUI.Config
 								break;
 						}
 						(objEventEntry as ThresholdEventEntry).Alarmed =
-							a_Logger.LoggChannel[Convert.ToInt32(ChannelConfig.idToIndex((objEventEntry as ThresholdEventEntry).Channel))].m_objLoggerData[Convert.ToInt32((enLogFuncType)enLogFuncType.LOGFUNC_READING)].mEvent[Convert.ToInt32((enEventNum)enEventNum.EVENT_PRIMARY)].Alarm != 0;
+							a_Logger.LoggChannel[ChannelConfig.idToIndex((objEventEntry as ThresholdEventEntry).Channel)].m_objLoggerData[Convert.ToInt32(enLogFuncType.LOGFUNC_READING)].mEvent[Convert.ToInt32(enEventNum.EVENT_PRIMARY)].Alarm != 0;
 						break;
 					case CommonData.EventType.ChangeOfStateEvent:
 						objEventEntry = new ChangeOfStateEventEntry();

@@ -106,7 +106,7 @@ namespace DalleRex.PrimeLogUI.Config
 					objEventConfig.EventType = (EventSetupType)objEvent.EventType;
 					objEventConfig.HighThreshold = objEvent.HighThreshold;
 					objEventConfig.LowThreshold = objEvent.LowThreshold;
-					objEventConfig.Deadband = (float)objEvent.DeadBand;
+					objEventConfig.Deadband = objEvent.DeadBand;
 					objEventConfig.Alarm = objEvent.Alarm != 0;
 
 					// A non-negative Output is 0-based, hence +1 for the config and -1 again when
