@@ -34,11 +34,11 @@ namespace DalleRex.PrimeLogUI.Config
 		/// </summary>
 		protected override bool SaveEventXML(XmlElement objEventConfigElement)
 		{
-			bool att = base.SaveEventXML(objEventConfigElement);
-			if(att)
+			bool bResult = base.SaveEventXML(objEventConfigElement);
+			if(bResult)
 				if(OutputIndex != -1)
 					objEventConfigElement.SetAttribute("Output", OutputIndex.ToString());
-			return att;
+			return bResult;
 		}
 
 		/// <summary>
@@ -47,15 +47,15 @@ namespace DalleRex.PrimeLogUI.Config
 		/// </summary>
 		protected override bool LoadEventXML(XmlElement objEventConfigElement)
 		{
-			bool att = base.LoadEventXML(objEventConfigElement);
-			if(att)
+			bool bResult = base.LoadEventXML(objEventConfigElement);
+			if(bResult)
 				OutputIndex = PrimeLogConfig.GetXMLAttributeInt(objEventConfigElement, "Output", "");
-			return att;
+			return bResult;
 		}
 
 		public override bool GetCustomEventInfo(string strMessage, ref ArrayList arData)
 		{
-			bool att = base.GetCustomEventInfo(strMessage, ref arData);
+			bool bResult = base.GetCustomEventInfo(strMessage, ref arData);
 			switch(strMessage.ToLower())
 			{
 				case "getreportcontrols":
@@ -67,10 +67,10 @@ namespace DalleRex.PrimeLogUI.Config
 						arData.Add(PrimeLogConfig.resourceManager.GetString("srOutputIndex:"));
 						arData.Add(OutputIndex.ToString());
 					}
-					att = true;
+					bResult = true;
 					break;
 			}
-			return att;
+			return bResult;
 		}
 		#endregion
 

@@ -77,7 +77,7 @@ namespace DalleRex.PrimeLogUI.Config
 
 		protected override bool SaveLoggingFunctionXML(XmlElement objLoggingFunctionConfigElement)
 		{
-			bool att;			
+			bool bResult;			
 
 			// With no device data yet, a default LoggerData is built from the readings type,
 			// channel and sensor application.
@@ -122,7 +122,7 @@ namespace DalleRex.PrimeLogUI.Config
 
 			// The base save must run after Events and DataInterval are filled, so that it writes
 			// them.
-			att = base.SaveLoggingFunctionXML (objLoggingFunctionConfigElement);
+			bResult = base.SaveLoggingFunctionXML (objLoggingFunctionConfigElement);
 
 			if(LoggerDataObject != null)
 			{
@@ -167,7 +167,7 @@ namespace DalleRex.PrimeLogUI.Config
 					}
 				}
 			}
-			return att;
+			return bResult;
 		}
 
 		/// <summary>
@@ -177,7 +177,7 @@ namespace DalleRex.PrimeLogUI.Config
 		{
 			try
 			{
-				bool att = base.LoadLoggingFunctionXML (objLoggingFunctionConfigNode);
+				bool bResult = base.LoadLoggingFunctionXML (objLoggingFunctionConfigNode);
 
 				int intAppInt = GetApplicationInt();
 				// A fresh LoggerData replaces any earlier one, so nothing from a previous load
@@ -280,7 +280,7 @@ namespace DalleRex.PrimeLogUI.Config
 						"MeasUnitsIndex", ""));
 				}
 
-				return att;
+				return bResult;
 			}
 			catch(Exception e)
 			{
@@ -318,7 +318,7 @@ namespace DalleRex.PrimeLogUI.Config
 		{
 			try
 			{
-				bool att = base.GetCustomLoggingFunctionInfo (strMessage, ref arData);
+				bool bResult = base.GetCustomLoggingFunctionInfo (strMessage, ref arData);
 				switch(strMessage.ToLower())
 				{
 					case "getreportcontrols":
@@ -343,10 +343,10 @@ namespace DalleRex.PrimeLogUI.Config
 						}
 						arData.Add(PrimeLogConfig.resourceManager.GetString("srUnits"));
 						arData.Add(DataUnits.ToString());
-						att = true;
+						bResult = true;
 						break;
 				}
-				return att;
+				return bResult;
 			}
 			catch(Exception e)
 			{
