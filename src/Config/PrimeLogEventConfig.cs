@@ -81,7 +81,7 @@ namespace DalleRex.PrimeLogUI.Config
 		public static ArrayList GetEventData(EventLog a_EventLog, 
 			Logger a_Logger)
 		{
-			ArrayList objEventData = new ArrayList();
+			ArrayList arEventData = new ArrayList();
 
 			System.Collections.Generic.Dictionary<string, EventDataBlock> arEvents = new System.Collections.Generic.Dictionary<string, EventDataBlock>();
 			EventDataBlock objEventDataBlock = null;
@@ -222,18 +222,18 @@ namespace DalleRex.PrimeLogUI.Config
 					arEvents.Add(strID, objEventDataBlock);
 			}
 			// The returned list always holds exactly one EventData, even when the log is empty.
-			EventData objEventData1 = new EventData();
-			objEventData.Add(objEventData1);
-			foreach(EventDataBlock objEventDataBlock1 in arEvents.Values)
+			EventData objEventData = new EventData();
+			arEventData.Add(objEventData);
+			foreach(EventDataBlock objDataBlock in arEvents.Values)
 			{
-				objEventData1.SetEventDataBlock(objEventDataBlock1);
+				objEventData.SetEventDataBlock(objDataBlock);
 			}
 			// The serial number names the site when the site name is empty.
 			if(a_Logger.SiteName != "")
-				objEventData1.SiteName = a_Logger.SiteName;
+				objEventData.SiteName = a_Logger.SiteName;
 			else
-				objEventData1.SiteName = a_Logger.SerialNumber.ToString();
-			return objEventData;
+				objEventData.SiteName = a_Logger.SerialNumber.ToString();
+			return arEventData;
 		}
 	}
 }
