@@ -252,7 +252,7 @@ namespace DalleRex.PrimeLogUI
 							((FlowMeter)ldsSensor.Application).SamplePeriod = Convert.ToUInt32(lstrVal);
 
 							lstrVal = reader.GetAttribute("FlowTotalIndex");
-							((FlowMeter)ldsSensor.Application).FlowTotalIndex = (double)Convert.ToUInt32(lstrVal);
+							((FlowMeter)ldsSensor.Application).FlowTotalIndex = Convert.ToUInt32(lstrVal);
 
 							lstrVal = reader.GetAttribute("LowFlows");
 							((FlowMeter)ldsSensor.Application).LowFlows = Convert.ToBoolean(lstrVal);
