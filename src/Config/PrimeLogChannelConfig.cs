@@ -86,7 +86,7 @@ namespace DalleRex.PrimeLogUI.Config
 				// element beside DigitalSensor, not inside it. The loader finds them with
 				// GetElementsByTagName on the channel element, so this flat layout must stay as it
 				// is.
-				XmlElement objChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+				XmlElement objChildElement = objLoggerConfigElement.AppendChild(
 					XMLDocument.CreateElement("DigitalSensor")) as XmlElement;
 
 				objChildElement.SetAttribute("SensorType", objDigitalSensor.SensorType.ToString());
@@ -95,7 +95,7 @@ namespace DalleRex.PrimeLogUI.Config
 
 				if (objFlowMeter != null)
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("FlowMeter")) as XmlElement;
 
 					objChildChildElement.SetAttribute("SensorNumber", objFlowMeter.SensorNumber.ToString());
@@ -108,7 +108,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objRainGauge != null)
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("RainGauge")) as XmlElement;
 
 					objChildChildElement.SetAttribute("HeightPerTip", objRainGauge.HeightPerTip.ToString());
@@ -117,7 +117,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objPump != null)
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("Pump")) as XmlElement;
 
 					objChildChildElement.SetAttribute("FlowRate", objPump.FlowRate.ToString());
@@ -128,7 +128,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objOverflowSensor != null)
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("OverflowSensor")) as XmlElement;
 
 					objChildChildElement.SetAttribute("ActiveHigh", objOverflowSensor.ActiveHigh.ToString());
@@ -139,7 +139,7 @@ namespace DalleRex.PrimeLogUI.Config
 			//ANALOGUE
 			else if (objAnalogueSensor != null)
 			{
-				XmlElement objChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+				XmlElement objChildElement = objLoggerConfigElement.AppendChild(
 					XMLDocument.CreateElement("AnalogueSensor")) as XmlElement;
 
 				objChildElement.SetAttribute("SensorType", objAnalogueSensor.Sensor.enType.ToString());
@@ -154,7 +154,7 @@ namespace DalleRex.PrimeLogUI.Config
 				// rather than Sensor, so that field must be set when Sensor is.
 				if (objAnalogueSensor.Sensor.GetType() == typeof(TransducerSensor))
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("TransducerSensor")) as XmlElement;
 
 					objChildChildElement.SetAttribute("NonLinearity", objTransducerSensor.NonLinear.ToString());
@@ -165,7 +165,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objAnalogueSensor.Sensor.GetType() == typeof(CurrentSensor))
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("CurrentSensor")) as XmlElement;
 
 					objChildChildElement.SetAttribute("CurrentGain", objCurrentSensor.CurrentGain.ToString());
@@ -182,7 +182,7 @@ namespace DalleRex.PrimeLogUI.Config
 				}
 				else if (objAnalogueSensor.Sensor.GetType() == typeof(VoltageSensor))
 				{
-					XmlElement objChildChildElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objChildChildElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("VoltageSensor")) as XmlElement;
 
 					objChildChildElement.SetAttribute("VoltageGain", objVoltageSensor.VoltGain.ToString());
@@ -200,76 +200,76 @@ namespace DalleRex.PrimeLogUI.Config
 				// or the cast throws out of Save.
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.BasicRectangularWeir)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("RectangularWeir")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("Width", ((RectangularWeir)objAnalogueSensor.Application).Width.ToString());
-					objBasicRectElement.SetAttribute("CrestHeight", ((RectangularWeir)objAnalogueSensor.Application).CrestHeight.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((RectangularWeir)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((RectangularWeir)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("Width", ((RectangularWeir)objAnalogueSensor.Application).Width.ToString());
+					objApplicationElement.SetAttribute("CrestHeight", ((RectangularWeir)objAnalogueSensor.Application).CrestHeight.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((RectangularWeir)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((RectangularWeir)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.ConstrictedRectWeir)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("ConstrictedRectangularWeir")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("ChannelWidth", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
-					objBasicRectElement.SetAttribute("NotchWidth", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).NotchWidth.ToString());
-					objBasicRectElement.SetAttribute("CrestHeight", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).CrestHeight.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("ChannelWidth", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
+					objApplicationElement.SetAttribute("NotchWidth", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).NotchWidth.ToString());
+					objApplicationElement.SetAttribute("CrestHeight", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).CrestHeight.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((ConstrictedRectangularWeir)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.VNotchWeir)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("VNotchWeir")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("ChannelWidth", ((VNotchWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
-					objBasicRectElement.SetAttribute("NotchAngle", ((VNotchWeir)objAnalogueSensor.Application).NotchAngle.ToString());
-					objBasicRectElement.SetAttribute("CrestHeight", ((VNotchWeir)objAnalogueSensor.Application).CrestHeight.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((VNotchWeir)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((VNotchWeir)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("ChannelWidth", ((VNotchWeir)objAnalogueSensor.Application).ChannelWidth.ToString());
+					objApplicationElement.SetAttribute("NotchAngle", ((VNotchWeir)objAnalogueSensor.Application).NotchAngle.ToString());
+					objApplicationElement.SetAttribute("CrestHeight", ((VNotchWeir)objAnalogueSensor.Application).CrestHeight.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((VNotchWeir)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((VNotchWeir)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.Venturi)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("VenturiChannel")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("ChannelWidth", ((VenturiChannel)objAnalogueSensor.Application).ChannelWidth.ToString());
-					objBasicRectElement.SetAttribute("CoeffInVel", ((VenturiChannel)objAnalogueSensor.Application).CoeffInVel.ToString());
-					objBasicRectElement.SetAttribute("CoeffWallFric", ((VenturiChannel)objAnalogueSensor.Application).CoeffWallFric.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((VenturiChannel)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((VenturiChannel)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("ChannelWidth", ((VenturiChannel)objAnalogueSensor.Application).ChannelWidth.ToString());
+					objApplicationElement.SetAttribute("CoeffInVel", ((VenturiChannel)objAnalogueSensor.Application).CoeffInVel.ToString());
+					objApplicationElement.SetAttribute("CoeffWallFric", ((VenturiChannel)objAnalogueSensor.Application).CoeffWallFric.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((VenturiChannel)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((VenturiChannel)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				if (objAnalogueSensor.ApplicationInt == enAnaApp.PolynomialFormula)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("PolynomialFormula")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("A", ((PolynomialFormula)objAnalogueSensor.Application).A.ToString());
-					objBasicRectElement.SetAttribute("B", ((PolynomialFormula)objAnalogueSensor.Application).B.ToString());
-					objBasicRectElement.SetAttribute("C", ((PolynomialFormula)objAnalogueSensor.Application).C.ToString());
-					objBasicRectElement.SetAttribute("D", ((PolynomialFormula)objAnalogueSensor.Application).D.ToString());
+					objApplicationElement.SetAttribute("A", ((PolynomialFormula)objAnalogueSensor.Application).A.ToString());
+					objApplicationElement.SetAttribute("B", ((PolynomialFormula)objAnalogueSensor.Application).B.ToString());
+					objApplicationElement.SetAttribute("C", ((PolynomialFormula)objAnalogueSensor.Application).C.ToString());
+					objApplicationElement.SetAttribute("D", ((PolynomialFormula)objAnalogueSensor.Application).D.ToString());
 					// The attribute is written as lowercase "n" because LoadAnalogueChannels reads
 					// "n".
-					objBasicRectElement.SetAttribute("n", ((PolynomialFormula)objAnalogueSensor.Application).N.ToString());
-					objBasicRectElement.SetAttribute("MaxHead", ((PolynomialFormula)objAnalogueSensor.Application).MaxHead.ToString());
-					objBasicRectElement.SetAttribute("MinHead", ((PolynomialFormula)objAnalogueSensor.Application).MinHead.ToString());
+					objApplicationElement.SetAttribute("n", ((PolynomialFormula)objAnalogueSensor.Application).N.ToString());
+					objApplicationElement.SetAttribute("MaxHead", ((PolynomialFormula)objAnalogueSensor.Application).MaxHead.ToString());
+					objApplicationElement.SetAttribute("MinHead", ((PolynomialFormula)objAnalogueSensor.Application).MinHead.ToString());
 				}
 				// A lookup table is written as its size and units, then one TableEntry element per
 				// entry beside it, as LoadAnalogueChannels reads them. This tests the object, so a
 				// setup saved without a table saves again without one.
 				if (objAnalogueSensor.Application is LookupTable)
 				{
-					XmlElement objBasicRectElement = (XmlNode)objLoggerConfigElement.AppendChild(
+					XmlElement objApplicationElement = objLoggerConfigElement.AppendChild(
 						XMLDocument.CreateElement("LookupTable")) as XmlElement;
 
-					objBasicRectElement.SetAttribute("Entries", ((LookupTable)objAnalogueSensor.Application).Entries.ToString());
-					objBasicRectElement.SetAttribute("HeightUnits", ((LookupTable)objAnalogueSensor.Application).HeightUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Height).ToString());
-					objBasicRectElement.SetAttribute("FlowUnits", ((LookupTable)objAnalogueSensor.Application).FlowUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Flow).ToString());
+					objApplicationElement.SetAttribute("Entries", ((LookupTable)objAnalogueSensor.Application).Entries.ToString());
+					objApplicationElement.SetAttribute("HeightUnits", ((LookupTable)objAnalogueSensor.Application).HeightUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Height).ToString());
+					objApplicationElement.SetAttribute("FlowUnits", ((LookupTable)objAnalogueSensor.Application).FlowUnits.GetPrimeLogdataUnitIndex(LoggingFunctionEnum.Flow).ToString());
 					for (int iEntry = 0; iEntry < ((LookupTable)objAnalogueSensor.Application).Entries; iEntry++)
 					{
-						XmlElement objEntryElement = (XmlNode)objLoggerConfigElement.AppendChild(
+						XmlElement objEntryElement = objLoggerConfigElement.AppendChild(
 							XMLDocument.CreateElement("TableEntry")) as XmlElement;
 
 						objEntryElement.SetAttribute("Index", iEntry.ToString());
@@ -370,14 +370,14 @@ namespace DalleRex.PrimeLogUI.Config
 							
 							// The units come from the first logging function. The method relies on
 							// at least one logging function being configured.
-							strUnits = (((ArrayList)LoggingFunctions)[0] as LoggingFunctionConfig).DataUnits.Description;
+							strUnits = (LoggingFunctions[0] as LoggingFunctionConfig).DataUnits.Description;
 							switch(objAnalogueSensor.Sensor.enType)
 							{
 								case enAnaSensType.Pressure:
 								{
 									// arData is filled in label and value pairs, which the report
 									// prints side by side.
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srSensor"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srSensor"));
 									arData.Add(PLUtility.Instance.IndexToSensorDeascription(objAnalogueSensor.SensorIndex));
 
 									//Transducer Sensor
@@ -385,7 +385,7 @@ namespace DalleRex.PrimeLogUI.Config
 									arData.Add("PCAL :");
 									arData.Add(String.Format("{0} mV @ 10V", objAnalogueSensor.Sensor.PCAL.ToString()));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srPressureOffset"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srPressureOffset"));
 									// PCAL is scaled on the live sensor object for the offset
 									// calculation only, and put back right after it, so the
 									// stored calibration is unchanged by the report.
@@ -401,45 +401,45 @@ namespace DalleRex.PrimeLogUI.Config
 									fltDepthOffset = DataUnitsType.ConvertUnits(fltDepthOffset, DalleRex.CommonData.DataUnitsEnum.metres, DataUnitsType.Parse(strUnits));
 									arData.Add(String.Format("{0} {1}", fltDepthOffset, strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srGroundLevel"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srGroundLevel"));
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", objAnalogueSensor.Sensor.GroundLevel.ToString(), strUnits));
 									break;
 								}
 								case enAnaSensType.Current:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srSensor"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srSensor"));
 									arData.Add(PLUtility.Instance.IndexToSensorDeascription(objAnalogueSensor.SensorIndex));
 
 									//Current Sensor Linear
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srOffset") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srOffset") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((CurrentSensor)objAnalogueSensor.Sensor).Offset.ToString(), strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinScale") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinScale") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((CurrentSensor)objAnalogueSensor.Sensor).MinScale.ToString(), strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFullScale") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srFullScale") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((CurrentSensor)objAnalogueSensor.Sensor).FullScale.ToString(), strUnits));
 									break;
 								}
 								case enAnaSensType.Voltage:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srSensor"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srSensor"));
 									arData.Add(PLUtility.Instance.IndexToSensorDeascription(objAnalogueSensor.SensorIndex));
 
 									//Voltage Sensor Linear
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srOffset") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srOffset") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((VoltageSensor)objAnalogueSensor.Sensor).Offset.ToString(), strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinScale") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinScale") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((VoltageSensor)objAnalogueSensor.Sensor).MinScale.ToString(), strUnits));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFullScale") + " :");
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srFullScale") + " :");
 									//Display in the units that the user has it specified in
 									arData.Add(String.Format("{0} {1}", ((VoltageSensor)objAnalogueSensor.Sensor).FullScale.ToString(), strUnits));
 									break;
@@ -450,80 +450,80 @@ namespace DalleRex.PrimeLogUI.Config
 							{
 								case enAnaApp.BasicRectangularWeir:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCrestHeight"));
-									arData.Add(String.Format("{0} {1}", objRectangularWeir.CrestHeight.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCrestHeight"));
+									arData.Add(String.Format("{0} {1}", objRectangularWeir.CrestHeight.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srWidth"));
-									arData.Add(String.Format("{0} {1}", objRectangularWeir.Width.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srWidth"));
+									arData.Add(String.Format("{0} {1}", objRectangularWeir.Width.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objRectangularWeir.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objRectangularWeir.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objRectangularWeir.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objRectangularWeir.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 									break;
 								}
 								case enAnaApp.ConstrictedRectWeir:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCrestHeight"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.CrestHeight.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCrestHeight"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.CrestHeight.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srChannelWidth"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.ChannelWidth.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srChannelWidth"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.ChannelWidth.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srNotchWidth"));
-									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.NotchWidth.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srNotchWidth"));
+									arData.Add(String.Format("{0} {1}", objConstrictedRectangularWeir.NotchWidth.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 									break;
 								}
 								case enAnaApp.VNotchWeir:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCrestHeight"));
-									arData.Add(String.Format("{0} {1}", objVNotchWeir.CrestHeight.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCrestHeight"));
+									arData.Add(String.Format("{0} {1}", objVNotchWeir.CrestHeight.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srChannelWidth"));
-									arData.Add(String.Format("{0} {1}", objVNotchWeir.ChannelWidth.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srChannelWidth"));
+									arData.Add(String.Format("{0} {1}", objVNotchWeir.ChannelWidth.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objVNotchWeir.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objVNotchWeir.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objVNotchWeir.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objVNotchWeir.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srNotchAngle"));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srNotchAngle"));
 									arData.Add(String.Format("{0} {1}", objVNotchWeir.NotchAngle.ToString(), "degrees"));
 									break;
 								}
 								case enAnaApp.Venturi:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srChannelWidth"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.ChannelWidth.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srChannelWidth"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.ChannelWidth.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCoeffInVel"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.CoeffInVel.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCoeffInVel"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.CoeffInVel.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srCoeffWallFric"));
-									arData.Add(String.Format("{0} {1}", objVenturiChannel.CoeffWallFric.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srCoeffWallFric"));
+									arData.Add(String.Format("{0} {1}", objVenturiChannel.CoeffWallFric.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 									break;
 								}
 								case enAnaApp.PolynomialFormula:
 								{
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMinHead"));
-									arData.Add(String.Format("{0} {1}", objPolynomialFormula.MinHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMinHead"));
+									arData.Add(String.Format("{0} {1}", objPolynomialFormula.MinHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
-									arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srMaxHead"));
-									arData.Add(String.Format("{0} {1}", objPolynomialFormula.MaxHead.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmetres")));
+									arData.Add(PrimeLogConfig.resourceManager.GetString("srMaxHead"));
+									arData.Add(String.Format("{0} {1}", objPolynomialFormula.MaxHead.ToString(), PrimeLogConfig.resourceManager.GetString("srmetres")));
 
 									arData.Add("A : ");
 									arData.Add(objPolynomialFormula.A.ToString());
@@ -553,41 +553,41 @@ namespace DalleRex.PrimeLogUI.Config
 									break;
 								case CmdHostDigitalInfo.enDigApp.FlowMeter:
 									{
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFlowMeter"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srFlowMeter"));
 										arData.Add(SensorName);
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFCAL"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srFCAL"));
 										arData.Add(objFlowMeter.FCAL.ToString());
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFlowTotalIndex:"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srFlowTotalIndex:"));
 										arData.Add(objFlowMeter.FlowTotalIndex.ToString());
 										break;
 									}
 								case CmdHostDigitalInfo.enDigApp.Overflow:
 									{
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srOverflow"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srOverflow"));
 										arData.Add(SensorName);
 										break;
 									}
 								case CmdHostDigitalInfo.enDigApp.Pump:
 									{
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srPump"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srPump"));
 										arData.Add(SensorName);
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srActiveHigh"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srActiveHigh"));
 										arData.Add(objPump.ActiveHighText);
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srFlowRate"));
-										arData.Add(String.Format("{0} {1}", objPump.FlowRate.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srm^3/h")));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srFlowRate"));
+										arData.Add(String.Format("{0} {1}", objPump.FlowRate.ToString(), PrimeLogConfig.resourceManager.GetString("srm^3/h")));
 										break;
 									}
 								case CmdHostDigitalInfo.enDigApp.RainGauge:
 									{
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srRainGauge"));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srRainGauge"));
 										arData.Add(SensorName);
 
-										arData.Add(((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srHeightPerTip"));
-										arData.Add(String.Format("{0} {1}", objRainGauge.HeightPerTip.ToString(), ((System.Resources.ResourceManager)PrimeLogConfig.resourceManager).GetString("srmm")));
+										arData.Add(PrimeLogConfig.resourceManager.GetString("srHeightPerTip"));
+										arData.Add(String.Format("{0} {1}", objRainGauge.HeightPerTip.ToString(), PrimeLogConfig.resourceManager.GetString("srmm")));
 										break;
 									}
 							}
@@ -626,10 +626,10 @@ namespace DalleRex.PrimeLogUI.Config
 				objDigitalSensor = new DigitalSensor();
 				objDigitalSensor.SensorType = DalleRex.CommonData.LoggerConfig.GetXMLAttributeInt(digitalNodeList[0], "SensorType", "");
 				objDigitalSensor.SensorConfig = DalleRex.CommonData.LoggerConfig.GetXMLAttributeByte(digitalNodeList[0], "SensorConfig", "");
-				string tmpString = DalleRex.CommonData.LoggerConfig.GetXMLAttributeString(digitalNodeList[0], "Application", "");
+				string strApplication = DalleRex.CommonData.LoggerConfig.GetXMLAttributeString(digitalNodeList[0], "Application", "");
 				// If the Application name does not match an enDigApp member, Enum.Parse throws.
 				// The exception is caught below and the digital load returns false.
-				objDigitalSensor.ApplicationInt = (CmdHostDigitalInfo.enDigApp)Enum.Parse(typeof(CmdHostDigitalInfo.enDigApp), tmpString, true);
+				objDigitalSensor.ApplicationInt = (CmdHostDigitalInfo.enDigApp)Enum.Parse(typeof(CmdHostDigitalInfo.enDigApp), strApplication, true);
 				objDigitalSensor.Application = new DigitalApplication();
 
 				objNodeList = objLoggerConfigNode.GetElementsByTagName("FlowMeter");
@@ -690,9 +690,9 @@ namespace DalleRex.PrimeLogUI.Config
 					// The Pump then gets the converted number together with the original unit. For
 					// example, a pre-1.05 file with FlowRate 2 and no FlowRateUnits is read as 2
 					// l/s, which gives 7.2 m^3/h.
-					double dummy = DataUnitsType.ConvertUnits(DalleRex.CommonData.LoggerConfig.GetXMLAttributeDouble(objNodeList[0], "FlowRate", ""), unitType, DataUnitsEnum.cubicMetresPerHour);
+					double dblFlowRate = DataUnitsType.ConvertUnits(DalleRex.CommonData.LoggerConfig.GetXMLAttributeDouble(objNodeList[0], "FlowRate", ""), unitType, DataUnitsEnum.cubicMetresPerHour);
 
-					objPump = new Pump((float)dummy, unitType,
+					objPump = new Pump((float)dblFlowRate, unitType,
 						DalleRex.CommonData.LoggerConfig.GetXMLAttributeBoolean(objNodeList[0],"ActiveHigh",""));
 					objDigitalSensor.Application.m_usM1 = DalleRex.CommonData.LoggerConfig.GetXMLAttributeUShort(objNodeList[0], "M1", "");
 					objDigitalSensor.Application.m_usC1 = DalleRex.CommonData.LoggerConfig.GetXMLAttributeUShort(objNodeList[0], "C1", "");

@@ -34,11 +34,11 @@ namespace DalleRex.PrimeLogUI.Config
 		/// </summary>
 		protected override bool SaveEventXML(XmlElement objEventConfigElement)
 		{
-			bool att = base.SaveEventXML(objEventConfigElement);
-			if(att)
+			bool bResult = base.SaveEventXML(objEventConfigElement);
+			if(bResult)
 				if(OutputIndex != -1)
 					objEventConfigElement.SetAttribute("Output", OutputIndex.ToString());
-			return att;
+			return bResult;
 		}
 
 		/// <summary>
@@ -47,15 +47,15 @@ namespace DalleRex.PrimeLogUI.Config
 		/// </summary>
 		protected override bool LoadEventXML(XmlElement objEventConfigElement)
 		{
-			bool att = base.LoadEventXML(objEventConfigElement);
-			if(att)
+			bool bResult = base.LoadEventXML(objEventConfigElement);
+			if(bResult)
 				OutputIndex = PrimeLogConfig.GetXMLAttributeInt(objEventConfigElement, "Output", "");
-			return att;
+			return bResult;
 		}
 
 		public override bool GetCustomEventInfo(string strMessage, ref ArrayList arData)
 		{
-			bool att = base.GetCustomEventInfo(strMessage, ref arData);
+			bool bResult = base.GetCustomEventInfo(strMessage, ref arData);
 			switch(strMessage.ToLower())
 			{
 				case "getreportcontrols":
@@ -67,10 +67,10 @@ namespace DalleRex.PrimeLogUI.Config
 						arData.Add(PrimeLogConfig.resourceManager.GetString("srOutputIndex:"));
 						arData.Add(OutputIndex.ToString());
 					}
-					att = true;
+					bResult = true;
 					break;
 			}
-			return att;
+			return bResult;
 		}
 		#endregion
 
@@ -81,7 +81,7 @@ namespace DalleRex.PrimeLogUI.Config
 		public static ArrayList GetEventData(EventLog a_EventLog, 
 			Logger a_Logger)
 		{
-			ArrayList objEventData = new ArrayList();
+			ArrayList arEventData = new ArrayList();
 
 			System.Collections.Generic.Dictionary<string, EventDataBlock> arEvents = new System.Collections.Generic.Dictionary<string, EventDataBlock>();
 			EventDataBlock objEventDataBlock = null;
@@ -118,7 +118,7 @@ namespace DalleRex.PrimeLogUI.Config
 								break;
 						}
 						(objEventEntry as ThresholdEventEntry).Alarmed =
-							a_Logger.LoggChannel[Convert.ToInt32(ChannelConfig.idToIndex((objEventEntry as ThresholdEventEntry).Channel))].m_objLoggerData[Convert.ToInt32((enLogFuncType)enLogFuncType.LOGFUNC_READING)].mEvent[Convert.ToInt32((enEventNum)enEventNum.EVENT_PRIMARY)].Alarm != 0;
+							a_Logger.LoggChannel[ChannelConfig.idToIndex((objEventEntry as ThresholdEventEntry).Channel)].m_objLoggerData[Convert.ToInt32(enLogFuncType.LOGFUNC_READING)].mEvent[Convert.ToInt32(enEventNum.EVENT_PRIMARY)].Alarm != 0;
 						break;
 					case CommonData.EventType.ChangeOfStateEvent:
 						objEventEntry = new ChangeOfStateEventEntry();
@@ -222,18 +222,18 @@ namespace DalleRex.PrimeLogUI.Config
 					arEvents.Add(strID, objEventDataBlock);
 			}
 			// The returned list always holds exactly one EventData, even when the log is empty.
-			EventData objEventData1 = new EventData();
-			objEventData.Add(objEventData1);
-			foreach(EventDataBlock objEventDataBlock1 in arEvents.Values)
+			EventData objEventData = new EventData();
+			arEventData.Add(objEventData);
+			foreach(EventDataBlock objDataBlock in arEvents.Values)
 			{
-				objEventData1.SetEventDataBlock(objEventDataBlock1);
+				objEventData.SetEventDataBlock(objDataBlock);
 			}
 			// The serial number names the site when the site name is empty.
 			if(a_Logger.SiteName != "")
-				objEventData1.SiteName = a_Logger.SiteName;
+				objEventData.SiteName = a_Logger.SiteName;
 			else
-				objEventData1.SiteName = a_Logger.SerialNumber.ToString();
-			return objEventData;
+				objEventData.SiteName = a_Logger.SerialNumber.ToString();
+			return arEventData;
 		}
 	}
 }
