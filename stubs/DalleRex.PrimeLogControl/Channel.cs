@@ -132,28 +132,28 @@ namespace DalleRex.PrimeLogControl
             return PLUtility.Instance.ChannelToCVR((enChanNum)ChannelNum, (enLogFuncType)a_intLoggingFunction);
         }
 
-        /// <summary>Raw A/D count to base units with the sensor's range, offset (a_bln1) and gain (a_bln2).</summary>
-        public double CalPressureValue(int a_intRaw, bool a_bln1, bool a_bln2)
+        /// <summary>Raw A/D count to base units with the sensor's range, offset (a_blnOffset) and gain (a_blnGain).</summary>
+        public double CalPressureValue(int a_intRaw, bool a_blnOffset, bool a_blnGain)
         {
-            return AnaSensor.Sensor.Calibrate(a_intRaw, a_bln1, a_bln2);
+            return AnaSensor.Sensor.Calibrate(a_intRaw, a_blnOffset, a_blnGain);
         }
 
         /// <summary>Inverse of CalPressureValue: base units to a raw A/D count.</summary>
-        public double UnCalPressureValue(double a_dblValue, bool a_bln1, bool a_bln2)
+        public double UnCalPressureValue(double a_dblValue, bool a_blnOffset, bool a_blnGain)
         {
-            return AnaSensor.Sensor.UnCalibrate(a_dblValue, a_bln1, a_bln2);
+            return AnaSensor.Sensor.UnCalibrate(a_dblValue, a_blnOffset, a_blnGain);
         }
 
         /// <summary>As CalPressureValue, in the units of the value register (CVR3 = base units x 1000).</summary>
-        public double CalValue(int a_intRaw, bool a_bln1, bool a_bln2, eCVRNumber a_enCVR)
+        public double CalValue(int a_intRaw, bool a_blnOffset, bool a_blnGain, eCVRNumber a_enCVR)
         {
-            return CalPressureValue(a_intRaw, a_bln1, a_bln2) * CvrFactor(a_enCVR);
+            return CalPressureValue(a_intRaw, a_blnOffset, a_blnGain) * CvrFactor(a_enCVR);
         }
 
         /// <summary>Inverse of CalValue.</summary>
-        public double UnCalValue(double a_dblValue, bool a_bln1, bool a_bln2, eCVRNumber a_enCVR)
+        public double UnCalValue(double a_dblValue, bool a_blnOffset, bool a_blnGain, eCVRNumber a_enCVR)
         {
-            return UnCalPressureValue(a_dblValue / CvrFactor(a_enCVR), a_bln1, a_bln2);
+            return UnCalPressureValue(a_dblValue / CvrFactor(a_enCVR), a_blnOffset, a_blnGain);
         }
 
         static double CvrFactor(eCVRNumber a_enCVR)
