@@ -3463,8 +3463,8 @@ namespace DalleRex.PrimeLogUI
                     {
                         string sFileName = fi.Name.Substring(0, fi.Name.Length - ".setup.xml".Length);
 
-                        CommonData.PWObject objl = m_objDataBase.FindObject(sFileName, CommonData.ObjectType.Site, null, true);
-                        object xmlConfig = m_objDataBase.GetConfigData(objl, true);
+                        CommonData.PWObject objSite = m_objDataBase.FindObject(sFileName, CommonData.ObjectType.Site, null, true);
+                        object xmlConfig = m_objDataBase.GetConfigData(objSite, true);
 
                         // A PrimeLogConfig in the database has already been tried above. Only
                         // other site setups are loaded from the XML file here.
